@@ -1,0 +1,728 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Management.Automation;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+using Microsoft.VisualBasic.FileIO;
+using System.Collections.ObjectModel;
+using System.Management;
+using Microsoft.Wim;
+using Microsoft.Dism;
+
+namespace DISM_Tool
+{
+    public partial class Form1 : Form
+    {
+        private void BtnRegUnloadDefaultUser_Click(object sender, EventArgs e)
+        {
+
+            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            {
+                MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+
+            // ----------- Run regedit "unload" ------------ //
+
+            _ProcessStartInfo = new ProcessStartInfo { FileName = "cmd.exe", RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, CreateNoWindow = true, UseShellExecute = false, WindowStyle = ProcessWindowStyle.Hidden };
+
+            // Run reg
+            _CommandToRun = "reg";
+            ClearArguments();
+            AddArgument("unload HKU\\Temp_DefaultUser");
+
+            ProcessExitCode _exitCode = Run();
+            if ((_exitCode == ProcessExitCode.Ok))
+            {
+                Append_tb(tbDebug, "btnRegUnloadDefaultUser");
+
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdOutput: " + _StdOutput);
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdError: " + _StdError);
+
+                if ((TestOutput("The operation completed successfully") | TestOutput("De bewerking is voltooid")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Ok;
+
+                    btnRegLoadDefaultUser.Enabled = true;
+                    btnRegUnloadDefaultUser.Enabled = false;
+                    btnRegUnloadAll.Enabled = false;
+                    btnOpenRegEditDefaultUser.Enabled = false;
+                    DefaultUserRegistryLoaded = false;
+                }
+                if ((TestError("ERROR: The parameter is incorrect") | TestError("ERROR: De parameter is onjuist")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Error;
+
+                    btnRegLoadDefaultUser.Enabled = true;
+                    btnRegUnloadDefaultUser.Enabled = false;
+                    btnRegUnloadAll.Enabled = false;
+                    btnOpenRegEditDefaultUser.Enabled = false;
+                    DefaultUserRegistryLoaded = false;
+                }
+            }
+            else
+            {
+                _ProcessExitCode = ProcessExitCode.ErrorRun;
+            }
+
+        }
+
+        private void BtnUnloadAll_Click(object sender, EventArgs e)
+        {
+            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            {
+                MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+
+            // ----------- Run regedit "unload" ------------ //
+
+            _ProcessStartInfo = new ProcessStartInfo { FileName = "cmd.exe", RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, CreateNoWindow = true, UseShellExecute = false, WindowStyle = ProcessWindowStyle.Hidden };
+
+            // HKLM\Temp_System
+            _CommandToRun = "reg";
+            ClearArguments();
+            AddArgument("unload HKLM\\Temp_System");
+
+            ProcessExitCode _exitCode = Run();
+            if ((_exitCode == ProcessExitCode.Ok))
+            {
+                Append_tb(tbDebug, "btnRegUnloadAll - HKLM\\Temp_System");
+
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdOutput: " + _StdOutput);
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdError: " + _StdError);
+
+                if ((TestOutput("The operation completed successfully") | TestOutput("De bewerking is voltooid")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Ok;
+
+                    btnRegLoadSystem.Enabled = true;
+                    btnRegUnloadSystem.Enabled = false;
+                    btnOpenRegEditSystem.Enabled = false;
+                    SystemRegistryLoaded = false;
+                }
+                if ((TestError("ERROR: The parameter is incorrect") | TestError("ERROR: De parameter is onjuist")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Error;
+
+                    btnRegLoadSystem.Enabled = true;
+                    btnRegUnloadSystem.Enabled = false;
+                    btnOpenRegEditSystem.Enabled = false;
+                    SystemRegistryLoaded = false;
+                }
+            }
+            else
+            {
+                _ProcessExitCode = ProcessExitCode.ErrorRun;
+            }
+
+
+            // HKLM\Temp_Software
+            ClearArguments();
+            AddArgument("unload HKLM\\Temp_Software");
+
+            _exitCode = Run();
+            if ((_exitCode == ProcessExitCode.Ok))
+            {
+                Append_tb(tbDebug, "btnRegUnloadAll - HKLM\\Temp_Software");
+
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdOutput: " + _StdOutput);
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdError: " + _StdError);
+
+                if ((TestOutput("The operation completed successfully") | TestOutput("De bewerking is voltooid")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Ok;
+
+                    btnRegLoadSoftware.Enabled = true;
+                    btnRegUnloadSoftware.Enabled = false;
+                    btnOpenRegEditSoftware.Enabled = false;
+                    SoftwareRegistryLoaded = false;
+                }
+                if ((TestError("ERROR: The parameter is incorrect") | TestError("ERROR: De parameter is onjuist")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Error;
+
+                    btnRegLoadSoftware.Enabled = true;
+                    btnRegUnloadSoftware.Enabled = false;
+                    btnOpenRegEditSoftware.Enabled = false;
+                    SoftwareRegistryLoaded = false;
+                }
+            }
+            else
+            {
+                _ProcessExitCode = ProcessExitCode.ErrorRun;
+            }
+
+            // HKU\Temp_DefaultUser
+            ClearArguments();
+            AddArgument("unload HKU\\Temp_DefaultUser");
+
+            _exitCode = Run();
+            if ((_exitCode == ProcessExitCode.Ok))
+            {
+                Append_tb(tbDebug, "btnRegUnloadAll - HKLM\\Temp_DefaultUser");
+
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdOutput: " + _StdOutput);
+                Append_tb(tbDebug, "ProcessExitCode.Ok _StdError: " + _StdError);
+
+                if ((TestOutput("The operation completed successfully") | TestOutput("De bewerking is voltooid")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Ok;
+
+                    btnRegLoadDefaultUser.Enabled = true;
+                    btnRegUnloadDefaultUser.Enabled = false;
+                    btnOpenRegEditDefaultUser.Enabled = false;
+                    DefaultUserRegistryLoaded = false;
+                }
+                if ((TestError("ERROR: The parameter is incorrect") | TestError("ERROR: De parameter is onjuist")))
+                {
+                    _ProcessExitCode = ProcessExitCode.Error;
+
+                    btnRegLoadDefaultUser.Enabled = true;
+                    btnRegUnloadDefaultUser.Enabled = false;
+                    btnOpenRegEditDefaultUser.Enabled = false;
+                    DefaultUserRegistryLoaded = false;
+                }
+            }
+            else
+            {
+                _ProcessExitCode = ProcessExitCode.ErrorRun;
+            }
+
+        }
+
+        private void BtnSelectSourceWIM_Export_Click(object sender, EventArgs e)
+        {
+            tbExport.Clear();
+
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "WIM|*.wim";
+            openFileDialog.Title = "Select WIM file you wish to export from";
+
+            DialogResult ret = openFileDialog.ShowDialog();
+            if ((ret != DialogResult.OK)) return;
+            tbExportSource.Text = openFileDialog.FileName;
+
+            // Get ImageInfo
+
+            try
+            {
+                string ImagePath = openFileDialog.FileName;
+
+                // Determine Compression Type and set CopmpressionType combobox value
+                using (WimHandle file = WimgApi.CreateFile(ImagePath, WimFileAccess.GenericRead, WimCreationDisposition.OpenExisting, ApplyFileOptions, WimCompressionType.None))
+                {
+                    WimInfo info = WimgApi.GetAttributes(file);
+                    file.Close();
+
+                    switch (info.CompressionType)
+                    {
+                        case WimCompressionType.None:
+                            {
+                                ExportCompressionType = WimCompressionType.None;
+                                Append_tb(tbExport, "Compression Type: " + info.CompressionType.ToString());
+
+                                cbCompressionType_Export.SelectedItem = "None";
+                                break;
+                            }
+
+                        case WimCompressionType.Xpress:
+                            {
+                                ExportCompressionType = WimCompressionType.Xpress;
+
+                                Append_tb(tbExport, "Compression Type: " + info.CompressionType.ToString() + " (Fast)");
+
+                                cbCompressionType_Export.SelectedItem = "Fast";
+                                break;
+                            }
+
+                        case WimCompressionType.Lzx:
+                            {
+                                ExportCompressionType = WimCompressionType.Lzx;
+
+                                Append_tb(tbExport, "Compression Type: " + info.CompressionType.ToString() + " (Max)");
+
+                                cbCompressionType_Export.SelectedItem = "Max";
+                                break;
+                            }
+                    }
+
+                }
+
+                Append_tb(tbExport, "");
+
+                // Get Image INFO
+                ReadOnlyCollection<DismImageInfo> images = DismApi.GetImageInfo(openFileDialog.FileName);
+
+                Append_tb(tbExport, "Product Name: " + images[0].ProductName);
+                Append_tb(tbExport, "Product Version: " + images[0].ProductVersion.ToString());
+                Append_tb(tbExport, "");
+                if ((images[0].ImageType == DismImageType.Wim))
+                {
+                    Append_tb(tbExport, "Image Type: WIM");
+                }
+                if ((images[0].ImageType == DismImageType.Vhd))
+                {
+                    Append_tb(tbExport, "Image Type: VHD");
+                }
+                Append_tb(tbExport, "");
+                Append_tb(tbExport, "Image Count: " + Conversions.ToString(images.Count));
+                Append_tb(tbExport, "");
+
+                NumericUpDown_ImageIndex_Export.Maximum = new decimal(images.Count);
+
+                foreach (DismImageInfo image in images)
+                {
+                    Append_tb(tbExport, Strings.Space(5) + "Image: " + Conversions.ToString(image.ImageIndex));
+                    Append_tb(tbExport, "");
+                    Append_tb(tbExport, Strings.Space(5) + "Image Name: " + image.ImageName);
+                    Append_tb(tbExport, Strings.Space(5) + "Image Description: " + image.ImageDescription);
+                    Append_tb(tbExport, Strings.Space(5) + "Image Size: " + ShowTotalFileSize(checked((long)image.ImageSize)));
+                    Append_tb(tbExport, Strings.Space(5) + "Installation Type: " + image.InstallationType);
+                    if ((image.DefaultLanguage != null))
+                    { Append_tb(tbExport, Strings.Space(5) + "Default Language: " + image.DefaultLanguage.DisplayName); }
+                    Append_tb(tbExport, Strings.Space(5) + "Architecture: " + image.Architecture.ToString());
+                    Append_tb(tbExport, Strings.Space(5) + "Created: " + Conversions.ToString(image.CustomizedInfo.CreatedTime));
+                    Append_tb(tbExport, Strings.Space(5) + "Modified: " + Conversions.ToString(image.CustomizedInfo.ModifiedTime));
+                    Append_tb(tbExport, Strings.Space(5) + "Files: " + Conversions.ToString(image.CustomizedInfo.FileCount));
+                    Append_tb(tbExport, Strings.Space(5) + "Directories: " + Conversions.ToString(image.CustomizedInfo.DirectoryCount));
+                    if ((image.Bootable == DismImageBootable.Yes))
+                    {
+                        Append_tb(tbExport, Strings.Space(5) + "Image Bootable: YES");
+                    }
+                    if ((image.Bootable == DismImageBootable.No))
+                    {
+                        Append_tb(tbExport, Strings.Space(5) + "Image Bootable: NO");
+                    }
+                    if ((image.Bootable == DismImageBootable.Unknown))
+                    {
+                        Append_tb(tbExport, Strings.Space(5) + "Image Bootable: Unknown");
+                    }
+                    Append_tb(tbExport, "");
+                }
+            }
+            catch (Exception exception)
+            {
+                Exception ex = exception;
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                Append_tb(tbDebug, "btnSelectSourceWIM_Export");
+                Append_tb(tbDebug, ex.Message);
+            }
+        }
+
+        private void BtnSelectDestinationWIM_Export_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
+            saveFileDialog1.Filter = "WIM|*.wim";
+            saveFileDialog1.Title = "Save an Image File";
+            saveFileDialog1.OverwritePrompt = true;
+            saveFileDialog1.ShowDialog();
+            if ((saveFileDialog1.FileName != ""))
+            {
+                tbExportDestination.Text = saveFileDialog1.FileName;
+            }
+        }
+
+        private async void BtnExportImage_Click(object sender, EventArgs e)
+        {
+            if (((tbExportSource.Text ?? "") != "") && ((tbExportDestination.Text ?? "") != ""))
+            {
+                AbortFlag = false;
+                FailedFlag = false;
+
+                tbCapture.Clear();
+
+                // Start the stopwatch which we will be using to time the process.
+                stopwatch.Start();
+
+                if ((tbExportSource.Text ?? "") != "") { ExportSource = tbExportSource.Text; }
+                if ((tbExportDestination.Text ?? "") != "") { ExportDestination = tbExportDestination.Text; }
+                ExportImageIndex = Convert.ToInt32(NumericUpDown_ImageIndex_Export.Value);
+                if (chkboxCheckIntegrity_Export.Checked) { ExportFileOptions = WimCreateFileOptions.Verify; } else { ExportFileOptions = WimCreateFileOptions.None; }
+                imagename = tbImageName.Text;
+                imagedescription = tbImageDescription.Text;
+
+                lblEstimatedTimeRemaining.Visible = true;
+                lblEstimatedTimeRemaining_Title.Visible = true;
+
+                btnExportImage.Enabled = false;
+                btnCancelExport.Enabled = true;
+
+                await Task.Run(() => { ExportImage(); });
+
+                btnExportImage.Enabled = true;
+                btnCancelExport.Enabled = false;
+
+                lblEstimatedTimeRemaining.Visible = false;
+                lblEstimatedTimeRemaining_Title.Visible = false;
+
+                stopwatch.Stop();
+
+                // Add some text to the debug textbox for the elapsed time.
+                if ((AbortFlag == false) && (FailedFlag == false))
+                {
+                    Append_tb(tbCapture, "Completed: " + Conversions.ToString(stopwatch.Elapsed.Hours) + " hours " + Conversions.ToString(stopwatch.Elapsed.Minutes) + " minutes " + Conversions.ToString(stopwatch.Elapsed.Seconds) + " seconds ");
+                }
+                
+                stopwatch.Reset();
+            }
+            else
+            {
+                MessageBox.Show("No source/destination paths selected", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void ExportImage()
+        {
+            WimCreationDisposition imageFileDisposition = WimCreationDisposition.CreateAlways;
+
+            if (chkboxAppendToExistingDestinationWIM_Export.Checked) { imageFileDisposition = WimCreationDisposition.OpenAlways; } else { imageFileDisposition = WimCreationDisposition.CreateAlways; }
+
+            Update_label(lblStatus, "Exporting image");
+
+            using (WimHandle srchandle = WimgApi.CreateFile(ExportSource, WimFileAccess.GenericRead, WimCreationDisposition.OpenAlways, ExportFileOptions, ExportCompressionType))
+            {
+                using (WimHandle dsthandle = WimgApi.CreateFile(ExportDestination, WimFileAccess.GenericWrite, imageFileDisposition, ExportFileOptions, ExportCompressionType))
+                {
+                    WimgApi.SetTemporaryPath(srchandle, Environment.GetEnvironmentVariable("TEMP"));
+                    WimgApi.SetTemporaryPath(dsthandle, Environment.GetEnvironmentVariable("TEMP"));
+                    WimgApi.RegisterMessageCallback(dsthandle, MyCallbackMethod);
+
+                    using (WimHandle imgHandle = WimgApi.LoadImage(srchandle, ExportImageIndex))
+                    {
+                        try
+                        {
+                            WimgApi.ExportImage(imgHandle, dsthandle, WimExportImageOptions.None);
+                        }
+                        catch (OperationCanceledException)
+                        {
+                            // Update label
+                            Update_label(lblStatus, "Idle");
+
+                            // If Drive is removable (USB) then add a notice and open the hotplug dialog
+                            if ((Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(GetDrivetype(ApplyDestination), DriveType.Removable, false)))
+                            {
+                                // Update text box
+                                Update_tb(tbApply, "N.B. If writing to an external drive connected via USB then please unplug it and plug it back in before using again");
+
+                                ProcessStartInfo psi = new ProcessStartInfo();
+                                psi.FileName = @"RunDll32.exe";
+                                psi.Arguments = "shell32.dll,Control_RunDLL hotplug.dll";
+                                Process.Start(psi);
+                            }
+
+                            Update_label(lblProgressBar1, ""); Update_progressbar(ProgressBar1, 0);
+                            Update_label(lblEstimatedTimeRemaining, "-");
+                            Update_label(lblProcessing, "-");
+                        }
+                        catch (Exception exception)
+                        {
+                            Exception ex = exception;
+                            MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                            Append_tb(tbDebug, "ExportImage");
+                            Append_tb(tbDebug, ex.Message);
+                        }
+                        finally
+                        {
+                            WimgApi.UnregisterMessageCallback(dsthandle, MyCallbackMethod);
+                        }
+                    }
+
+                }
+            }
+
+            // On Exit
+            Update_label(lblStatus, "Idle");
+            Update_label(lblEstimatedTimeRemaining, "-");
+            Update_label(lblProcessing, "-");
+        }
+
+
+        private void BtnCancelExport_Click(object sender, EventArgs e)
+        {
+            AbortFlag = true;
+        }
+
+        private void LinkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            Process.Start("www.wimtools.example");
+        }
+
+        private void PictureBox_Donate_Click(object sender, EventArgs e)
+        {
+            Process.Start("http://www.wimtools.example");
+        }
+
+        private void ChkboxEnableLogging_Capture_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("CAPTURE", "EnableLogging", Conversions.ToString((int)chkboxEnableLogging_Capture.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxEnableLogging_Apply_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("APPLY", "EnableLogging", Conversions.ToString((int)chkboxEnableLogging_Apply.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxCheckIntegrity_Capture_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("CAPTURE", "CheckIntegrity", Conversions.ToString((int)chkboxCheckIntegrity_Capture.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxCheckIntegrity_Apply_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("APPLY", "CheckIntegrity", Conversions.ToString((int)chkboxCheckIntegrity_Apply.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxCheckIntegrity_Export_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("EXPORT", "CheckIntegrity", Conversions.ToString((int)chkboxCheckIntegrity_Export.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxVerifyImage_Capture_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("CAPTURE", "VerifyImage", Conversions.ToString((int)chkboxVerifyImage_Capture.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxVerifyImage_Apply_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("APPLY", "VerifyImage", Conversions.ToString((int)chkboxVerifyImage_Apply.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        private void ChkboxThirdPartyOnly_CheckedChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                IniFile MyIni = new IniFile();
+
+                MyIni.Load("DISM_Tool.ini", false);
+                MyIni.SetKeyValue("DRIVERS", "ThirdPartyOnly", Conversions.ToString((int)chkboxThirdPartyOnly.CheckState));
+                MyIni.Save("DISM_Tool.ini");
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        public static string ShowTotalFileSize(long bytes)
+        {
+            if (bytes < 1024)
+            {
+                return (bytes.ToString("n1") + " bytes");
+            }
+            else if (bytes < 1024 * 1024)
+            {
+                return ((bytes / 1024d).ToString("n0") + " Kb");
+            }
+            else if ((bytes >= 1024 * 1024) && bytes < 1024 * 1024 * 1024)
+            {
+                return ((bytes / (1024d * 1024d)).ToString("n1") + " Mb");
+            }
+            else if ((bytes >= 1024 * 1024 * 1024) && bytes < 1024L * 1024L * 1024L * 1024L)
+            {
+                return ((bytes / (1024d * 1024d * 1024d)).ToString("n2") + " Gb");
+            }
+            else
+            {
+                return ((bytes / (1024d * 1024d * 1024d * 1024d)).ToString("n1") + " TeraBytes");
+            }
+        }
+
+        public static string ReturnShortString(string str, int maxLength)
+        {
+            if (str == null)
+                return "";
+
+            if (str.Length <= maxLength)
+                return str;
+
+            var charsToTakeAtBeginning = (int)Math.Round((double)maxLength / 2 - 2.5, 0);
+            var charsToTakeAtEnd = str.Length - (int)Math.Round((double)maxLength / 2 - 2.5, 0);
+
+            var shortString = new StringBuilder();
+
+            shortString.Append(str.Substring(0, charsToTakeAtBeginning) + " ... " + str.Substring(charsToTakeAtEnd));
+
+            return shortString.ToString();
+        }
+
+        // Threaded text delegate - change textbox value
+        private void Update_tb(TextBox textboxname, string text)
+        {
+            if (textboxname.InvokeRequired)
+            {
+                textboxname.Invoke(new Action<TextBox, string>(Update_tb), new object[] { textboxname, text });
+            }
+            else
+            {
+                textboxname.Text = text;
+            }
+        }
+
+        // Threaded text delegate - change textbox value - append
+        private void Append_tb(TextBox textboxname, string text)
+        {
+            if (textboxname.InvokeRequired)
+            {
+                textboxname.Invoke(new Action<TextBox, string>(Append_tb), new object[] { textboxname, text });
+            }
+            else
+            {
+                textboxname.AppendText(text + "\r\n");
+                textboxname.SelectionStart = 0;
+                textboxname.ScrollToCaret();
+            }
+        }
+
+        // Threaded text delegate - change label value
+        private void Update_label(Label labelname, string text)
+        {
+            if (labelname.InvokeRequired)
+            {
+                labelname.Invoke(new Action<Label, string>(Update_label), new object[] { labelname, text });
+            }
+            else
+            {
+                labelname.Text = text;
+                labelname.Refresh();
+            }
+        }
+
+        // Threaded text delegate - change progressbar value
+        private void Update_progressbar(ProgressBar progressbarname, int value)
+        {
+            if (progressbarname.InvokeRequired)
+            {
+                progressbarname.Invoke(new Action<ProgressBar, int>(Update_progressbar), new object[] { progressbarname, value });
+            }
+            else
+            {
+                progressbarname.Value = value;
+                progressbarname.Refresh();
+            }
+        }
+
+        // Threaded text delegate - update listview
+        private void Update_lvw(ListView ListViewName, ListViewItem ListViewItems)
+        {
+            if (ListViewName.InvokeRequired)
+            {
+                ListViewName.Invoke(new Action<ListView, ListViewItem>(Update_lvw), new object[] { ListViewName, ListViewItems });
+            }
+            else
+            {
+                ListViewName.Items.Add(ListViewItems);
+            }
+        }
+
+    }
+}
