@@ -594,5 +594,600 @@ namespace DISM_Tool
                     _PictureBox_Donate.Click += PictureBox_Donate_Click;
             }
         }
+
+        internal virtual GroupBox GroupBox1
+        {
+            get { return _GroupBox1; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _GroupBox1 = value; }
+        }
+
+        internal virtual GroupBox GroupBox2
+        {
+            get { return _GroupBox2; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _GroupBox2 = value; }
+        }
+
+        internal virtual GroupBox GroupBox3
+        {
+            get { return _GroupBox3; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _GroupBox3 = value; }
+        }
+
+        internal virtual GroupBox GroupBox4
+        {
+            get { return _GroupBox4; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _GroupBox4 = value; }
+        }
+
+        internal virtual GroupBox GroupBox5
+        {
+            get { return _GroupBox5; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _GroupBox5 = value; }
+        }
+
+        internal virtual Label Label10
+        {
+            get { return _Label10; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label10 = value; }
+        }
+
+        internal virtual Label Label11
+        {
+            get { return _Label11; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label11 = value; }
+        }
+
+        internal virtual Label Label12
+        {
+            get { return _Label12; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label12 = value; }
+        }
+
+        internal virtual Label Label13
+        {
+            get { return _Label13; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label13 = value; }
+        }
+
+        internal virtual Label Label14
+        {
+            get { return _Label14; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label14 = value; }
+        }
+
+        internal virtual Label Label15
+        {
+            get { return _Label15; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label15 = value; }
+        }
+
+        internal virtual Label Label16
+        {
+            get { return _Label16; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label16 = value; }
+        }
+
+        internal virtual Label Label17
+        {
+            get { return _Label17; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label17 = value; }
+        }
+
+        internal virtual Label Label6
+        {
+            get { return _Label6; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label6 = value; }
+        }
+
+        internal virtual Label Label7
+        {
+            get { return _Label7; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label7 = value; }
+        }
+
+        internal virtual Label Label8
+        {
+            get { return _Label8; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label8 = value; }
+        }
+
+        internal virtual Label Label9
+        {
+            get { return _Label9; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _Label9 = value; }
+        }
+
+        internal virtual NumericUpDown NumericUpDown_SplitWIM
+        {
+            get { return _NumericUpDown_SplitWIM; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_NumericUpDown_SplitWIM != null)
+                    _NumericUpDown_SplitWIM.ValueChanged -= NumericUpDown_SplitWIM_ValueChanged;
+                _NumericUpDown_SplitWIM = value;
+                if (_NumericUpDown_SplitWIM != null)
+                    _NumericUpDown_SplitWIM.ValueChanged += NumericUpDown_SplitWIM_ValueChanged;
+            }
+        }
+
+        internal virtual TabPage TabPage_DiskPart
+        {
+            get { return _TabPage_DiskPart; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _TabPage_DiskPart = value; }
+        }
+
+        internal virtual TabPage TabPage_Mount_Unmount
+        {
+            get { return _TabPage_Mount_Unmount; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _TabPage_Mount_Unmount = value; }
+        }
+
+        internal virtual Button btnAddCapability
+        {
+            get { return _btnAddCapability; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnAddCapability != null)
+                    _btnAddCapability.Click -= btnAddCapability_Click;
+                _btnAddCapability = value;
+                if (_btnAddCapability != null)
+                    _btnAddCapability.Click += btnAddCapability_Click;
+            }
+        }
+
+        internal virtual Button btnAddDriver
+        {
+            get { return _btnAddDriver; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnAddDriver != null)
+                    _btnAddDriver.Click -= btnAddDriver_Click;
+                _btnAddDriver = value;
+                if (_btnAddDriver != null)
+                    _btnAddDriver.Click += btnAddDriver_Click;
+            }
+        }
+
+        internal virtual Button btnAddPackage
+        {
+            get { return _btnAddPackage; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnAddPackage != null)
+                    _btnAddPackage.Click -= btnAddPackage_Click;
+                _btnAddPackage = value;
+                if (_btnAddPackage != null)
+                    _btnAddPackage.Click += btnAddPackage_Click;
+            }
+        }
+
+        internal virtual Button btnCancelApply
+        {
+            get { return _btnCancelApply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnCancelApply != null)
+                    _btnCancelApply.Click -= btnCancelApply_Click;
+                _btnCancelApply = value;
+                if (_btnCancelApply != null)
+                    _btnCancelApply.Click += btnCancelApply_Click;
+            }
+        }
+
+        internal virtual Button btnCleanMountPoints
+        {
+            get { return _btnCleanMountPoints; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnCleanMountPoints != null)
+                    _btnCleanMountPoints.Click -= btnCleanMountPoints_Click;
+                _btnCleanMountPoints = value;
+                if (_btnCleanMountPoints != null)
+                    _btnCleanMountPoints.Click += btnCleanMountPoints_Click;
+            }
+        }
+
+        internal virtual Button btnCreateDestination
+        {
+            get { return _btnCreateDestination; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnCreateDestination != null)
+                    _btnCreateDestination.Click -= btnCreateDestination_Click;
+                _btnCreateDestination = value;
+                if (_btnCreateDestination != null)
+                    _btnCreateDestination.Click += btnCreateDestination_Click;
+            }
+        }
+
+        internal virtual Button btnEnableFeature
+        {
+            get { return _btnEnableFeature; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnEnableFeature != null)
+                    _btnEnableFeature.Click -= btnEnableFeature_Click;
+                _btnEnableFeature = value;
+                if (_btnEnableFeature != null)
+                    _btnEnableFeature.Click += btnEnableFeature_Click;
+            }
+        }
+
+        internal virtual Button btnListMounted
+        {
+            get { return _btnListMounted; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnListMounted != null)
+                    _btnListMounted.Click -= btnListMounted_Click;
+                _btnListMounted = value;
+                if (_btnListMounted != null)
+                    _btnListMounted.Click += btnListMounted_Click;
+            }
+        }
+
+        internal virtual Button btnMountImage
+        {
+            get { return _btnMountImage; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnMountImage != null)
+                    _btnMountImage.Click -= btnMountImage_Click;
+                _btnMountImage = value;
+                if (_btnMountImage != null)
+                    _btnMountImage.Click += btnMountImage_Click;
+            }
+        }
+
+        internal virtual Button btnOpenMountFolder
+        {
+            get { return _btnOpenMountFolder; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnOpenMountFolder != null)
+                    _btnOpenMountFolder.Click -= btnOpenMountFolder_Click;
+                _btnOpenMountFolder = value;
+                if (_btnOpenMountFolder != null)
+                    _btnOpenMountFolder.Click += btnOpenMountFolder_Click;
+            }
+        }
+
+        internal virtual Button btnRestoreDefaultMountFolder
+        {
+            get { return _btnRestoreDefaultMountFolder; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnRestoreDefaultMountFolder != null)
+                    _btnRestoreDefaultMountFolder.Click -= BtnRestoreDefaultMountFolder_Click;
+                _btnRestoreDefaultMountFolder = value;
+                if (_btnRestoreDefaultMountFolder != null)
+                    _btnRestoreDefaultMountFolder.Click += BtnRestoreDefaultMountFolder_Click;
+            }
+        }
+
+        internal virtual Button btnScanImageHealth
+        {
+            get { return _btnScanImageHealth; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnScanImageHealth != null)
+                    _btnScanImageHealth.Click -= btnScanImageHealth_Click;
+                _btnScanImageHealth = value;
+                if (_btnScanImageHealth != null)
+                    _btnScanImageHealth.Click += btnScanImageHealth_Click;
+            }
+        }
+
+        internal virtual Button btnSelectImage_Apply
+        {
+            get { return _btnSelectImage_Apply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnSelectImage_Apply != null)
+                    _btnSelectImage_Apply.Click -= btnSelectImage_Apply_Click;
+                _btnSelectImage_Apply = value;
+                if (_btnSelectImage_Apply != null)
+                    _btnSelectImage_Apply.Click += btnSelectImage_Apply_Click;
+            }
+        }
+
+        internal virtual Button btnSelectMountFolder
+        {
+            get { return _btnSelectMountFolder; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnSelectMountFolder != null)
+                    _btnSelectMountFolder.Click -= btnSelectMountFolder_Click;
+                _btnSelectMountFolder = value;
+                if (_btnSelectMountFolder != null)
+                    _btnSelectMountFolder.Click += btnSelectMountFolder_Click;
+            }
+        }
+
+        internal virtual Button btnSetInfo
+        {
+            get { return _btnSetInfo; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnSetInfo != null)
+                    _btnSetInfo.Click -= btnSetInfo_Click;
+                _btnSetInfo = value;
+                if (_btnSetInfo != null)
+                    _btnSetInfo.Click += btnSetInfo_Click;
+            }
+        }
+
+        internal virtual Button btnSplitWIM
+        {
+            get { return _btnSplitWIM; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnSplitWIM != null)
+                    _btnSplitWIM.Click -= btnSplitWIM_Click;
+                _btnSplitWIM = value;
+                if (_btnSplitWIM != null)
+                    _btnSplitWIM.Click += btnSplitWIM_Click;
+            }
+        }
+
+        internal virtual Button btnSplitWIM_SelectFile
+        {
+            get { return _btnSplitWIM_SelectFile; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnSplitWIM_SelectFile != null)
+                    _btnSplitWIM_SelectFile.Click -= btnSplitWIM_SelectFile_Click;
+                _btnSplitWIM_SelectFile = value;
+                if (_btnSplitWIM_SelectFile != null)
+                    _btnSplitWIM_SelectFile.Click += btnSplitWIM_SelectFile_Click;
+            }
+        }
+
+        internal virtual Button btnUnmountImage
+        {
+            get { return _btnUnmountImage; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_btnUnmountImage != null)
+                    _btnUnmountImage.Click -= btnUnmountImage_Click;
+                _btnUnmountImage = value;
+                if (_btnUnmountImage != null)
+                    _btnUnmountImage.Click += btnUnmountImage_Click;
+            }
+        }
+
+        internal virtual ComboBox cbImageIndexApply
+        {
+            get { return _cbImageIndexApply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _cbImageIndexApply = value; }
+        }
+
+        internal virtual CheckBox chkDeleteMountFolderAfterUnmount
+        {
+            get { return _chkDeleteMountFolderAfterUnmount; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _chkDeleteMountFolderAfterUnmount = value; }
+        }
+
+        internal virtual CheckBox chkboxCheckIntegrity_Apply
+        {
+            get { return _chkboxCheckIntegrity_Apply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_chkboxCheckIntegrity_Apply != null)
+                    _chkboxCheckIntegrity_Apply.CheckedChanged -= ChkboxCheckIntegrity_Apply_CheckedChanged;
+                _chkboxCheckIntegrity_Apply = value;
+                if (_chkboxCheckIntegrity_Apply != null)
+                    _chkboxCheckIntegrity_Apply.CheckedChanged += ChkboxCheckIntegrity_Apply_CheckedChanged;
+            }
+        }
+
+        internal virtual CheckBox chkboxCheckIntegrity_Capture
+        {
+            get { return _chkboxCheckIntegrity_Capture; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_chkboxCheckIntegrity_Capture != null)
+                    _chkboxCheckIntegrity_Capture.CheckedChanged -= ChkboxCheckIntegrity_Capture_CheckedChanged;
+                _chkboxCheckIntegrity_Capture = value;
+                if (_chkboxCheckIntegrity_Capture != null)
+                    _chkboxCheckIntegrity_Capture.CheckedChanged += ChkboxCheckIntegrity_Capture_CheckedChanged;
+            }
+        }
+
+        internal virtual CheckBox chkboxEnableLogging_Apply
+        {
+            get { return _chkboxEnableLogging_Apply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_chkboxEnableLogging_Apply != null)
+                    _chkboxEnableLogging_Apply.CheckedChanged -= ChkboxEnableLogging_Apply_CheckedChanged;
+                _chkboxEnableLogging_Apply = value;
+                if (_chkboxEnableLogging_Apply != null)
+                    _chkboxEnableLogging_Apply.CheckedChanged += ChkboxEnableLogging_Apply_CheckedChanged;
+            }
+        }
+
+        internal virtual CheckBox chkboxEnableLogging_Capture
+        {
+            get { return _chkboxEnableLogging_Capture; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_chkboxEnableLogging_Capture != null)
+                    _chkboxEnableLogging_Capture.CheckedChanged -= ChkboxEnableLogging_Capture_CheckedChanged;
+                _chkboxEnableLogging_Capture = value;
+                if (_chkboxEnableLogging_Capture != null)
+                    _chkboxEnableLogging_Capture.CheckedChanged += ChkboxEnableLogging_Capture_CheckedChanged;
+            }
+        }
+
+        internal virtual CheckBox chkboxVerifyImage_Apply
+        {
+            get { return _chkboxVerifyImage_Apply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_chkboxVerifyImage_Apply != null)
+                    _chkboxVerifyImage_Apply.CheckedChanged -= ChkboxVerifyImage_Apply_CheckedChanged;
+                _chkboxVerifyImage_Apply = value;
+                if (_chkboxVerifyImage_Apply != null)
+                    _chkboxVerifyImage_Apply.CheckedChanged += ChkboxVerifyImage_Apply_CheckedChanged;
+            }
+        }
+
+        internal virtual Label lblEstimatedTimeRemaining
+        {
+            get { return _lblEstimatedTimeRemaining; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblEstimatedTimeRemaining = value; }
+        }
+
+        internal virtual Label lblEstimatedTimeRemaining_Title
+        {
+            get { return _lblEstimatedTimeRemaining_Title; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblEstimatedTimeRemaining_Title = value; }
+        }
+
+        internal virtual Label lblProcessing
+        {
+            get { return _lblProcessing; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblProcessing = value; }
+        }
+
+        internal virtual Label lblProgressBar1
+        {
+            get { return _lblProgressBar1; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblProgressBar1 = value; }
+        }
+
+        internal virtual Label lblSplitWIM_SelectedFile
+        {
+            get { return _lblSplitWIM_SelectedFile; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblSplitWIM_SelectedFile = value; }
+        }
+
+        internal virtual Label lblSplitWIM_SelectedFileSize
+        {
+            get { return _lblSplitWIM_SelectedFileSize; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblSplitWIM_SelectedFileSize = value; }
+        }
+
+        internal virtual Label lblSplitWIM_SplitSize
+        {
+            get { return _lblSplitWIM_SplitSize; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblSplitWIM_SplitSize = value; }
+        }
+
+        internal virtual Label lblStatus
+        {
+            get { return _lblStatus; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _lblStatus = value; }
+        }
+
+        internal virtual TextBox tbApply
+        {
+            get { return _tbApply; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _tbApply = value; }
+        }
+
+        internal virtual TextBox tbApplySource
+        {
+            get { return _tbApplySource; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_tbApplySource != null)
+                    _tbApplySource.DoubleClick -= tbApplySource_DoubleClick;
+                _tbApplySource = value;
+                if (_tbApplySource != null)
+                    _tbApplySource.DoubleClick += tbApplySource_DoubleClick;
+            }
+        }
+
+        internal virtual TextBox tbApplySourceInformation
+        {
+            get { return _tbApplySourceInformation; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _tbApplySourceInformation = value; }
+        }
+
+        internal virtual TextBox tbCreateDestination
+        {
+            get { return _tbCreateDestination; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_tbCreateDestination != null)
+                    _tbCreateDestination.DoubleClick -= tbCreateDestination_DoubleClick;
+                _tbCreateDestination = value;
+                if (_tbCreateDestination != null)
+                    _tbCreateDestination.DoubleClick += tbCreateDestination_DoubleClick;
+            }
+        }
+
+        internal virtual TextBox tbMisc
+        {
+            get { return _tbMisc; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _tbMisc = value; }
+        }
+
+        internal virtual TextBox tbMount
+        {
+            get { return _tbMount; }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set { _tbMount = value; }
+        }
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 namespace DISM_Tool
 {
-    [DesignerGenerated]
     public partial class Form1 : Form
     {
         [DebuggerStepThrough]

@@ -197,6 +197,141 @@ namespace DISM_Tool
 
         }
 
+        private void BtnRegLoadSoftware_Click(object sender, EventArgs e)
+        {
+            if (RegLoad("HKLM\\Temp_Software", TempMountPath + "\\Windows\\System32\\config\\SOFTWARE"))
+            {
+                btnRegLoadSoftware.Enabled = false;
+                btnRegUnloadSoftware.Enabled = true;
+                btnOpenRegEditSoftware.Enabled = true;
+                btnRegUnloadAll.Enabled = true;
+                SoftwareRegistryLoaded = true;
+            }
+        }
+
+        private void BtnRegUnloadSoftware_Click(object sender, EventArgs e)
+        {
+            if (RegUnload("HKLM\\Temp_Software"))
+            {
+                btnRegLoadSoftware.Enabled = true;
+                btnRegUnloadSoftware.Enabled = false;
+                btnRegUnloadAll.Enabled = false;
+                btnOpenRegEditSoftware.Enabled = false;
+                SoftwareRegistryLoaded = false;
+            }
+        }
+
+        private void BtnOpenRegEditSoftware_Click(object sender, EventArgs e)
+        {
+            OpenRegEdit("Computer\\HKEY_LOCAL_MACHINE\\Temp_Software");
+        }
+
+        private void BtnRegLoadSystem_Click(object sender, EventArgs e)
+        {
+            if (RegLoad("HKLM\\Temp_System", TempMountPath + "\\Windows\\System32\\config\\SYSTEM"))
+            {
+                btnRegLoadSystem.Enabled = false;
+                btnRegUnloadSystem.Enabled = true;
+                btnOpenRegEditSystem.Enabled = true;
+                btnRegUnloadAll.Enabled = true;
+                SystemRegistryLoaded = true;
+            }
+        }
+
+        private void BtnRegUnloadSystem_Click(object sender, EventArgs e)
+        {
+            if (RegUnload("HKLM\\Temp_System"))
+            {
+                btnRegLoadSystem.Enabled = true;
+                btnRegUnloadSystem.Enabled = false;
+                btnRegUnloadAll.Enabled = false;
+                btnOpenRegEditSystem.Enabled = false;
+                SystemRegistryLoaded = false;
+            }
+        }
+
+        private void BtnOpenRegEditSystem_Click(object sender, EventArgs e)
+        {
+            OpenRegEdit("Computer\\HKEY_LOCAL_MACHINE\\Temp_System");
+        }
+
+        private void BtnRegLoadDefaultUser_Click(object sender, EventArgs e)
+        {
+            if (RegLoad("HKU\\Temp_DefaultUser", TempMountPath + "\\Users\\Default\\NTUSER.DAT"))
+            {
+                btnRegLoadDefaultUser.Enabled = false;
+                btnRegUnloadDefaultUser.Enabled = true;
+                btnOpenRegEditDefaultUser.Enabled = true;
+                btnRegUnloadAll.Enabled = true;
+                DefaultUserRegistryLoaded = true;
+            }
+        }
+
+        private void BtnOpenRegEditDefaultUser_Click(object sender, EventArgs e)
+        {
+            OpenRegEdit("Computer\\HKEY_USERS\\Temp_DefaultUser");
+        }
+
+        // ----------- Run reg "load" ------------ //
+        private bool RegLoad(string key, string hive)
+        {
+            _ProcessStartInfo = new ProcessStartInfo { FileName = "cmd.exe", RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, CreateNoWindow = true, UseShellExecute = false, WindowStyle = ProcessWindowStyle.Hidden };
+            _CommandToRun = "reg";
+            ClearArguments();
+            AddArgument("load " + key + " \"" + hive + "\"");
+            if (Run() != ProcessExitCode.Ok)
+            {
+                _ProcessExitCode = ProcessExitCode.ErrorRun;
+                return false;
+            }
+            Append_tb(tbDebug, "RegLoad - " + key);
+            Append_tb(tbDebug, "ProcessExitCode.Ok _StdOutput: " + _StdOutput);
+            Append_tb(tbDebug, "ProcessExitCode.Ok _StdError: " + _StdError);
+            if (TestOutput("The operation completed successfully") | TestOutput("De bewerking is voltooid"))
+            {
+                _ProcessExitCode = ProcessExitCode.Ok;
+                return true;
+            }
+            _ProcessExitCode = ProcessExitCode.Error;
+            MessageBox.Show("Could not load " + hive + " into " + key + "\r\n" + _StdError, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
+        }
+
+        // ----------- Run reg "unload" ------------ //
+        private bool RegUnload(string key)
+        {
+            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            {
+                MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            _ProcessStartInfo = new ProcessStartInfo { FileName = "cmd.exe", RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, CreateNoWindow = true, UseShellExecute = false, WindowStyle = ProcessWindowStyle.Hidden };
+            _CommandToRun = "reg";
+            ClearArguments();
+            AddArgument("unload " + key);
+            if (Run() != ProcessExitCode.Ok)
+            {
+                _ProcessExitCode = ProcessExitCode.ErrorRun;
+                return false;
+            }
+            Append_tb(tbDebug, "RegUnload - " + key);
+            Append_tb(tbDebug, "ProcessExitCode.Ok _StdOutput: " + _StdOutput);
+            Append_tb(tbDebug, "ProcessExitCode.Ok _StdError: " + _StdError);
+            _ProcessExitCode = TestOutput("The operation completed successfully") | TestOutput("De bewerking is voltooid") ? ProcessExitCode.Ok : ProcessExitCode.Error;
+            return _ProcessExitCode == ProcessExitCode.Ok | TestError("ERROR: The parameter is incorrect") | TestError("ERROR: De parameter is onjuist");
+        }
+
+        // ----------- Open regedit at the key ------------ //
+        private void OpenRegEdit(string key)
+        {
+            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            {
+                MessageBox.Show("You need to close RegEdit before clicking Open RegEdit button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            Microsoft.Win32.Registry.SetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit", "LastKey", key);
+            Process.Start(new ProcessStartInfo { FileName = "regedit.exe", UseShellExecute = false });
+        }
+
         private void BtnSelectSourceWIM_Export_Click(object sender, EventArgs e)
         {
             tbExport.Clear();

@@ -6,7 +6,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace DISM_Tool
 {
-    [DesignerGenerated]
     public partial class Form1 : Form
     {
         private string TempMountPath;
@@ -140,64 +139,6 @@ namespace DISM_Tool
         private ColumnHeader m_SortingColumn;
 
         private IContainer components;
-
-        private Button _btnGetPackages;
-
-        private Button _btnGetPackagesOnline;
-
-        private ListView _lvwPackages;
-
-        private Button _btnRemovePackage;
-
-        private Button _btnGetInfo;
-
-        private Button _btnDisableFeature;
-
-        private ListView _lvwFeatures;
-
-        private Button _btnGetFeaturesOnline;
-
-        private Button _btnGetFeatures;
-
-        private Button _btnRemoveDriver;
-
-        private ListView _lvwDrivers;
-
-        private Button _btnGetDriversOffline;
-
-        private Button _btnGetDrivers;
-
-        private Button _btnCheckImageHealth;
-
-        private CheckBox _chkboxThirdPartyOnly;
-
-        private Button _btnRemoveCapability;
-
-        private ListView _lvwCapabilities;
-
-        private Button _btnGetCapabilitiesOnline;
-
-        private Button _btnGetCapabilities;
-
-        private Button _btnGetLastErrorMessage;
-
-        private Button _btnRestoreImageHealth;
-
-        private Button _btnGetProvisionedPackagesOnline;
-
-        private Button _btnGetProvisionedPackages;
-
-        private Button _btnRemoveProvisionedPackage;
-
-        private ListView _lvwProvisionedPackages;
-
-        private Button _btnCaptureImage;
-
-        private Button _btnApply;
-
-        private CheckBox _chkboxVerifyImage_Capture;
-
-        private Button _btnCancelCapture;
 
         private TextBox _tbCreateDestination;
 

@@ -401,7 +401,7 @@ namespace DISM_Tool
                     ini.Load("DISM_Tool.ini", false);
 
                     // Set MountPath if not set
-                    if (object.ReferenceEquals(TempMountPath, null) & (RunningUnderWindowsPE == false))
+                    if (string.IsNullOrEmpty(ini.GetKeyValue("MOUNT", "MountPath")) & (RunningUnderWindowsPE == false))
                     {
                         TempMountPath = Microsoft.VisualBasic.FileIO.SpecialDirectories.Temp + @"\MountTemp";
                         tbMountFolder.Text = TempMountPath;

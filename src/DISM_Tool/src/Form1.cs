@@ -435,7 +435,7 @@ namespace DISM_Tool
                     Append_tb(tbApply, "Verify: Off");
                 }
 
-                if (chkboxCheckIntegrity_Capture.Checked)
+                if (chkboxCheckIntegrity_Apply.Checked)
                 {
                     ApplyFileOptions = WimCreateFileOptions.Verify;
                     Append_tb(tbApply, "Check Integity: On");
@@ -607,7 +607,7 @@ namespace DISM_Tool
                 case WimMessageType.Process:
                     {
                         var processMessage = (WimMessageProcess)message;
-                        Invoke((MethodInvoker)(() => lblProcessing.Text = Uri.UnescapeDataString(An_XPs4nder_S_Extract_Marker(Conversions.ToString(processMessage.Path)))));
+                        Invoke((MethodInvoker)(() => lblProcessing.Text = Uri.UnescapeDataString(ReturnShortString(Conversions.ToString(processMessage.Path), 100))));
                         {
                             var withBlock = processMessage;
                             if (chkboxUseExclusionList_Capture.Checked)

@@ -53,13 +53,13 @@ namespace DISM_Tool
         {
             get
             {
-                return ev;
+                return _Label25;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                ev = value;
+                _Label25 = value;
             }
         }
 
@@ -86,13 +86,13 @@ namespace DISM_Tool
         {
             get
             {
-                return ew;
+                return _tbMountSelectedImage;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                ew = value;
+                _tbMountSelectedImage = value;
             }
         }
 
@@ -100,13 +100,13 @@ namespace DISM_Tool
         {
             get
             {
-                return ey;
+                return _tbMountFolder;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                ey = value;
+                _tbMountFolder = value;
             }
         }
 
@@ -114,13 +114,13 @@ namespace DISM_Tool
         {
             get
             {
-                return ez;
+                return _Label26;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                ez = value;
+                _Label26 = value;
             }
         }
 
@@ -128,13 +128,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fa;
+                return _Label27;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fa = value;
+                _Label27 = value;
             }
         }
 
@@ -142,13 +142,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fb;
+                return _Label28;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fb = value;
+                _Label28 = value;
             }
         }
 
@@ -194,13 +194,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fc;
+                return _chkboxAppendToExistingDestinationWIM_Export;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fc = value;
+                _chkboxAppendToExistingDestinationWIM_Export = value;
             }
         }
 
@@ -208,13 +208,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fd;
+                return _Label29;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fd = value;
+                _Label29 = value;
             }
         }
 
@@ -222,13 +222,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fe;
+                return _cbMountReadOnly;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fe = value;
+                _cbMountReadOnly = value;
             }
         }
 
@@ -236,13 +236,13 @@ namespace DISM_Tool
         {
             get
             {
-                return ff;
+                return _GroupBox6;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                ff = value;
+                _GroupBox6 = value;
             }
         }
 
@@ -269,13 +269,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fg;
+                return _Label30;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fg = value;
+                _Label30 = value;
             }
         }
 
@@ -283,13 +283,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fh;
+                return _TabPage_Debug;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fh = value;
+                _TabPage_Debug = value;
             }
         }
 
@@ -297,13 +297,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fi;
+                return _Label31;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fi = value;
+                _Label31 = value;
             }
         }
 
@@ -311,13 +311,13 @@ namespace DISM_Tool
         {
             get
             {
-                return fj;
+                return _tbDebug;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                fj = value;
+                _tbDebug = value;
             }
         }
 
