@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DISM_Tool.Tests
+{
+    // One UI thread for every test, the stand-ins on PATH, and a watcher that answers modal dialogs.
+    internal static class Ui
+    {
+        private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+        private static readonly HashSet<Form> Answered = new HashSet<Form>();
+        internal static readonly string Root = FindRoot();
+        // What file, folder and input dialogs get: a path or text, or an Action<Form>; none cancels.
+        internal static readonly ConcurrentQueue<object> Answers = new ConcurrentQueue<object>();
+        // What message boxes get; OK when empty.
+        internal static readonly ConcurrentQueue<DialogResult> Choices = new ConcurrentQueue<DialogResult>();
+        internal static readonly List<string> Messages = new List<string>();
+
+        static Ui()
+        {
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath().TrimEnd('/'));
+            var ui = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (var action in Work.GetConsumingEnumerable()) action();
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            new Thread(Watch) { IsBackground = true }.Start();
+        }
+
+        private static string FindRoot()
+        {
+            var dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "stubs", "SystemDrive"))) dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+
+        internal static void Run(Action body)
+        {
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Work.Add(() =>
+                {
+                    try { body(); } catch (Exception ex) { error = ex; } finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            while (Answers.TryDequeue(out _)) { }
+            while (Choices.TryDequeue(out _)) { }
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        // Pumps the UI thread's messages until the condition holds.
+        internal static void Until(Func<bool> condition, int seconds = 60)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end) throw new TimeoutException("Condition not met in " + seconds + " s");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        internal static void Pump(int milliseconds)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            Until(() => DateTime.Now > end);
+        }
+
+        internal static string LastMessage()
+        {
+            lock (Messages) return Messages.LastOrDefault() ?? "";
+        }
+
+        internal static string NewFolder()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "dismtool-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        private static void Watch()
+        {
+            while (true)
+            {
+                Thread.Sleep(25);
+                Form[] forms;
+                try { forms = Application.OpenForms.Cast<Form>().ToArray(); }
+                catch (InvalidOperationException) { continue; }
+                foreach (var form in forms)
+                    if (!(form is Form1) && form.Visible && form.IsHandleCreated && Answered.Add(form))
+                        form.BeginInvoke((MethodInvoker)(() => Answer(form)));
+            }
+        }
+
+        private static object Field(object target, string name) =>
+            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(target);
+
+        private static void Answer(Form form)
+        {
+            object owner = Field(form, "owner");
+            if (Field(form, "msgbox_text") is string text)
+            {
+                lock (Messages) Messages.Add(text);
+                form.DialogResult = Choices.TryDequeue(out var choice) ? choice : DialogResult.OK;
+                return;
+            }
+            if (!Answers.TryDequeue(out var answer) || answer == null)
+            {
+                form.DialogResult = DialogResult.Cancel;
+                return;
+            }
+            if (owner is FileDialog)
+            {
+                ((ComboBox)Field(owner, "fileNameComboBox")).Text = (string)answer;
+                ((Button)Field(owner, "openSaveButton")).PerformClick();
+            }
+            else if (owner is FolderBrowserDialog folder)
+            {
+                folder.SelectedPath = (string)answer;
+                form.DialogResult = DialogResult.OK;
+            }
+            else
+            {
+                if (answer is Action<Form> act) act(form);
+                else form.Controls.OfType<TextBox>().First().Text = (string)answer;
+                ((Button)form.AcceptButton).PerformClick();
+            }
+        }
+    }
+
+    // DISM Tool started in a folder of its own, as Program starts it.
+    internal sealed class Tool : IDisposable
+    {
+        internal readonly string Folder;
+        internal Form1 Form;
+
+        internal Tool(string folder = null)
+        {
+            Folder = folder ?? Ui.NewFolder();
+            Directory.SetCurrentDirectory(Folder);
+            Start();
+        }
+
+        internal void Start()
+        {
+            Form = new Form1();
+            Form.Show();
+            Ui.Pump(50);
+        }
+
+        internal void Restart()
+        {
+            Form.Close();
+            Start();
+        }
+
+        internal T Get<T>(string field) => (T)typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+
+        internal void Set(string field, object value) => typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, value);
+
+        internal object Call(string method, params object[] args) => typeof(Form1).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(Form, args);
+
+        // Clicks a button and pumps until the handler has finished (the button is enabled again)
+        internal void Click(Button button, Func<bool> done = null, int seconds = 60)
+        {
+            button.PerformClick();
+            Ui.Until(done ?? (() => button.Enabled), seconds);
+        }
+
+        public void Dispose()
+        {
+            Form.Close();
+            Form.Dispose();
+        }
+    }
+}
