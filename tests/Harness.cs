@@ -102,12 +102,19 @@ namespace DISM_Tool.Tests
                 catch (InvalidOperationException) { continue; }
                 foreach (var form in forms)
                     if (!(form is Form1) && form.Visible && form.IsHandleCreated && Answered.Add(form))
-                        form.BeginInvoke((MethodInvoker)(() => Answer(form)));
+                        form.BeginInvoke((MethodInvoker)(() =>
+                        {
+                            try { Answer(form); } catch (Exception) { form.DialogResult = DialogResult.Cancel; }
+                        }));
             }
         }
 
-        private static object Field(object target, string name) =>
-            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(target);
+        private static object Field(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+                if (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo field) return field.GetValue(target);
+            return null;
+        }
 
         private static void Answer(Form form)
         {
@@ -174,10 +181,18 @@ namespace DISM_Tool.Tests
 
         internal object Call(string method, params object[] args) => typeof(Form1).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(Form, args);
 
+        // Clicks a button on its tab, as a user does
+        internal void Press(Button button)
+        {
+            for (Control parent = button.Parent; parent != null; parent = parent.Parent)
+                if (parent is TabPage page) Form.TabControl1.SelectedTab = page;
+            button.PerformClick();
+        }
+
         // Clicks a button and pumps until the handler has finished (the button is enabled again)
         internal void Click(Button button, Func<bool> done = null, int seconds = 60)
         {
-            button.PerformClick();
+            Press(button);
             Ui.Until(done ?? (() => button.Enabled), seconds);
         }
 

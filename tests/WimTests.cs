@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DISM_Tool.Tests
+{
+    public class WimTests
+    {
+        internal static string Wimlib(params string[] args)
+        {
+            var info = new ProcessStartInfo("wimlib-imagex", string.Join(" ", args.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var process = Process.Start(info))
+                return process.StandardOutput.ReadToEnd();
+        }
+
+        internal static string Tree(string folder, params string[] files)
+        {
+            foreach (var file in files)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
+                File.WriteAllText(Path.Combine(folder, file), file);
+            }
+            return folder;
+        }
+
+        // Captures a folder through the Capture tab, as the user fills it in
+        internal static void Capture(Tool tool, string source, string wim, string name, bool append = false)
+        {
+            var form = tool.Form;
+            form.tbCreateSource.Text = source;
+            form.tbCreateDestination.Text = wim;
+            form.tbImageName.Text = name;
+            form.tbImageDescription.Text = name + " description";
+            form.chkboxAppendExistingImage.Checked = append;
+            tool.Click(form.btnCaptureImage);
+            Assert.True(form.tbCapture.Text.Contains("Completed"), form.tbCapture.Text + Ui.LastMessage());
+        }
+
+        [Fact]
+        public void CaptureExcludesWhatTheEditedExclusionListNames() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var source = Tree(Path.Combine(tool.Folder, "source"), "a.txt", "sub/b.txt", "sub/secret.txt");
+                Ui.Answers.Enqueue((Action<Form>)(dialog => ((ExclusionListDialog)dialog).tbExclusions.Text = "\\sub\\secret.txt"));
+                tool.Press(tool.Form.btnEditExclusionList);
+                Assert.Equal("\\sub\\secret.txt", File.ReadAllText("File_Exclusions.ini"));
+
+                Capture(tool, source, Path.Combine(tool.Folder, "image.wim"), "First");
+
+                var files = Wimlib("dir", "image.wim", "1");
+                Assert.Contains("/sub/b.txt", files);
+                Assert.DoesNotContain("secret.txt", files);
+                var info = Wimlib("info", "image.wim", "1");
+                Assert.Contains("First description", info);
+                Assert.Contains("Product Name:", info);
+            }
+        });
+
+        [Fact]
+        public void CaptureWithAppendAddsASecondImage() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var source = Tree(Path.Combine(tool.Folder, "source"), "a.txt");
+                Capture(tool, source, "image.wim", "First");
+                Capture(tool, source, "image.wim", "Second", append: true);
+                Assert.Contains("Image Count:    2", Wimlib("info", "image.wim"));
+            }
+        });
+
+        [Fact]
+        public void GetInfoAndApplySelectionShowTheCapturedImage() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var wim = Path.Combine(tool.Folder, "image.wim");
+                tool.Form.cbCompressionType.SelectedItem = "Max";
+                Capture(tool, Tree(Path.Combine(tool.Folder, "source"), "a.txt", "b.txt"), wim, "First");
+                var osName = tool.Get<string>("OSName");
+
+                Ui.Answers.Enqueue(wim);
+                tool.Press(tool.Form.btnGetInfo);
+                var misc = tool.Form.tbMisc.Text;
+                Assert.Contains("(Max)", misc);
+                Assert.Contains("Image Name: First", misc);
+                Assert.Contains("Files: 2", misc);
+                Assert.Contains("Product Name: " + osName, misc);
+
+                Ui.Answers.Enqueue(wim);
+                tool.Press(tool.Form.btnSelectImage_Apply);
+                Assert.Contains("Image Description: First description", tool.Form.tbApplySourceInformation.Text);
+                Assert.Equal(1, tool.Form.cbImageIndexApply.SelectedItem);
+            }
+        });
+
+        [Fact]
+        public void ApplyWritesTheImageIntoAnEmptyFolder() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                Capture(tool, Tree(Path.Combine(tool.Folder, "source"), "a.txt", "sub/b.txt"), "image.wim", "First");
+                var target = Directory.CreateDirectory(Path.Combine(tool.Folder, "target")).FullName;
+                tool.Form.tbApplySource.Text = Path.Combine(tool.Folder, "image.wim");
+                tool.Form.tbApplyDestination.Text = target;
+                tool.Form.cbImageIndexApply.Items.Add(1);
+                tool.Form.cbImageIndexApply.SelectedIndex = 0;
+                tool.Click(tool.Form.btnApply);
+                Assert.Equal("sub/b.txt", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));
+            }
+        });
+
+        [Fact]
+        public void ApplyVerifiesByItsOwnIntegrityBoxNotCaptures() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                Capture(tool, Tree(Path.Combine(tool.Folder, "source"), "a.txt"), "image.wim", "First");
+                var form = tool.Form;
+                form.tbApplySource.Text = Path.Combine(tool.Folder, "image.wim");
+                form.tbApplyDestination.Text = Directory.CreateDirectory(Path.Combine(tool.Folder, "target")).FullName;
+                form.cbImageIndexApply.Items.Add(1);
+                form.cbImageIndexApply.SelectedIndex = 0;
+                form.chkboxCheckIntegrity_Capture.Checked = true;
+                tool.Click(form.btnApply);
+                Assert.Equal(Microsoft.Wim.WimCreateFileOptions.None, tool.Get<Microsoft.Wim.WimCreateFileOptions>("ApplyFileOptions"));
+
+                form.chkboxCheckIntegrity_Capture.Checked = false;
+                form.chkboxCheckIntegrity_Apply.Checked = true;
+                tool.Click(form.btnApply);
+                Assert.Equal(Microsoft.Wim.WimCreateFileOptions.Verify, tool.Get<Microsoft.Wim.WimCreateFileOptions>("ApplyFileOptions"));
+            }
+        });
+
+        [Fact]
+        public void ExportWritesTheIndexIntoANewWimWithItsCompression() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var source = Tree(Path.Combine(tool.Folder, "source"), "a.txt");
+                tool.Form.cbCompressionType.SelectedItem = "None";
+                Capture(tool, source, "image.wim", "First");
+                Capture(tool, source, "image.wim", "Second", append: true);
+
+                Ui.Answers.Enqueue(Path.Combine(tool.Folder, "image.wim"));
+                tool.Press(tool.Form.btnSelectSourceWIM_Export);
+                Assert.Equal("None", tool.Form.cbCompressionType_Export.SelectedItem);
+                tool.Form.tbExportDestination.Text = Path.Combine(tool.Folder, "export.wim");
+                tool.Form.NumericUpDown_ImageIndex_Export.Value = 2;
+                tool.Click(tool.Form.btnExportImage);
+
+                var info = Wimlib("info", "export.wim");
+                Assert.Contains("Image Count:    1", info);
+                Assert.Contains("Compression:    None", info);
+                Assert.Contains("Second description", info);
+            }
+        });
+
+        [Fact]
+        public void SetInfoRenamesTheImage() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                Capture(tool, Tree(Path.Combine(tool.Folder, "source"), "a.txt"), "image.wim", "First");
+                Ui.Answers.Enqueue(Path.Combine(tool.Folder, "image.wim"));
+                Ui.Answers.Enqueue("Renamed");
+                Ui.Answers.Enqueue("Renamed description");
+                tool.Press(tool.Form.btnSetInfo);
+                var info = Wimlib("info", "image.wim", "1");
+                Assert.Contains("Name:                   Renamed", info);
+                Assert.Contains("Description:            Renamed description", info);
+            }
+        });
+
+        [Fact]
+        public void SplitMakesPartsOfTheComputedSize() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var source = Directory.CreateDirectory(Path.Combine(tool.Folder, "source")).FullName;
+                var random = new Random(1);
+                for (int i = 0; i < 6; i++)
+                {
+                    var data = new byte[100000];
+                    random.NextBytes(data);
+                    File.WriteAllBytes(Path.Combine(source, i + ".bin"), data);
+                }
+                tool.Form.cbCompressionType.SelectedItem = "None";
+                Capture(tool, source, Path.Combine(tool.Folder, "image.wim"), "Big");
+
+                Ui.Answers.Enqueue(Path.Combine(tool.Folder, "image.wim"));
+                tool.Press(tool.Form.btnSplitWIM_SelectFile);
+                tool.Form.NumericUpDown_SplitWIM.Value = 3;
+                long partSize = tool.Get<long>("FileSplitSize");
+                Assert.Equal((long)Math.Round(new FileInfo("image.wim").Length / 3.0), partSize);
+                tool.Press(tool.Form.btnSplitWIM);
+
+                var parts = Directory.GetFiles(Path.Combine(tool.Folder, "image-split"));
+                Assert.True(parts.Length >= 2, string.Join(", ", parts));
+                Assert.All(parts, part => Assert.True(new FileInfo(part).Length <= partSize * 1.05));
+            }
+        });
+
+        [Fact]
+        public void CancelStopsACaptureAndShowsThePathBeingProcessed() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var longName = new string('x', 120) + ".txt";
+                var source = Tree(Path.Combine(tool.Folder, "source"), longName);
+                var shown = new List<string>();
+                tool.Form.lblProcessing.TextChanged += (s, e) => shown.Add(tool.Form.lblProcessing.Text);
+                tool.Form.tbCreateSource.Text = source;
+                tool.Form.tbCreateDestination.Text = Path.Combine(tool.Folder, "image.wim");
+                tool.Press(tool.Form.btnCaptureImage);
+                tool.Press(tool.Form.btnCancelCapture);
+                Ui.Until(() => tool.Form.btnCaptureImage.Enabled);
+
+                Assert.Contains("Operation cancelled", tool.Form.tbCapture.Text);
+                Assert.DoesNotContain("Completed", tool.Form.tbCapture.Text);
+                var path = shown.First(t => t.Contains(" ... "));
+                var full = Path.Combine(source, longName).Replace('/', '\\');
+                Assert.StartsWith(full.Substring(0, 40), path);
+                Assert.EndsWith("xxx.txt", path);
+                Assert.True(path.Length < full.Length);
+            }
+        });
+    }
+}
