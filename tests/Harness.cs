@@ -49,6 +49,7 @@ namespace DISM_Tool.Tests
         internal static void Run(Action body)
         {
             Exception error = null;
+            lock (Messages) Messages.Clear();
             using (var done = new ManualResetEventSlim())
             {
                 Work.Add(() =>
