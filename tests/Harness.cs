@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -27,8 +28,8 @@ namespace DISM_Tool.Tests
 
         static Ui()
         {
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath().TrimEnd('/'));
+            SetVariable("PATH", Path.Combine(Root, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            SetVariable("TEMP", Path.GetTempPath().TrimEnd('/'));
             var ui = new Thread(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -37,6 +38,16 @@ namespace DISM_Tool.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             new Thread(Watch) { IsBackground = true }.Start();
+        }
+
+        [DllImport("libc")]
+        private static extern int setenv(string name, string value, int overwrite);
+
+        // Mono starts programs with the native environment: set both
+        internal static void SetVariable(string name, string value)
+        {
+            Environment.SetEnvironmentVariable(name, value);
+            setenv(name, value, 1);
         }
 
         private static string FindRoot()

@@ -119,7 +119,7 @@ namespace DISM_Tool.Tests
         public ImageContentTests()
         {
             online = ServicingTests.Image(Path.Combine(Ui.NewFolder(), "online"));
-            Environment.SetEnvironmentVariable("SystemDrive", online);
+            Ui.SetVariable("SystemDrive", online);
         }
 
         private static string[] Column(ListView list, int column = 0) => list.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();
