@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Dism;
 
@@ -64,9 +66,11 @@ namespace DISM_Tool
             return new DriveInfo(Path.GetPathRoot(Path.GetFullPath(path))).DriveType;
         }
 
+        // Under Mono a managed program's process bears Mono's name: its command line names the program
         private bool CheckIfRunning(string name)
         {
-            return System.Diagnostics.Process.GetProcessesByName(name).Length > 0;
+            return Process.GetProcessesByName(name).Length > 0 || Process.GetProcesses().Any(p =>
+                File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Any(arg => Path.GetFileName(arg).Equals(name + ".exe", StringComparison.OrdinalIgnoreCase)));
         }
     }
 }

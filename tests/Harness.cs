@@ -92,6 +92,18 @@ namespace DISM_Tool.Tests
             Until(() => DateTime.Now > end);
         }
 
+        // Mono's registry keeps the keys a process has opened: forget the hives' temporary keys, which
+        // cmd.exe's reg load and unload change from another process
+        internal static void ForgetTempKeys()
+        {
+            var handler = typeof(Microsoft.Win32.Registry).Assembly.GetType("Microsoft.Win32.KeyHandler");
+            if (handler == null) return;
+            lock (handler)
+                foreach (var table in new[] { "key_to_handler", "dir_to_handler" }.Select(name => (System.Collections.Hashtable)handler.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)))
+                    foreach (System.Collections.DictionaryEntry entry in table.Cast<System.Collections.DictionaryEntry>().ToList())
+                        if (((string)handler.GetField("Dir").GetValue(entry.Value)).ToLowerInvariant().Contains("/temp_")) table.Remove(entry.Key);
+        }
+
         internal static string LastMessage()
         {
             lock (Messages) return Messages.LastOrDefault() ?? "";
@@ -176,6 +188,7 @@ namespace DISM_Tool.Tests
 
         internal void Start()
         {
+            Ui.ForgetTempKeys();
             Form = new Form1();
             Form.Show();
             Ui.Pump(50);

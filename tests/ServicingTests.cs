@@ -32,7 +32,7 @@ namespace DISM_Tool.Tests
         }
 
         // A WIM of the sample image, mounted in an empty folder through the Mount tab
-        private static string Mount(Tool tool, string wim)
+        internal static string Mount(Tool tool, string wim)
         {
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\WIMMount", false);
             WimTests.Wimlib("capture", Image(Path.Combine(tool.Folder, "image")), wim, "Sample", "--compress=none");
