@@ -23,14 +23,6 @@ namespace DISM_Tool.Tests
             foreach (var dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
-        private static string[] Column(ListView list, int column = 0) => list.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();
-
-        private static void Select(ListView list, string text)
-        {
-            list.SelectedItems.Clear();
-            list.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true;
-        }
-
         // A WIM of the sample image, mounted in an empty folder through the Mount tab
         internal static string Mount(Tool tool, string wim)
         {
@@ -58,7 +50,9 @@ namespace DISM_Tool.Tests
                 Assert.Contains("Image Name: Two", tool.Form.tbMount.Text);
                 Assert.Equal(2, tool.Form.NumericUpDown_ImageIndex.Maximum);
                 Assert.True(tool.Form.btnMountImage.Enabled);
-                Assert.Equal(tool.Folder, new IniFile().Also(i => i.Load("DISM_Tool.ini", false)).GetKeyValue("MOUNT", "LastImageMountedPath"));
+                var ini = new IniFile();
+                ini.Load("DISM_Tool.ini", false);
+                Assert.Equal(tool.Folder, ini.GetKeyValue("MOUNT", "LastImageMountedPath"));
             }
         });
 
@@ -320,14 +314,5 @@ namespace DISM_Tool.Tests
                 Assert.Contains(tool.Folder, tool.Form.tbMisc.Text);
             }
         });
-    }
-
-    internal static class Extensions
-    {
-        internal static T Also<T>(this T value, Action<T> action)
-        {
-            action(value);
-            return value;
-        }
     }
 }

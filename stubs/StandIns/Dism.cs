@@ -280,6 +280,7 @@ namespace Microsoft.Dism
 
         public static DismPackageInfo GetPackageInfoByName(DismSession session, string packageName)
         {
+            Log("GetPackageInfoByName " + packageName);
             var file = Existing(session.Windows("servicing", "Packages", packageName + ".mum"), "package");
             var info = new DismPackageInfo { Applicable = true, InstallTime = File.GetLastWriteTime(file), InstallPackageName = file, ProductName = packageName, ReleaseType = DismReleaseType.Other };
             try
@@ -363,8 +364,11 @@ namespace Microsoft.Dism
             }).ToList());
         }
 
-        public static DismFeatureInfo GetFeatureInfo(DismSession session, string featureName) =>
-            new DismFeatureInfo { Description = Get(Properties(Existing(session.Windows("servicing", "Features", featureName), "feature")), "Description") };
+        public static DismFeatureInfo GetFeatureInfo(DismSession session, string featureName)
+        {
+            Log("GetFeatureInfo " + featureName);
+            return new DismFeatureInfo { Description = Get(Properties(Existing(session.Windows("servicing", "Features", featureName), "feature")), "Description") };
+        }
 
         public static void EnableFeatureByPackagePath(DismSession session, string featureName, string packagePath, bool limitAccess, bool enableAll, List<string> sourcePaths, DismProgressCallback progressCallback)
         {
@@ -393,6 +397,7 @@ namespace Microsoft.Dism
 
         public static DismCapabilityInfo GetCapabilityInfo(DismSession session, string capabilityName)
         {
+            Log("GetCapabilityInfo " + capabilityName);
             var properties = Properties(Existing(session.Windows("servicing", "Capabilities", capabilityName), "capability"));
             long.TryParse(Get(properties, "DownloadSize"), out var downloadSize);
             long.TryParse(Get(properties, "InstallSize"), out var installSize);
@@ -444,6 +449,7 @@ namespace Microsoft.Dism
 
         public static DismDriverCollection GetDriverInfo(DismSession session, string driverPath)
         {
+            Log("GetDriverInfo " + driverPath);
             string path = WimTools.LocalPath(driverPath);
             if (!File.Exists(path))
                 path = Directory.GetFiles(session.Windows("INF"), "*.inf").FirstOrDefault(f => Path.GetFileName(f) == driverPath || Inf(f).OriginalFileName == driverPath)
@@ -478,6 +484,7 @@ namespace Microsoft.Dism
 
         public static void AddDriversEx(DismSession session, string driverDirectory, bool forceUnsigned, bool recursive)
         {
+            Log("AddDriversEx " + driverDirectory);
             string folder = WimTools.LocalPath(driverDirectory);
             var infs = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.inf", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly) : new string[0];
             if (infs.Length == 0) throw Fail("No driver packages were found in " + driverDirectory);
@@ -617,13 +624,16 @@ namespace Microsoft.Dism
             progressCallback?.Invoke(new DismProgress(100, 100));
         }
 
-        public static DismMountedImageInfoCollection GetMountedImages() =>
-            new DismMountedImageInfoCollection(Mounts().Select(m => new DismMountedImageInfo
+        public static DismMountedImageInfoCollection GetMountedImages()
+        {
+            Log("GetMountedImages");
+            return new DismMountedImageInfoCollection(Mounts().Select(m => new DismMountedImageInfo
             {
                 ImageFilePath = m.ImagePath, ImageIndex = m.ImageIndex, MountPath = m.MountPath,
                 MountMode = m.ReadOnly ? DismMountMode.ReadOnly : DismMountMode.ReadWrite,
                 MountStatus = Directory.Exists(m.MountPath) && Directory.EnumerateFileSystemEntries(m.MountPath).Any() ? DismMountStatus.Ok : DismMountStatus.Invalid
             }).ToList());
+        }
 
         public static void CleanupMountpoints()
         {
