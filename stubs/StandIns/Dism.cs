@@ -430,16 +430,17 @@ namespace Microsoft.Dism
             return new DismDriverPackageCollection(files.Where(f => allDrivers || IsOem(f)).Select(f =>
             {
                 var inf = Inf(f);
-                var className = Get(inf.Section("Version"), "Class");
-                var driverVer = Get(inf.Section("Version"), "DriverVer").Split(',');
+                var version = inf.Section("Version");
+                var className = Get(version, "Class");
+                var driverVer = Get(version, "DriverVer").Split(',');
                 DateTime.TryParse(driverVer[0], CultureInfo.InvariantCulture, DateTimeStyles.None, out var date);
                 Version.TryParse(driverVer.Length > 1 ? driverVer[1].Trim() : "", out var driverVersion);
-                var catalog = Get(inf.Section("Version"), "CatalogFile");
+                var catalog = Get(version, "CatalogFile");
                 return new DismDriverPackage
                 {
                     PublishedName = Path.GetFileName(f), OriginalFileName = inf.OriginalFileName ?? Path.GetFileName(f),
-                    ClassName = className, ClassDescription = className, ClassGuid = Get(inf.Section("Version"), "ClassGuid"),
-                    ProviderName = Get(inf.Section("Version"), "Provider"), CatalogFile = catalog, Date = date,
+                    ClassName = className, ClassDescription = className, ClassGuid = Get(version, "ClassGuid"),
+                    ProviderName = Get(version, "Provider"), CatalogFile = catalog, Date = date,
                     Version = driverVersion ?? new Version(0, 0), DriverSignature = catalog.Length > 0 ? DismDriverSignature.Signed : DismDriverSignature.Unsigned
                 };
             }).ToList());
@@ -595,7 +596,7 @@ namespace Microsoft.Dism
         {
             Log("MountImage " + imageFilePath + " index " + imageIndex + " to " + mountPath);
             string image = Path.GetFullPath(WimTools.LocalPath(imageFilePath)), folder = WimTools.LocalPath(mountPath);
-            if (Directory.Exists(folder) && Directory.EnumerateFileSystemEntries(folder).Any())
+            if (HoldsFiles(folder))
                 throw Fail("The directory is not empty: " + mountPath);
             WimWork(new[] { "apply", image, imageIndex.ToString(CultureInfo.InvariantCulture), folder }, progressCallback);
             using (var key = Registry.LocalMachine.CreateSubKey(MountsKey + @"\" + Guid.NewGuid().ToString("N")))
@@ -606,6 +607,8 @@ namespace Microsoft.Dism
                 key.SetValue("ReadOnly", readOnly ? 1 : 0);
             }
         }
+
+        private static bool HoldsFiles(string folder) => Directory.Exists(folder) && Directory.EnumerateFileSystemEntries(folder).Any();
 
         public static void CommitImage(DismSession session, bool discardChanges, DismProgressCallback progressCallback)
         {
@@ -631,7 +634,7 @@ namespace Microsoft.Dism
             {
                 ImageFilePath = m.ImagePath, ImageIndex = m.ImageIndex, MountPath = m.MountPath,
                 MountMode = m.ReadOnly ? DismMountMode.ReadOnly : DismMountMode.ReadWrite,
-                MountStatus = Directory.Exists(m.MountPath) && Directory.EnumerateFileSystemEntries(m.MountPath).Any() ? DismMountStatus.Ok : DismMountStatus.Invalid
+                MountStatus = HoldsFiles(m.MountPath) ? DismMountStatus.Ok : DismMountStatus.Invalid
             }).ToList());
         }
 

@@ -113,7 +113,7 @@ namespace Microsoft.Wim
 
         public static WimHandle LoadImage(WimHandle wimHandle, int index)
         {
-            int count = int.Parse(WimTools.Info(wimHandle.Path)[0]["Image Count"]);
+            int count = ImageCount(wimHandle.Path);
             if (index < 1 || index > count)
                 throw new Win32Exception(87, "The parameter is incorrect.");
             return new WimHandle { Path = wimHandle.Path, Index = index, File = wimHandle };
@@ -129,7 +129,7 @@ namespace Microsoft.Wim
             System.IO.File.WriteAllLines(config, new[] { "[ExclusionList]" }.Concat(excluded));
             bool append = System.IO.File.Exists(wimHandle.Path);
             var args = new List<string> { append ? "append" : "capture", source, wimHandle.Path, "Image " + DateTime.Now.Ticks, "--config=" + config };
-            if (!append) args.Add("--compress=" + new[] { "none", "XPRESS", "LZX" }[(int)wimHandle.Compression]);
+            if (!append) args.Add(CompressOption(wimHandle));
             if (wimHandle.Check) args.Add("--check");
             try
             {
@@ -144,7 +144,7 @@ namespace Microsoft.Wim
             {
                 System.IO.File.Delete(config);
             }
-            return new WimHandle { Path = wimHandle.Path, Index = int.Parse(WimTools.Info(wimHandle.Path)[0]["Image Count"]), File = wimHandle };
+            return new WimHandle { Path = wimHandle.Path, Index = ImageCount(wimHandle.Path), File = wimHandle };
         }
 
         // Sends a Process message for each file and folder; those answered Process = false are excluded.
@@ -189,7 +189,7 @@ namespace Microsoft.Wim
         public static void ExportImage(WimHandle imageHandle, WimHandle wimHandle, WimExportImageOptions options)
         {
             var args = new List<string> { "export", imageHandle.Path, imageHandle.Index.ToString(CultureInfo.InvariantCulture), wimHandle.Path };
-            if (!System.IO.File.Exists(wimHandle.Path)) args.Add("--compress=" + new[] { "none", "XPRESS", "LZX" }[(int)wimHandle.Compression]);
+            if (!System.IO.File.Exists(wimHandle.Path)) args.Add(CompressOption(wimHandle));
             if (wimHandle.Check) args.Add("--check");
             Log("Export image " + imageHandle.Index + " of " + imageHandle.Path + " to " + wimHandle.Path);
             Run(wimHandle, args);
@@ -200,6 +200,11 @@ namespace Microsoft.Wim
             Log("Split " + wimHandle.Path);
             WimTools.Run(new[] { "split", wimHandle.Path, WimTools.LocalPath(partPath), (partSize / 1048576.0).ToString("0.######", CultureInfo.InvariantCulture) });
         }
+
+        private static int ImageCount(string wim) => int.Parse(WimTools.Info(wim)[0]["Image Count"]);
+
+        // A new WIM's compression, from CreateFile
+        private static string CompressOption(WimHandle wimHandle) => "--compress=" + new[] { "none", "XPRESS", "LZX" }[(int)wimHandle.Compression];
 
         private static void Run(WimHandle wimHandle, List<string> args) =>
             WimTools.Run(args, percent => Send(wimHandle, WimMessageType.Progress, new WimMessageProgress(percent)) != WimMessageResult.Abort);

@@ -191,8 +191,7 @@ internal class DiskPart
         switch (verb)
         {
             case "LIST DISK":
-                Table(new[] { "Disk ###", "Status", "Size", "Free", "Dyn", "Gpt" }, new[] { 8, 13, 7, 7, 3, 3 },
-                    disks.Select(d => (d == disk ? "* " : "  ") + Row(new[] { "Disk " + d.Number, d.Status, Size(d.Size), Size(d.Free), d.Dynamic, d.Gpt }, new[] { 8, 13, -7, -7, 3, 3 })));
+                DiskTable(disks, d => d == disk);
                 return true;
             case "LIST VOLUME":
                 Table(new[] { "Volume ###", "Ltr", "Label", "Fs", "Type", "Size", "Status", "Info" }, new[] { 10, 3, 11, 5, 10, 7, 9, 8 },
@@ -210,8 +209,7 @@ internal class DiskPart
                 Console.WriteLine("Volume " + volume.Number + " is the selected volume.");
                 return true;
             case "DETAIL VOLUME":
-                Table(new[] { "Disk ###", "Status", "Size", "Free", "Dyn", "Gpt" }, new[] { 8, 13, 7, 7, 3, 3 },
-                    disks.Where(d => d.Number == volume.Disk).Select(d => "* " + Row(new[] { "Disk " + d.Number, d.Status, Size(d.Size), Size(d.Free), d.Dynamic, d.Gpt }, new[] { 8, 13, -7, -7, 3, 3 })));
+                DiskTable(disks.Where(d => d.Number == volume.Disk), d => true);
                 VolumeAttributes();
                 Console.WriteLine("Offline                : " + (volume.Offline ? "Yes" : "No"));
                 Console.WriteLine();
@@ -314,6 +312,11 @@ internal class DiskPart
         }
         return Fail("The arguments specified for this command are not valid.\r\nFor more information on the command type: HELP " + w[0]);
     }
+
+    // LIST DISK's table; marked disks get a *
+    private static void DiskTable(IEnumerable<Disk> rows, Func<Disk, bool> marked) =>
+        Table(new[] { "Disk ###", "Status", "Size", "Free", "Dyn", "Gpt" }, new[] { 8, 13, 7, 7, 3, 3 },
+            rows.Select(d => (marked(d) ? "* " : "  ") + Row(new[] { "Disk " + d.Number, d.Status, Size(d.Size), Size(d.Free), d.Dynamic, d.Gpt }, new[] { 8, 13, -7, -7, 3, 3 })));
 
     private void VolumeAttributes()
     {
