@@ -157,6 +157,16 @@ namespace DISM_Tool.Tests
                 tool.Click(form.btnRemovePackage);
                 Assert.DoesNotContain(KB, Column(form.lvwPackages));
                 Assert.Equal(2, form.lvwPackages.Items.Count);
+
+                // Online, the refresh lists the online image again
+                tool.Click(form.btnGetPackagesOnline);
+                Ui.Answers.Enqueue(cab);
+                tool.Click(form.btnAddPackage);
+                Assert.Contains("Package_for_KB9999999", Column(form.lvwPackages));
+                Select(form.lvwPackages, KB);
+                tool.Click(form.btnRemovePackage);
+                Assert.Equal(new[] { "Microsoft-Windows-Client-LanguagePack-Package~31bf3856ad364e35~amd64~en-US~10.0.19041.1", "Package_for_KB9999999" }, Column(form.lvwPackages).OrderBy(n => n));
+                lock (Ui.Messages) Assert.DoesNotContain(Ui.Messages, m => m.Contains("ONLINE"));
             }
         });
 
@@ -242,7 +252,8 @@ namespace DISM_Tool.Tests
                 tool.Click(form.btnGetDriversOffline);
                 Ui.Answers.Enqueue(Path.Combine(drivers, "top.inf"));
                 tool.Click(form.btnAddDriver);
-                lock (Ui.Messages) Assert.Contains("Drivers cannot be added to online image", Ui.Messages);
+                lock (Ui.Messages) Assert.Equal("Drivers cannot be added to online image", Ui.Messages.Last());
+                Assert.Contains("oem0.inf", Column(form.lvwDrivers, 3));
             }
         });
 

@@ -104,7 +104,10 @@ namespace DISM_Tool
                 try
                 {
                     lvwCapabilities.Items.Clear();
-                    ListCapabilities(CapabilitiesCurrentlyShownPath);
+                    if (Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) == 0)
+                        ListCapabilitiesOnline();
+                    else
+                        ListCapabilities(CapabilitiesCurrentlyShownPath);
                 }
                 catch (Exception ex)
                 {

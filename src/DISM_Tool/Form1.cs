@@ -78,7 +78,10 @@ namespace DISM_Tool
                 try
                 {
                     lvwProvisionedPackages.Items.Clear();
-                    ListProvisionedPackages(ProvisionedPackagesCurrentlyShownPath);
+                    if (Operators.CompareString(ProvisionedPackagesCurrentlyShownPath, "ONLINE", false) == 0)
+                        ListProvisionedPackagesOnline();
+                    else
+                        ListProvisionedPackages(ProvisionedPackagesCurrentlyShownPath);
                 }
                 catch (Exception ex)
                 {

@@ -42,7 +42,10 @@ namespace DISM_Tool
                 try
                 {
                     lvwDrivers.Items.Clear();
-                    ListDrivers(DriversCurrentlyShownPath);
+                    if (Operators.CompareString(DriversCurrentlyShownPath, "ONLINE", false) == 0)
+                        ListDriversOnline();
+                    else
+                        ListDrivers(DriversCurrentlyShownPath);
                 }
                 catch (Exception ex)
                 {
@@ -121,7 +124,10 @@ namespace DISM_Tool
                 try
                 {
                     lvwDrivers.Items.Clear();
-                    ListDrivers(DriversCurrentlyShownPath);
+                    if (Operators.CompareString(DriversCurrentlyShownPath, "ONLINE", false) == 0)
+                        ListDriversOnline();
+                    else
+                        ListDrivers(DriversCurrentlyShownPath);
                 }
                 catch (Exception ex)
                 {
@@ -208,7 +214,10 @@ namespace DISM_Tool
             try
             {
                 lvwDrivers.Items.Clear();
-                ListDrivers(DriversCurrentlyShownPath);
+                if (Operators.CompareString(DriversCurrentlyShownPath, "ONLINE", false) == 0)
+                    ListDriversOnline();
+                else
+                    ListDrivers(DriversCurrentlyShownPath);
             }
             catch (Exception ex)
             {
@@ -294,7 +303,10 @@ namespace DISM_Tool
             try
             {
                 lvwDrivers.Items.Clear();
-                ListDrivers(DriversCurrentlyShownPath);
+                if (Operators.CompareString(DriversCurrentlyShownPath, "ONLINE", false) == 0)
+                    ListDriversOnline();
+                else
+                    ListDrivers(DriversCurrentlyShownPath);
             }
             catch (Exception ex)
             {

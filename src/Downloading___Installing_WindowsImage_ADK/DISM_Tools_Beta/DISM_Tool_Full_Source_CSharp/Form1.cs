@@ -381,7 +381,10 @@ namespace DISM_Tool
                 try
                 {
                     lvwPackages.Items.Clear();
-                    ListPackages(PackagesCurrentlyShownPath);
+                    if (Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) == 0)
+                        ListPackagesOnline();
+                    else
+                        ListPackages(PackagesCurrentlyShownPath);
                 }
 
                 catch (System.Exception ex)
@@ -464,7 +467,10 @@ namespace DISM_Tool
                 try
                 {
                     lvwPackages.Items.Clear();
-                    ListPackages(PackagesCurrentlyShownPath);
+                    if (Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) == 0)
+                        ListPackagesOnline();
+                    else
+                        ListPackages(PackagesCurrentlyShownPath);
                 }
 
                 catch (System.Exception ex)
