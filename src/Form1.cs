@@ -328,7 +328,11 @@ namespace DISM_Tool
                 MessageBox.Show("You need to close RegEdit before clicking Open RegEdit button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            Microsoft.Win32.Registry.SetValue("HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit", "LastKey", key);
+            using (var regedit = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit"))
+            {
+                regedit.SetValue("LastKey", key);
+                regedit.Flush();
+            }
             Process.Start(new ProcessStartInfo { FileName = "regedit.exe", UseShellExecute = false });
         }
 

@@ -99,20 +99,42 @@ namespace DISM_Tool.Tests
             }
         });
 
+        // The key that Registry Editor shows, and its first value: what another one started now prints
+        private static string[] Shown()
+        {
+            using (var regedit = Process.Start(new ProcessStartInfo { FileName = "regedit.exe", UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                var shown = new[] { regedit.StandardOutput.ReadLine(), regedit.StandardOutput.ReadLine() };
+                regedit.Kill();
+                return shown;
+            }
+        }
+
+        private static void CloseRegEdit()
+        {
+            foreach (var process in Process.GetProcesses().Where(p => File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("regedit.exe")))
+                process.Kill();
+        }
+
         [Fact]
-        public void OpenRegEditPointsItAtTheKeyAndUnloadWarnsWhileItRuns() => Ui.Run(() =>
+        public void OpenRegEditShowsTheKeyAskedForAndUnloadWarnsWhileItRuns() => Ui.Run(() =>
         {
             using (var tool = Mounted())
             {
-                tool.Press(tool.Form.btnRegLoadDefaultUser);
-                tool.Press(tool.Form.btnOpenRegEditDefaultUser);
-                Assert.Equal(@"Computer\HKEY_USERS\Temp_DefaultUser", Registry.GetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Applets\Regedit", "LastKey", null));
+                var f = tool.Form;
+                foreach (var (load, open, key, hive) in new[] { (f.btnRegLoadSoftware, f.btnOpenRegEditSoftware, @"HKEY_LOCAL_MACHINE\Temp_Software", "SOFTWARE"), (f.btnRegLoadSystem, f.btnOpenRegEditSystem, @"HKEY_LOCAL_MACHINE\Temp_System", "SYSTEM"), (f.btnRegLoadDefaultUser, f.btnOpenRegEditDefaultUser, @"HKEY_USERS\Temp_DefaultUser", "NTUSER.DAT") })
+                {
+                    CloseRegEdit();
+                    tool.Press(load);
+                    tool.Press(open);
+                    var shown = Shown();
+                    Assert.Equal(@"Computer\" + key, shown[0]);
+                    Assert.EndsWith("/" + hive, shown[1]);
+                }
                 Ui.Until(() => (bool)tool.Call("CheckIfRunning", "regedit"), 20);
-
-                tool.Press(tool.Form.btnRegUnloadDefaultUser);
+                tool.Press(f.btnRegUnloadDefaultUser);
                 Assert.Equal("You need to close RegEdit before clicking Reg Unload button", Ui.LastMessage());
-                foreach (var process in Process.GetProcesses().Where(p => File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("regedit.exe")))
-                    process.Kill();
+                CloseRegEdit();
             }
         });
     }
