@@ -25,9 +25,17 @@ namespace DISM_Tool.Tests
         // What message boxes get; OK when empty.
         internal static readonly ConcurrentQueue<DialogResult> Choices = new ConcurrentQueue<DialogResult>();
         internal static readonly List<string> Messages = new List<string>();
+        // The run's folders, and Mono's machine registry (mount records, loaded hives): removed at the end
+        private static readonly string RunFolder = Path.Combine(Path.GetTempPath(), "dismtool-test-" + Guid.NewGuid().ToString("N"));
+        // Mono's file dialogs open at the folder they showed last, and get stuck when it is gone: the user's comes back at the end
+        private static readonly Type DialogSettings = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+        private static readonly object LastFolder = DialogSettings.GetMethod("GetValue").Invoke(null, new object[] { "FileDialog", "LastFolder" });
 
         static Ui()
         {
+            SetVariable("MONO_REGISTRY_PATH", Path.Combine(RunFolder, "registry"));
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => RemoveRunFolder();
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => RemoveRunFolder();
             SetVariable("PATH", Path.Combine(Root, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             SetVariable("TEMP", Path.GetTempPath().TrimEnd('/'));
             var ui = new Thread(() =>
@@ -111,9 +119,19 @@ namespace DISM_Tool.Tests
 
         internal static string NewFolder()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "dismtool-test-" + Guid.NewGuid().ToString("N"));
+            var dir = Path.Combine(RunFolder, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        private static void RemoveRunFolder()
+        {
+            if (Directory.Exists(RunFolder)) Directory.Delete(RunFolder, true);
+            if (LastFolder == null)
+                DialogSettings.GetMethod("RemoveClassValue").Invoke(null, new object[] { "FileDialog", "LastFolder" });
+            else
+                DialogSettings.GetMethod("SetValue").Invoke(null, new[] { "FileDialog", "LastFolder", LastFolder });
+            DialogSettings.GetMethod("Flush").Invoke(null, null);
         }
 
         private static void Watch()

@@ -23,17 +23,19 @@ namespace DISM_Tool.Tests
             foreach (var dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
-        // A WIM of the sample image, mounted in an empty folder through the Mount tab
-        internal static string Mount(Tool tool, string wim)
+        // A WIM of the sample image, mounted in an empty folder (or the default mount folder) through the Mount tab
+        internal static string Mount(Tool tool, string wim, bool defaultFolder = false)
         {
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\WIMMount", false);
             WimTests.Wimlib("capture", Image(Path.Combine(tool.Folder, "image")), wim, "Sample", "--compress=none");
-            var mount = Directory.CreateDirectory(Path.Combine(tool.Folder, "mount")).FullName;
-            tool.Set("TempMountPath", mount);
+            if (defaultFolder)
+                tool.Press(tool.Form.btnRestoreDefaultMountFolder);
+            else
+                tool.Set("TempMountPath", Directory.CreateDirectory(Path.Combine(tool.Folder, "mount")).FullName);
             Ui.Answers.Enqueue(wim);
             tool.Press(tool.Form.btnSelectImageToMount);
             tool.Click(tool.Form.btnMountImage);
-            return mount;
+            return tool.Get<string>("TempMountPath");
         }
 
         [Fact]
@@ -85,6 +87,22 @@ namespace DISM_Tool.Tests
                 Assert.Contains("/committed.txt", WimTests.Wimlib("dir", wim, "1"));
                 tool.Click(tool.Form.btnListMounted);
                 Assert.Contains("No images mounted", tool.Form.tbMisc.Text);
+            }
+        });
+
+        [Fact]
+        public void TheDefaultMountFolderHoldsTheMountAndIsDeletedAfterTheUnmount() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                Mount(tool, Path.Combine(tool.Folder, "image.wim"), true);
+                var mount = Path.Combine(Path.GetTempPath(), "MountTemp");
+                Assert.True(Directory.Exists(Path.Combine(mount, "Windows", "servicing")));
+
+                tool.Form.chkDeleteMountFolderAfterUnmount.Checked = true;
+                Ui.Choices.Enqueue(DialogResult.No);
+                tool.Click(tool.Form.btnUnmountImage, () => tool.Form.tbMount.Text.Contains("deleted"));
+                Assert.False(Directory.Exists(mount));
             }
         });
 
