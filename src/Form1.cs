@@ -507,7 +507,7 @@ namespace DISM_Tool
                 // Add some text to the debug textbox for the elapsed time.
                 if ((AbortFlag == false) && (FailedFlag == false))
                 {
-                    Append_tb(tbCapture, "Completed: " + Conversions.ToString(stopwatch.Elapsed.Hours) + " hours " + Conversions.ToString(stopwatch.Elapsed.Minutes) + " minutes " + Conversions.ToString(stopwatch.Elapsed.Seconds) + " seconds ");
+                    Append_tb(tbExport, "Completed: " + Conversions.ToString(stopwatch.Elapsed.Hours) + " hours " + Conversions.ToString(stopwatch.Elapsed.Minutes) + " minutes " + Conversions.ToString(stopwatch.Elapsed.Seconds) + " seconds ");
                 }
                 
                 stopwatch.Reset();
@@ -544,6 +544,7 @@ namespace DISM_Tool
                         {
                             // Update label
                             Update_label(lblStatus, "Idle");
+                            Update_tb(tbExport, "Operation cancelled");
 
                             // If Drive is removable (USB) then add a notice and open the hotplug dialog
                             if ((Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(GetDrivetype(ApplyDestination), DriveType.Removable, false)))

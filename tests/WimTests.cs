@@ -27,6 +27,20 @@ namespace DISM_Tool.Tests
             return folder;
         }
 
+        // Files of random bytes, which no compression shrinks
+        internal static string Noise(string folder, int count, int size)
+        {
+            var random = new Random(1);
+            Directory.CreateDirectory(folder);
+            for (int i = 0; i < count; i++)
+            {
+                var data = new byte[size];
+                random.NextBytes(data);
+                File.WriteAllBytes(Path.Combine(folder, i + ".bin"), data);
+            }
+            return folder;
+        }
+
         // Captures a folder through the Capture tab, as the user fills it in
         internal static void Capture(Tool tool, string source, string wim, string name, bool append = false)
         {
@@ -181,14 +195,7 @@ namespace DISM_Tool.Tests
         {
             using (var tool = new Tool())
             {
-                var source = Directory.CreateDirectory(Path.Combine(tool.Folder, "source")).FullName;
-                var random = new Random(1);
-                for (int i = 0; i < 6; i++)
-                {
-                    var data = new byte[100000];
-                    random.NextBytes(data);
-                    File.WriteAllBytes(Path.Combine(source, i + ".bin"), data);
-                }
+                var source = Noise(Path.Combine(tool.Folder, "source"), 6, 100000);
                 tool.Form.cbCompressionType.SelectedItem = "None";
                 Capture(tool, source, Path.Combine(tool.Folder, "image.wim"), "Big");
 
@@ -205,28 +212,80 @@ namespace DISM_Tool.Tests
             }
         });
 
+        // Starts the work, and cancels it once wimlib-imagex writes the data (the progress is past 0 %)
+        private static void CancelMidway(Tool tool, Button start, Button cancel)
+        {
+            tool.Press(start);
+            Ui.Until(() => tool.Form.ProgressBar1.Value > 0);
+            tool.Press(cancel);
+            Ui.Until(() => start.Enabled, 10);
+        }
+
         [Fact]
-        public void CancelStopsACaptureAndShowsThePathBeingProcessed() => Ui.Run(() =>
+        public void CancelStopsACaptureApplyAndExportMidwayAndShowsThePathBeingProcessed() => Ui.Run(() =>
         {
             using (var tool = new Tool())
             {
+                var form = tool.Form;
                 var longName = new string('x', 120) + ".txt";
-                var source = Tree(Path.Combine(tool.Folder, "source"), longName);
+                var source = Noise(Tree(Path.Combine(tool.Folder, "source"), longName), 4, 3000000);
+                var wim = Path.Combine(tool.Folder, "image.wim");
                 var shown = new List<string>();
-                tool.Form.lblProcessing.TextChanged += (s, e) => shown.Add(tool.Form.lblProcessing.Text);
-                tool.Form.tbCreateSource.Text = source;
-                tool.Form.tbCreateDestination.Text = Path.Combine(tool.Folder, "image.wim");
-                tool.Press(tool.Form.btnCaptureImage);
-                tool.Press(tool.Form.btnCancelCapture);
-                Ui.Until(() => tool.Form.btnCaptureImage.Enabled);
+                form.lblProcessing.TextChanged += (s, e) => shown.Add(form.lblProcessing.Text);
+                form.tbCreateSource.Text = source;
+                form.tbCreateDestination.Text = wim;
+                CancelMidway(tool, form.btnCaptureImage, form.btnCancelCapture);
 
-                Assert.Contains("Operation cancelled", tool.Form.tbCapture.Text);
-                Assert.DoesNotContain("Completed", tool.Form.tbCapture.Text);
+                Assert.Contains("Operation cancelled", form.tbCapture.Text);
+                Assert.DoesNotContain("Completed", form.tbCapture.Text);
+                Assert.False(File.Exists(wim));
                 var path = shown.First(t => t.Contains(" ... "));
                 var full = Path.Combine(source, longName).Replace('/', '\\');
                 Assert.StartsWith(full.Substring(0, 40), path);
                 Assert.EndsWith("xxx.txt", path);
                 Assert.True(path.Length < full.Length);
+
+                Wimlib("capture", source, wim, "Noise", "--compress=none");
+                form.tbApplySource.Text = wim;
+                form.tbApplyDestination.Text = Directory.CreateDirectory(Path.Combine(tool.Folder, "target")).FullName;
+                form.cbImageIndexApply.Items.Add(1);
+                form.cbImageIndexApply.SelectedIndex = 0;
+                CancelMidway(tool, form.btnApply, form.btnCancelApply);
+                Assert.Equal("Operation cancelled", form.tbApply.Text);
+
+                form.tbExportSource.Text = wim;
+                form.tbExportDestination.Text = Path.Combine(tool.Folder, "export.wim");
+                CancelMidway(tool, form.btnExportImage, form.btnCancelExport);
+                Assert.Equal("Operation cancelled", form.tbExport.Text);
+                Assert.False(File.Exists(form.tbExportDestination.Text));
+            }
+        });
+
+        [Fact]
+        public void CheckIntegrityCapturesAppliesAndExportsToTheEnd() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                var form = tool.Form;
+                form.chkboxCheckIntegrity_Capture.Checked = form.chkboxCheckIntegrity_Apply.Checked = form.chkboxCheckIntegrity_Export.Checked = true;
+                Capture(tool, Noise(Path.Combine(tool.Folder, "source"), 2, 1000000), "image.wim", "First");
+                var info = Wimlib("info", "image.wim");
+                Assert.Contains("Integrity info", info);
+                Assert.Contains("Name:                   First", info);
+                Assert.Contains("Description:            First description", info);
+
+                form.tbApplySource.Text = Path.Combine(tool.Folder, "image.wim");
+                form.tbApplyDestination.Text = Directory.CreateDirectory(Path.Combine(tool.Folder, "target")).FullName;
+                form.cbImageIndexApply.Items.Add(1);
+                form.cbImageIndexApply.SelectedIndex = 0;
+                tool.Click(form.btnApply);
+                Assert.Contains("Completed", form.tbApply.Text);
+
+                form.tbExportSource.Text = form.tbApplySource.Text;
+                form.tbExportDestination.Text = Path.Combine(tool.Folder, "export.wim");
+                tool.Click(form.btnExportImage);
+                Assert.Contains("Completed", form.tbExport.Text);
+                Assert.Contains("Integrity info", Wimlib("info", "export.wim"));
             }
         });
     }

@@ -123,7 +123,8 @@ namespace Microsoft.Wim
         {
             string source = WimTools.LocalPath(path).TrimEnd('/');
             var excluded = new List<string>();
-            if (!Walk(wimHandle, source, source, excluded))
+            var included = new List<string>();
+            if (!Walk(wimHandle, source, source, excluded, included))
                 throw new Win32Exception(1235, "The request was aborted.");
             string config = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllLines(config, new[] { "[ExclusionList]" }.Concat(excluded));
@@ -134,7 +135,7 @@ namespace Microsoft.Wim
             try
             {
                 Log("Capture " + source + " into " + wimHandle.Path);
-                Run(wimHandle, args);
+                Run(wimHandle, args, included, append ? null : wimHandle.Path);
             }
             catch (OperationCanceledException)
             {
@@ -148,15 +149,19 @@ namespace Microsoft.Wim
         }
 
         // Sends a Process message for each file and folder; those answered Process = false are excluded.
-        private static bool Walk(WimHandle wimHandle, string root, string folder, List<string> excluded)
+        private static bool Walk(WimHandle wimHandle, string root, string folder, List<string> excluded, List<string> included)
         {
             foreach (var entry in Directory.GetFileSystemEntries(folder).OrderBy(e => e, StringComparer.Ordinal))
             {
                 var message = new WimMessageProcess(entry.Replace('/', '\\'));
                 if (Send(wimHandle, WimMessageType.Process, message) == WimMessageResult.Abort) return false;
                 if (!message.Process)
+                {
                     excluded.Add(entry.Substring(root.Length));
-                else if (Directory.Exists(entry) && !Walk(wimHandle, root, entry, excluded))
+                    continue;
+                }
+                included.Add(message.Path);
+                if (Directory.Exists(entry) && !Walk(wimHandle, root, entry, excluded, included))
                     return false;
             }
             return true;
@@ -183,16 +188,17 @@ namespace Microsoft.Wim
             var args = new List<string> { "apply", imageHandle.Path, imageHandle.Index.ToString(CultureInfo.InvariantCulture), WimTools.LocalPath(path) };
             if (imageHandle.File.Check) args.Add("--check");
             Log("Apply image " + imageHandle.Index + " of " + imageHandle.Path + " to " + path);
-            Run(imageHandle.File, args);
+            Run(imageHandle.File, args, Files(imageHandle, WimTools.LocalPath(path).TrimEnd('/')), null);
         }
 
         public static void ExportImage(WimHandle imageHandle, WimHandle wimHandle, WimExportImageOptions options)
         {
             var args = new List<string> { "export", imageHandle.Path, imageHandle.Index.ToString(CultureInfo.InvariantCulture), wimHandle.Path };
-            if (!System.IO.File.Exists(wimHandle.Path)) args.Add(CompressOption(wimHandle));
+            bool append = System.IO.File.Exists(wimHandle.Path);
+            if (!append) args.Add(CompressOption(wimHandle));
             if (wimHandle.Check) args.Add("--check");
             Log("Export image " + imageHandle.Index + " of " + imageHandle.Path + " to " + wimHandle.Path);
-            Run(wimHandle, args);
+            Run(wimHandle, args, Files(imageHandle, ""), append ? null : wimHandle.Path);
         }
 
         public static void SplitFile(WimHandle wimHandle, string partPath, long partSize)
@@ -206,8 +212,33 @@ namespace Microsoft.Wim
         // A new WIM's compression, from CreateFile
         private static string CompressOption(WimHandle wimHandle) => "--compress=" + new[] { "none", "XPRESS", "LZX" }[(int)wimHandle.Compression];
 
-        private static void Run(WimHandle wimHandle, List<string> args) =>
-            WimTools.Run(args, percent => Send(wimHandle, WimMessageType.Progress, new WimMessageProgress(percent)) != WimMessageResult.Abort);
+        // The image's files and folders as `wimlib-imagex dir` lists them, under a folder, in Windows' form
+        private static List<string> Files(WimHandle imageHandle, string folder) =>
+            WimTools.Run(new[] { "dir", imageHandle.Path, imageHandle.Index.ToString(CultureInfo.InvariantCulture) })
+                .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(file => file != "/").Select(file => (folder + file).Replace('/', '\\')).ToList();
+
+        // Runs wimlib-imagex with WIMGAPI's messages: Progress as the work goes on, and Process for each of the files,
+        // paced by the progress (at p %, the files up to p % of the list). An Abort answer to either ends the work
+        // and removes the WIM that it was making.
+        private static void Run(WimHandle wimHandle, List<string> args, List<string> files, string newWim)
+        {
+            int sent = 0;
+            try
+            {
+                WimTools.Run(args, percent =>
+                {
+                    if (Send(wimHandle, WimMessageType.Progress, new WimMessageProgress(percent)) == WimMessageResult.Abort) return false;
+                    for (; sent < files.Count * percent / 100; sent++)
+                        if (Send(wimHandle, WimMessageType.Process, new WimMessageProcess(files[sent])) == WimMessageResult.Abort) return false;
+                    return true;
+                });
+            }
+            catch (OperationCanceledException)
+            {
+                if (newWim != null) System.IO.File.Delete(newWim);
+                throw;
+            }
+        }
 
         private static WimMessageResult Send(WimHandle wimHandle, WimMessageType type, object message)
         {

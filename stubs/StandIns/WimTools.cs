@@ -11,12 +11,13 @@ namespace WindowsStandIns
 {
     internal static class WimTools
     {
-        private static readonly Regex Percent = new Regex(@"\((\d+)%\)");
+        // The work's own progress ("Archiving file data: … (p%)", "Extracting …"), not that of the integrity passes
+        private static readonly Regex Percent = new Regex(@"file data: .*\((\d+)%\)");
 
         // Windows paths: a backslash is a separator.
         internal static string LocalPath(string path) => path?.Replace('\\', '/');
 
-        // Runs wimlib-imagex; onPercent gets each new percentage and answers false to stop the work.
+        // Runs wimlib-imagex; onPercent gets each percentage higher than the last, and answers false to stop the work.
         internal static string Run(IEnumerable<string> args, Func<int, bool> onPercent = null, string input = null)
         {
             var info = new ProcessStartInfo("wimlib-imagex", string.Join(" ", args.Select(Quote)))
@@ -42,13 +43,13 @@ namespace WindowsStandIns
                     line.Clear();
                     if (!match.Success || onPercent == null) continue;
                     int percent = int.Parse(match.Groups[1].Value);
-                    if (percent == last) continue;
+                    if (percent <= last) continue;
                     last = percent;
                     if (!onPercent(percent))
                     {
-                        process.Kill();
+                        try { process.Kill(); } catch (InvalidOperationException) { } // it may have finished meanwhile
                         process.WaitForExit();
-                        throw new OperationCanceledException();
+                        throw new OperationCanceledException("The request was aborted.");
                     }
                 }
                 process.WaitForExit();
