@@ -476,7 +476,7 @@ namespace DISM_Tool
                 AbortFlag = false;
                 FailedFlag = false;
 
-                tbCapture.Clear();
+                tbExport.Clear();
 
                 // Start the stopwatch which we will be using to time the process.
                 stopwatch.Start();
@@ -547,7 +547,7 @@ namespace DISM_Tool
                             Update_tb(tbExport, "Operation cancelled");
 
                             // If Drive is removable (USB) then add a notice and open the hotplug dialog
-                            if ((Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(GetDrivetype(ApplyDestination), DriveType.Removable, false)))
+                            if ((Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(GetDrivetype(ExportDestination), DriveType.Removable, false)))
                             {
                                 // Update text box
                                 Update_tb(tbApply, "N.B. If writing to an external drive connected via USB then please unplug it and plug it back in before using again");

@@ -117,7 +117,8 @@ namespace DISM_Tool.Tests
         {
             using (var tool = new Tool())
             {
-                Capture(tool, Tree(Path.Combine(tool.Folder, "source"), "a.txt", "sub/b.txt"), "image.wim", "First");
+                // A WIM made elsewhere: the first job of this start is the apply
+                Wimlib("capture", Tree(Path.Combine(tool.Folder, "source"), "a.txt", "sub/b.txt"), Path.Combine(tool.Folder, "image.wim"));
                 var target = Directory.CreateDirectory(Path.Combine(tool.Folder, "target")).FullName;
                 tool.Form.tbApplySource.Text = Path.Combine(tool.Folder, "image.wim");
                 tool.Form.tbApplyDestination.Text = target;
@@ -125,6 +126,7 @@ namespace DISM_Tool.Tests
                 tool.Form.cbImageIndexApply.SelectedIndex = 0;
                 tool.Click(tool.Form.btnApply);
                 Assert.Equal("sub/b.txt", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));
+                Assert.Equal("", Ui.LastMessage());
             }
         });
 
@@ -246,18 +248,18 @@ namespace DISM_Tool.Tests
                 Assert.True(path.Length < full.Length);
 
                 Wimlib("capture", source, wim, "Noise", "--compress=none");
+                form.tbExportSource.Text = wim;
+                form.tbExportDestination.Text = Path.Combine(tool.Folder, "export.wim");
+                CancelMidway(tool, form.btnExportImage, form.btnCancelExport);
+                Assert.Equal("Operation cancelled", form.tbExport.Text);
+                Assert.False(File.Exists(form.tbExportDestination.Text));
+
                 form.tbApplySource.Text = wim;
                 form.tbApplyDestination.Text = Directory.CreateDirectory(Path.Combine(tool.Folder, "target")).FullName;
                 form.cbImageIndexApply.Items.Add(1);
                 form.cbImageIndexApply.SelectedIndex = 0;
                 CancelMidway(tool, form.btnApply, form.btnCancelApply);
                 Assert.Equal("Operation cancelled", form.tbApply.Text);
-
-                form.tbExportSource.Text = wim;
-                form.tbExportDestination.Text = Path.Combine(tool.Folder, "export.wim");
-                CancelMidway(tool, form.btnExportImage, form.btnCancelExport);
-                Assert.Equal("Operation cancelled", form.tbExport.Text);
-                Assert.False(File.Exists(form.tbExportDestination.Text));
             }
         });
 

@@ -70,7 +70,7 @@ namespace DISM_Tool
 
         private bool FailedFlag;
 
-        private List<string> FileExclusions;
+        private List<string> FileExclusions = new List<string>();
 
         private string ApplySource;
 
