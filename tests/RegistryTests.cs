@@ -106,6 +106,7 @@ namespace DISM_Tool.Tests
             {
                 var shown = new[] { regedit.StandardOutput.ReadLine(), regedit.StandardOutput.ReadLine() };
                 regedit.Kill();
+                regedit.WaitForExit();
                 return shown;
             }
         }
@@ -113,7 +114,10 @@ namespace DISM_Tool.Tests
         private static void CloseRegEdit()
         {
             foreach (var process in Process.GetProcesses().Where(p => File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("regedit.exe")))
+            {
                 process.Kill();
+                process.WaitForExit();
+            }
         }
 
         [Fact]

@@ -214,12 +214,19 @@ namespace DISM_Tool.Tests
             }
         });
 
-        // Starts the work, and cancels it once wimlib-imagex writes the data (the progress is past 0 %)
+        // Starts the work, and cancels it at its first percentage, once wimlib-imagex writes the data
         private static void CancelMidway(Tool tool, Button start, Button cancel)
         {
+            var label = tool.Form.lblProgressBar1;
+            EventHandler atFirstPercent = null;
+            atFirstPercent = (sender, e) =>
+            {
+                if (label.Text == "") return;
+                label.TextChanged -= atFirstPercent;
+                tool.Press(cancel);
+            };
+            label.TextChanged += atFirstPercent;
             tool.Press(start);
-            Ui.Until(() => tool.Form.ProgressBar1.Value > 0);
-            tool.Press(cancel);
             Ui.Until(() => start.Enabled, 10);
         }
 
