@@ -217,7 +217,7 @@ namespace Microsoft.Wim
             WimTools.Run(new[] { "dir", imageHandle.Path, imageHandle.Index.ToString(CultureInfo.InvariantCulture) })
                 .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(file => file != "/").Select(file => (folder + file).Replace('/', '\\')).ToList();
 
-        // Runs wimlib-imagex with WIMGAPI's messages: Progress as the work goes on, and Process for each of the files,
+        // Runs wimlib-imagex with WIMGAPI's messages: Progress as the work goes on, and Process for each file and folder,
         // paced by the progress (at p %, the files up to p % of the list). An Abort answer to either ends the work
         // and removes the WIM that it was making.
         private static void Run(WimHandle wimHandle, List<string> args, List<string> files, string newWim)
