@@ -27,6 +27,7 @@ namespace DISM_Tool
             if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
 
             // ----------- Run regedit "unload" ------------ //
@@ -52,7 +53,7 @@ namespace DISM_Tool
 
                     btnRegLoadDefaultUser.Enabled = true;
                     btnRegUnloadDefaultUser.Enabled = false;
-                    btnRegUnloadAll.Enabled = false;
+                    btnRegUnloadAll.Enabled = SoftwareRegistryLoaded | SystemRegistryLoaded;
                     btnOpenRegEditDefaultUser.Enabled = false;
                     DefaultUserRegistryLoaded = false;
                 }
@@ -62,7 +63,7 @@ namespace DISM_Tool
 
                     btnRegLoadDefaultUser.Enabled = true;
                     btnRegUnloadDefaultUser.Enabled = false;
-                    btnRegUnloadAll.Enabled = false;
+                    btnRegUnloadAll.Enabled = SoftwareRegistryLoaded | SystemRegistryLoaded;
                     btnOpenRegEditDefaultUser.Enabled = false;
                     DefaultUserRegistryLoaded = false;
                 }
@@ -79,6 +80,7 @@ namespace DISM_Tool
             if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
 
             // ----------- Run regedit "unload" ------------ //
@@ -215,7 +217,7 @@ namespace DISM_Tool
             {
                 btnRegLoadSoftware.Enabled = true;
                 btnRegUnloadSoftware.Enabled = false;
-                btnRegUnloadAll.Enabled = false;
+                btnRegUnloadAll.Enabled = SystemRegistryLoaded | DefaultUserRegistryLoaded;
                 btnOpenRegEditSoftware.Enabled = false;
                 SoftwareRegistryLoaded = false;
             }
@@ -244,7 +246,7 @@ namespace DISM_Tool
             {
                 btnRegLoadSystem.Enabled = true;
                 btnRegUnloadSystem.Enabled = false;
-                btnRegUnloadAll.Enabled = false;
+                btnRegUnloadAll.Enabled = SoftwareRegistryLoaded | DefaultUserRegistryLoaded;
                 btnOpenRegEditSystem.Enabled = false;
                 SystemRegistryLoaded = false;
             }
@@ -303,6 +305,7 @@ namespace DISM_Tool
             if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
             _ProcessStartInfo = new ProcessStartInfo { FileName = "cmd.exe", RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, CreateNoWindow = true, UseShellExecute = false, WindowStyle = ProcessWindowStyle.Hidden };
             _CommandToRun = "reg";
@@ -494,7 +497,16 @@ namespace DISM_Tool
                 btnExportImage.Enabled = false;
                 btnCancelExport.Enabled = true;
 
-                await Task.Run(() => { ExportImage(); });
+                try
+                {
+                    await Task.Run(() => { ExportImage(); });
+                }
+                catch (Exception ex)
+                {
+                    Update_label(lblStatus, "Idle");
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    FailedFlag = true;
+                }
 
                 btnExportImage.Enabled = true;
                 btnCancelExport.Enabled = false;
@@ -550,7 +562,7 @@ namespace DISM_Tool
                             if ((Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(GetDrivetype(ExportDestination), DriveType.Removable, false)))
                             {
                                 // Update text box
-                                Update_tb(tbApply, "N.B. If writing to an external drive connected via USB then please unplug it and plug it back in before using again");
+                                Update_tb(tbExport, "N.B. If writing to an external drive connected via USB then please unplug it and plug it back in before using again");
 
                                 ProcessStartInfo psi = new ProcessStartInfo();
                                 psi.FileName = @"RunDll32.exe";
@@ -569,6 +581,7 @@ namespace DISM_Tool
 
                             Append_tb(tbDebug, "ExportImage");
                             Append_tb(tbDebug, ex.Message);
+                            FailedFlag = true;
                         }
                         finally
                         {

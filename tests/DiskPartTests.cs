@@ -60,7 +60,14 @@ namespace DISM_Tool.Tests
                 Assert.Equal(new[] { " ", "System", "Unmounted", "Hidden" }, new[] { "Letter", "Label", "MountState", "Attributes" }.Select(c => Cell(tool, 1, c)));
                 Assert.Equal(new[] { "C:", "NTFS", "238 GB", "Boot", "Mounted" }, new[] { "Letter", "FileSystem", "Size", "Info", "MountState" }.Select(c => Cell(tool, 2, c)));
 
-                Refresh(tool, () => tool.Form.chkboxRemovableOnly.Checked = true);
+                // While a refresh runs, the options cannot start another
+                Refresh(tool, () =>
+                {
+                    tool.Form.chkboxRemovableOnly.Checked = true;
+                    Ui.Until(() => !tool.Form.btnListVolume.Enabled);
+                    Assert.False(tool.Form.chkboxRemovableOnly.Enabled || tool.Form.chkboxMapDriveLetterToDiskNumber.Enabled);
+                });
+                Assert.True(tool.Form.chkboxRemovableOnly.Enabled && tool.Form.chkboxMapDriveLetterToDiskNumber.Enabled);
                 Assert.Equal("F:", Cell(tool, 0, "Letter"));
                 Assert.Equal(1, tool.Form.lvwDiskInfo.Items.Count);
 
@@ -105,8 +112,13 @@ namespace DISM_Tool.Tests
                 Refresh(tool, () => tool.Press(f.btnListDisk));
                 Select(tool, "Disk#", "0");
                 Assert.False(f.btnSetClearReadOnly.Enabled);
+                Assert.False(f.btnRename.Enabled);
                 Select(tool, "Disk#", "1");
                 Assert.True(f.btnSetClearReadOnly.Enabled);
+                Assert.True(f.btnRunPresetScript.Enabled);
+                // The system disk after another: no preset script on it
+                Select(tool, "Disk#", "0");
+                Assert.False(f.btnRunPresetScript.Enabled);
             }
         });
 
@@ -123,6 +135,7 @@ namespace DISM_Tool.Tests
                 Ui.Answers.Enqueue("Backup & 1");
                 Refresh(tool, () => tool.Press(tool.Form.btnRename));
                 Assert.Equal("Backup & 1", Cell(tool, Row(tool, "Letter", "E:"), "Label"));
+                Assert.False(tool.Form.btnRename.Enabled || tool.Form.btnFormat.Enabled);
             }
         });
 

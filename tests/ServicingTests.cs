@@ -31,7 +31,10 @@ namespace DISM_Tool.Tests
             if (defaultFolder)
                 tool.Press(tool.Form.btnRestoreDefaultMountFolder);
             else
-                tool.Set("TempMountPath", Directory.CreateDirectory(Path.Combine(tool.Folder, "mount")).FullName);
+            {
+                Ui.Answers.Enqueue(Directory.CreateDirectory(Path.Combine(tool.Folder, "mount")).FullName);
+                tool.Press(tool.Form.btnSelectMountFolder);
+            }
             Ui.Answers.Enqueue(wim);
             tool.Press(tool.Form.btnSelectImageToMount);
             tool.Click(tool.Form.btnMountImage);
@@ -87,6 +90,13 @@ namespace DISM_Tool.Tests
                 Assert.Contains("/committed.txt", WimTests.Wimlib("dir", wim, "1"));
                 tool.Click(tool.Form.btnListMounted);
                 Assert.Contains("No images mounted", tool.Form.tbMisc.Text);
+
+                // A mount that fails leaves the image tabs as they were
+                File.WriteAllText(Path.Combine(mount, "left.txt"), "x");
+                tool.Click(tool.Form.btnMountImage);
+                Assert.StartsWith("The directory is not empty", Ui.LastMessage());
+                Assert.False(tool.Form.btnUnmountImage.Enabled || tool.Form.btnAddPackage.Enabled || tool.Form.btnEnableFeature.Enabled);
+                Assert.Equal("", tool.Get<string>("PackagesCurrentlyShownPath"));
             }
         });
 
@@ -141,6 +151,22 @@ namespace DISM_Tool.Tests
             list.SelectedItems.Clear();
             list.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true;
         }
+
+        // The DISM sessions that the stand-in's log shows opened after that length of it, and not closed
+        private static int OpenSessions(long from)
+        {
+            using (var log = new FileStream(Path.Combine(Application.StartupPath, "dism.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                log.Position = from;
+                var lines = new StreamReader(log).ReadToEnd().Split('\n');
+                return Enumerable.Range(0, lines.Length).Sum(i => lines[i].Contains(" CloseSession ") ? -1
+                    : lines[i].Contains(" OpenOfflineSession ") && !(i + 1 < lines.Length && lines[i + 1].Contains(" Error: ")) ? 1 : 0);
+            }
+        }
+
+        private static long LogLength() => new FileInfo(Path.Combine(Application.StartupPath, "dism.log")).Length;
+
+        private const string NoImage = "The specified image path does not hold a Windows image";
 
         private const string KB = "Package_for_KB5005565~31bf3856ad364e35~amd64~~19041.1237.1.8";
 
@@ -223,6 +249,18 @@ namespace DISM_Tool.Tests
                 Select(form.lvwFeatures, "TelnetClient");
                 tool.Click(form.btnDisableFeature);
                 Assert.Equal("Staged", Column(form.lvwFeatures, 2)[1]);
+
+                // The image shown is gone, a folder without one is chosen, or the online image cannot be reached
+                Directory.Move(Path.Combine(tool.Folder, "image"), Path.Combine(tool.Folder, "gone"));
+                Select(form.lvwFeatures, "TelnetClient");
+                tool.Click(form.btnEnableFeature);
+                Assert.StartsWith(NoImage, Ui.LastMessage());
+                Ui.Answers.Enqueue(tool.Folder);
+                tool.Click(form.btnGetFeatures);
+                Assert.StartsWith(NoImage, Ui.LastMessage());
+                Ui.SetVariable("SystemDrive", tool.Folder);
+                tool.Click(form.btnGetFeaturesOnline);
+                Assert.StartsWith(NoImage, Ui.LastMessage());
             }
         });
 
@@ -244,6 +282,14 @@ namespace DISM_Tool.Tests
                 tool.Call("lvwDrivers_DoubleClick", null, EventArgs.Empty);
                 Assert.Contains("Hardware ID: PCI\\VEN_10EC&DEV_8168", Ui.LastMessage());
                 Assert.Contains("Server Name: rt640x64", Ui.LastMessage());
+                // A driver no longer in the image: DISM's message, and the session closed
+                var inf = Path.Combine(image, "Windows", "INF", "oem0.inf");
+                File.Move(inf, inf + ".away");
+                var from = LogLength();
+                tool.Call("lvwDrivers_DoubleClick", null, EventArgs.Empty);
+                Assert.Equal("The driver package rt640x64.inf is not present in the image.", Ui.LastMessage());
+                Assert.Equal(0, OpenSessions(from));
+                File.Move(inf + ".away", inf);
 
                 var drivers = Directory.CreateDirectory(Path.Combine(tool.Folder, "drivers", "sub")).Parent.FullName;
                 File.Copy(Path.Combine(image, "Windows", "INF", "machine.inf"), Path.Combine(drivers, "top.inf"));
@@ -328,6 +374,11 @@ namespace DISM_Tool.Tests
                 Ui.Answers.Enqueue(image);
                 tool.Click(form.btnCheckImageHealth);
                 Assert.Contains("cannot be repaired", form.tbMisc.Text);
+
+                Ui.Answers.Enqueue(tool.Folder);
+                tool.Click(form.btnCheckImageHealth);
+                Assert.Contains(NoImage, form.tbMisc.Text);
+                Assert.DoesNotContain("No component store corruption detected", form.tbMisc.Text);
             }
         });
 
@@ -339,6 +390,13 @@ namespace DISM_Tool.Tests
                 Ui.Answers.Enqueue(tool.Folder);
                 tool.Click(tool.Form.btnGetPackages);
                 Assert.StartsWith("Path does not appear to contain a mounted image or offline OS", Ui.LastMessage());
+
+                // Adding a package to the folder shown is refused with DISM's message
+                var cab = Path.Combine(tool.Folder, "Package_for_KB9999999.cab");
+                File.WriteAllText(cab, "cab");
+                Ui.Answers.Enqueue(cab);
+                tool.Click(tool.Form.btnAddPackage);
+                lock (Ui.Messages) Assert.StartsWith(NoImage, Ui.Messages[1]);
                 tool.Click(tool.Form.btnGetLastErrorMessage);
                 Assert.Contains(tool.Folder, tool.Form.tbMisc.Text);
             }

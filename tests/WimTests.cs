@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Wim;
 using Xunit;
 
 namespace DISM_Tool.Tests
@@ -72,6 +75,11 @@ namespace DISM_Tool.Tests
                 var info = Wimlib("info", "image.wim", "1");
                 Assert.Contains("First description", info);
                 Assert.Contains("Product Name:", info);
+
+                // An apply or export after the capture gets every file of the image
+                var applied = (WimMessageProcess)Activator.CreateInstance(typeof(WimMessageProcess), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { "C:\\target\\sub\\secret.txt" }, null);
+                tool.Call("MyCallbackMethod", WimMessageType.Process, applied, null);
+                Assert.True(applied.Process);
             }
         });
 
@@ -84,6 +92,34 @@ namespace DISM_Tool.Tests
                 Capture(tool, source, "image.wim", "First");
                 Capture(tool, source, "image.wim", "Second", append: true);
                 Assert.Contains("Image Count:    2", Wimlib("info", "image.wim"));
+
+                // A destination whose folder is missing fails, and the tab is ready again
+                tool.Form.tbCreateDestination.Text = Path.Combine(tool.Folder, "missing", "image.wim");
+                tool.Click(tool.Form.btnCaptureImage);
+                Assert.Contains("Operation failed:\r\nThe system cannot find the path specified.", tool.Form.tbCapture.Text);
+                Assert.DoesNotContain("Completed", tool.Form.tbCapture.Text);
+            }
+        });
+
+        [Fact]
+        public void TheTimeLeftIsEstimatedFromTheRateSoFar() => Ui.Run(() =>
+        {
+            using (var tool = new Tool())
+            {
+                Func<int, string> estimate = percent =>
+                {
+                    var progress = Activator.CreateInstance(typeof(WimMessageProgress), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { percent }, null);
+                    tool.Call("MyCallbackMethod", WimMessageType.Progress, progress, null);
+                    return tool.Form.lblEstimatedTimeRemaining.Text;
+                };
+                var stopwatch = tool.Get<System.Diagnostics.Stopwatch>("stopwatch");
+                stopwatch.Start();
+                Assert.Equal("-", estimate(0));
+                Thread.Sleep(500);
+                var elapsed = stopwatch.Elapsed;
+                var left = TimeSpan.Parse(estimate(25));
+                Assert.InRange(left.TotalSeconds, 3 * elapsed.TotalSeconds - 0.01, 3 * stopwatch.Elapsed.TotalSeconds + 0.01);
+                stopwatch.Reset();
             }
         });
 
@@ -127,6 +163,12 @@ namespace DISM_Tool.Tests
                 tool.Click(tool.Form.btnApply);
                 Assert.Equal("sub/b.txt", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));
                 Assert.Equal("", Ui.LastMessage());
+
+                // A source gone since it was chosen fails, and the tab is ready again
+                File.Delete(tool.Form.tbApplySource.Text);
+                tool.Click(tool.Form.btnApply);
+                Assert.Equal("The system cannot find the file specified.", Ui.LastMessage());
+                Assert.DoesNotContain("Completed", tool.Form.tbApply.Text);
             }
         });
 
@@ -173,6 +215,12 @@ namespace DISM_Tool.Tests
                 Assert.Contains("Image Count:    1", info);
                 Assert.Contains("Compression:    None", info);
                 Assert.Contains("Second description", info);
+
+                // A destination whose folder is missing fails, and the tab is ready again
+                tool.Form.tbExportDestination.Text = Path.Combine(tool.Folder, "missing", "export.wim");
+                tool.Click(tool.Form.btnExportImage);
+                Assert.Equal("The system cannot find the path specified.", Ui.LastMessage());
+                Assert.DoesNotContain("Completed", tool.Form.tbExport.Text);
             }
         });
 

@@ -19,28 +19,28 @@ namespace DISM_Tool
     {
         public void RemoveCapability(string CapabilityToRemove)
         {
-            DismSession DismSession;
-            if ((Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) != 0))
-            {
-                DismSession = DismApi.OpenOfflineSession(CapabilitiesCurrentlyShownPath);
-            }
-            else
-            {
-                DismSession = DismApi.OpenOnlineSession();
-            }
-
+            DismSession DismSession = null;
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
             try
             {
+                if ((Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) != 0))
+                {
+                    DismSession = DismApi.OpenOfflineSession(CapabilitiesCurrentlyShownPath);
+                }
+                else
+                {
+                    DismSession = DismApi.OpenOnlineSession();
+                }
+
                 DismApi.RemoveCapability(DismSession, CapabilityToRemove, DismCallbackDelegate);
-                DismApi.CloseSession(DismSession);
             }
             catch (DismRebootRequiredException ex)
             {
                 ProjectData.SetProjectError(ex);
                 var ex2 = ex;
                 MessageBox.Show(ex2.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                CapabilitiesRebootRequired = true;
                 Invoke(new VB_0024AnonymousDelegate_0(() =>
                     {
                         btnGetCapabilities.Enabled = false;
@@ -80,6 +80,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, ex2.Message);
                 ProjectData.ClearProjectError();
             }
+            finally
+            {
+                if (DismSession != null) DismApi.CloseSession(DismSession);
+            }
 
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
         }
@@ -96,6 +100,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Adding Capability: " + AddCapabilityName);
                 await Task.Run(() => AddCapability(AddCapabilityName));
                 Update_label(lblStatus, "Idle");
+                if (CapabilitiesRebootRequired) return;
                 btnGetCapabilities.Enabled = true;
                 btnGetCapabilitiesOnline.Enabled = true;
                 btnAddCapability.Enabled = true;
@@ -123,28 +128,28 @@ namespace DISM_Tool
 
         public void AddCapability(string CapabilityToAdd)
         {
-            DismSession DismSession;
-            if ((Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) != 0))
-            {
-                DismSession = DismApi.OpenOfflineSession(CapabilitiesCurrentlyShownPath);
-            }
-            else
-            {
-                DismSession = DismApi.OpenOnlineSession();
-            }
-
+            DismSession DismSession = null;
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
             try
             {
+                if ((Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) != 0))
+                {
+                    DismSession = DismApi.OpenOfflineSession(CapabilitiesCurrentlyShownPath);
+                }
+                else
+                {
+                    DismSession = DismApi.OpenOnlineSession();
+                }
+
                 DismApi.AddCapability(DismSession, CapabilityToAdd, false, null, DismCallbackDelegate);
-                DismApi.CloseSession(DismSession);
             }
             catch (DismRebootRequiredException ex)
             {
                 ProjectData.SetProjectError(ex);
                 var ex2 = ex;
                 MessageBox.Show(ex2.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                CapabilitiesRebootRequired = true;
                 Invoke(new VB_0024AnonymousDelegate_0(() =>
                     {
                         btnGetCapabilities.Enabled = false;
@@ -184,6 +189,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, ex2.Message);
                 ProjectData.ClearProjectError();
             }
+            finally
+            {
+                if (DismSession != null) DismApi.CloseSession(DismSession);
+            }
 
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
         }
@@ -192,19 +201,31 @@ namespace DISM_Tool
         {
             if ((lvwCapabilities.SelectedItems.Count != 0))
             {
-                DismSession DismSession;
-                if ((Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) != 0))
+                DismSession DismSession = null;
+                try
                 {
-                    DismSession = DismApi.OpenOfflineSession(CapabilitiesCurrentlyShownPath);
-                }
-                else
-                {
-                    DismSession = DismApi.OpenOnlineSession();
-                }
+                    if ((Operators.CompareString(CapabilitiesCurrentlyShownPath, "ONLINE", false) != 0))
+                    {
+                        DismSession = DismApi.OpenOfflineSession(CapabilitiesCurrentlyShownPath);
+                    }
+                    else
+                    {
+                        DismSession = DismApi.OpenOnlineSession();
+                    }
 
-                DismCapabilityInfo capinfo = DismApi.GetCapabilityInfo(DismSession, lvwCapabilities.SelectedItems[0].SubItems[0].Text);
-                MessageBox.Show("Display Name: " + capinfo.DisplayName + "\r\nName: " + capinfo.Name + "\r\nDescription: " + capinfo.Description + "\r\nDownload Size: " + ShowTotalFileSize(capinfo.DownloadSize) + "\r\nInstall Size: " + ShowTotalFileSize(capinfo.InstallSize) + "\r\nState: " + capinfo.State, "Capability Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                DismApi.CloseSession(DismSession);
+                    DismCapabilityInfo capinfo = DismApi.GetCapabilityInfo(DismSession, lvwCapabilities.SelectedItems[0].SubItems[0].Text);
+                    MessageBox.Show("Display Name: " + capinfo.DisplayName + "\r\nName: " + capinfo.Name + "\r\nDescription: " + capinfo.Description + "\r\nDownload Size: " + ShowTotalFileSize(capinfo.DownloadSize) + "\r\nInstall Size: " + ShowTotalFileSize(capinfo.InstallSize) + "\r\nState: " + capinfo.State, "Capability Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    Append_tb(tbDebug, "lvwCapabilities_DoubleClick");
+                    Append_tb(tbDebug, ex.Message);
+                }
+                finally
+                {
+                    if (DismSession != null) DismApi.CloseSession(DismSession);
+                }
             }
         }
 
@@ -326,21 +347,34 @@ namespace DISM_Tool
             if (OpenFileDialogResult == DialogResult.OK)
             {
                 string wimname = OpenFileDialog.FileName;
-                using (var wimfile = WimgApi.CreateFile(wimname, WimFileAccess.Write, WimCreationDisposition.OpenExisting, WimCreateFileOptions.None, WimCompressionType.None))
+                try
                 {
-                    WimgApi.SetTemporaryPath(wimfile, Environment.GetEnvironmentVariable("TEMP"));
-                    string NewName = Interaction.InputBox("Image Name?");
-                    string NewDescription = Interaction.InputBox("Image Description?");
-                    var xmldoc = new System.Xml.XmlDocument();
-                    var frag = xmldoc.CreateDocumentFragment();
-                    frag.InnerXml = @"<WIM>
+                    using (var wimfile = WimgApi.CreateFile(wimname, WimFileAccess.Write, WimCreationDisposition.OpenExisting, WimCreateFileOptions.None, WimCompressionType.None))
+                    {
+                        WimgApi.SetTemporaryPath(wimfile, Environment.GetEnvironmentVariable("TEMP"));
+                        string NewName = Interaction.InputBox("Image Name?");
+                        string NewDescription = Interaction.InputBox("Image Description?");
+                        var xmldoc = new System.Xml.XmlDocument();
+                        var frag = xmldoc.CreateDocumentFragment();
+                        frag.InnerXml = @"<WIM>
                                    <IMAGE INDEX=""1"">
                                    <NAME>" + System.Security.SecurityElement.Escape(NewName) + @"</NAME>
                                    <DESCRIPTION>" + System.Security.SecurityElement.Escape(NewDescription) + @"</DESCRIPTION>
                                    </IMAGE>
                                </WIM>";
-                    xmldoc.AppendChild(frag);
-                    WimgApi.SetImageInformation(wimfile, xmldoc);
+                        xmldoc.AppendChild(frag);
+                        WimgApi.SetImageInformation(wimfile, xmldoc);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ProjectData.SetProjectError(ex);
+                    Exception ex2 = ex;
+                    Exception exception = ex2;
+                    MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    Append_tb(tbDebug, "btnSetInfo");
+                    Append_tb(tbDebug, exception.Message);
+                    ProjectData.ClearProjectError();
                 }
             }
         }
@@ -395,6 +429,7 @@ N.B. Select root directory NOT the Windows directory";
 
         private void CheckOrScanHealth(string SelectedPath, bool Scan)
         {
+            DismSession DismSession = null;
             try
             {
                 if (Scan == true)
@@ -406,10 +441,9 @@ N.B. Select root directory NOT the Windows directory";
                     Append_tb(tbMisc, "Checking health of " + SelectedPath + "\r\n");
                 }
 
-                DismSession DismSession = DismApi.OpenOfflineSession(SelectedPath);
+                DismSession = DismApi.OpenOfflineSession(SelectedPath);
                 var ImageHealthState = DismApi.CheckImageHealth(DismSession, Scan, DismCallbackDelegate);
                 
-                DismApi.CloseSession(DismSession);
                 if (ImageHealthState == DismImageHealthState.Healthy)
                 {
                     Append_tb(tbMisc, "Health Status: The image is not corrupted");
@@ -430,10 +464,15 @@ N.B. Select root directory NOT the Windows directory";
                 ProjectData.SetProjectError(ex);
                 Exception ex2 = ex;
                 Exception exception = ex2;
-                Append_tb(tbMisc, "No component store corruption detected");
+                Append_tb(tbMisc, "Path does not appear to contain a mounted image or offline OS");
+                Append_tb(tbMisc, exception.Message);
                 Append_tb(tbDebug, "CheckOrScanHealth");
                 Append_tb(tbDebug, exception.Message);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (DismSession != null) DismApi.CloseSession(DismSession);
             }
         }
 
@@ -572,9 +611,15 @@ Or click cancel to use default locations", ShowNewFolderButton = false };
         private void RestoreImageHealth(string SelectedPath, List<string> RestorePath)
         {
             DismSession DismSession = DismApi.OpenOfflineSession(SelectedPath);
-            Append_tb(tbMisc, "Restoring image health " + SelectedPath);
-            DismApi.RestoreImageHealth(DismSession, false, RestorePath, DismCallbackDelegate);
-            DismApi.CloseSession(DismSession);
+            try
+            {
+                Append_tb(tbMisc, "Restoring image health " + SelectedPath);
+                DismApi.RestoreImageHealth(DismSession, false, RestorePath, DismCallbackDelegate);
+            }
+            finally
+            {
+                DismApi.CloseSession(DismSession);
+            }
             Append_tb(tbMisc, "Finished");
         }
 

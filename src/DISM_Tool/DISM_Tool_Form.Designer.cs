@@ -42,6 +42,17 @@ namespace DISM_Tool
 
         private string CapabilitiesCurrentlyShownPath;
 
+        // Set when DISM asks for a reboot: that tab's buttons stay disabled until the tool starts again
+        private bool PackagesRebootRequired;
+
+        private bool ProvisionedPackagesRebootRequired;
+
+        private bool FeaturesRebootRequired;
+
+        private bool DriversRebootRequired;
+
+        private bool CapabilitiesRebootRequired;
+
         private Stopwatch stopwatch;
 
         private string WIMToMount;

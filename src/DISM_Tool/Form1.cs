@@ -24,14 +24,15 @@ namespace DISM_Tool
             Update_label(lblStatus, "Checking provisioned appx packages");
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
+            DismSession session = null;
             try
             {
-                DismSession session = DismApi.OpenOnlineSession();
+                session = DismApi.OpenOnlineSession();
                 DismAppxPackageCollection appxPackages = DismApi.GetProvisionedAppxPackages(session);
                 if (appxPackages.Count == 0)
                 {
                     Update_label(lblProvisionedPackagesCount, "No provisioned appx packages found");
-                    lvwProvisionedPackages.Items.Clear();
+                    lvwProvisionedPackages.Invoke(new MethodInvoker(delegate { lvwProvisionedPackages.Items.Clear(); }));
                 }
                 else
                 {
@@ -47,12 +48,15 @@ namespace DISM_Tool
                     ListViewProvisionedPackages = new ListViewItem(arrayProvisionedPackages);
                     Update_lvw(lvwProvisionedPackages, ListViewProvisionedPackages);
                 }
-                DismApi.CloseSession(session);
             }
             catch (Exception ex)
             {
                 Exception ex2 = ex;
                 MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            finally
+            {
+                if (session != null) DismApi.CloseSession(session);
             }
 
             btnRemoveProvisionedPackage.Invoke(new MethodInvoker(delegate { btnRemoveProvisionedPackage.Enabled = true; }));
@@ -72,6 +76,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Removing Provisioned Package: " + selectedPackage);
                 await Task.Run(() => RemoveProvisionedPackage(selectedPackage));
                 Update_label(lblStatus, "Idle");
+                if (ProvisionedPackagesRebootRequired) return;
                 btnGetProvisionedPackages.Enabled = true;
                 btnGetProvisionedPackagesOnline.Enabled = true;
                 btnRemoveProvisionedPackage.Enabled = true;
@@ -95,19 +100,20 @@ namespace DISM_Tool
 
         public void RemoveProvisionedPackage(string ProvisionedPackageToRemove)
         {
-            DismSession session = Operators.CompareString(ProvisionedPackagesCurrentlyShownPath, "ONLINE", false) != 0 ? DismApi.OpenOfflineSession(ProvisionedPackagesCurrentlyShownPath) : DismApi.OpenOnlineSession();
+            DismSession session = null;
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
             try
             {
+                session = Operators.CompareString(ProvisionedPackagesCurrentlyShownPath, "ONLINE", false) != 0 ? DismApi.OpenOfflineSession(ProvisionedPackagesCurrentlyShownPath) : DismApi.OpenOnlineSession();
                 DismApi.RemoveProvisionedAppxPackage(session, ProvisionedPackageToRemove);
-                DismApi.CloseSession(session);
             }
             catch (DismRebootRequiredException ex)
             {
                 ProjectData.SetProjectError(ex);
                 DismRebootRequiredException ex3 = ex;
                 MessageBox.Show(ex3.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                ProvisionedPackagesRebootRequired = true;
                 btnGetProvisionedPackages.Invoke(new MethodInvoker(delegate { btnGetProvisionedPackages.Enabled = false; }));
                 btnGetProvisionedPackagesOnline.Invoke(new MethodInvoker(delegate { btnGetProvisionedPackagesOnline.Enabled = false; }));
                 btnRemoveProvisionedPackage.Invoke(new MethodInvoker(delegate { btnRemoveProvisionedPackage.Enabled = false; }));
@@ -121,6 +127,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "RemoveProvisionedPackage");
                 Append_tb(tbDebug, ex4.Message);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (session != null) DismApi.CloseSession(session);
             }
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
 
@@ -179,14 +189,15 @@ namespace DISM_Tool
             Update_label(lblStatus, "Checking features " + SelectedPath);
             Change_progressbar(ProgressBar1,ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
-            DismSession session = DismApi.OpenOfflineSession(SelectedPath);
+            DismSession session = null;
             try
             {
+                session = DismApi.OpenOfflineSession(SelectedPath);
                 DismFeatureCollection features = DismApi.GetFeatures(session);
                 if (features.Count == 0)
                 {
                     Update_label(lblFeaturesCount, "No features found");
-                    lvwFeatures.Items.Clear();
+                    lvwFeatures.Invoke(new MethodInvoker(delegate { lvwFeatures.Items.Clear(); }));
                 }
                 else
                 {
@@ -208,7 +219,7 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "ListFeatures");
                 Append_tb(tbDebug,fs.Message);
             }
-            DismApi.CloseSession(session);
+            if (session != null) DismApi.CloseSession(session);
             Update_label(lblStatus, "Idle");
 
             btnEnableFeature.Invoke(new MethodInvoker(delegate { btnEnableFeature.Enabled = true; }));
@@ -222,28 +233,38 @@ namespace DISM_Tool
             Update_label(lblStatus, "Checking features");
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
-            DismSession onlinesession = DismApi.OpenOnlineSession();
+            DismSession onlinesession = null;
+            try
+            {
+                onlinesession = DismApi.OpenOnlineSession();
 
-
-            DismFeatureCollection features = DismApi.GetFeatures(onlinesession);
-            if (features.Count == 0)
-            {
-                Update_label(lblFeaturesCount, "No features found");
-                lvwFeatures.Items.Clear();
+                DismFeatureCollection features = DismApi.GetFeatures(onlinesession);
+                if (features.Count == 0)
+                {
+                    Update_label(lblFeaturesCount, "No features found");
+                    lvwFeatures.Invoke(new MethodInvoker(delegate { lvwFeatures.Items.Clear(); }));
+                }
+                else
+                {
+                    Update_label(lblFeaturesCount, Conversions.ToString(features.Count) + " feature(s) found");
+                }
+                foreach (var feat in features)
+                {
+                    arrayFeatures[0] = feat.FeatureName;
+                    arrayFeatures[1] = DismApi.GetFeatureInfo(onlinesession, feat.FeatureName).Description;
+                    arrayFeatures[2] = feat.State.ToString();
+                    ListViewFeatures = new ListViewItem(arrayFeatures);
+                    Update_lvw(lvwFeatures, ListViewFeatures);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                Update_label(lblFeaturesCount, Conversions.ToString(features.Count) + " feature(s) found");
+                Exception fs = ex;
+                MessageBox.Show(fs.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                Append_tb(tbDebug, "ListFeaturesOnline");
+                Append_tb(tbDebug,fs.Message);
             }
-            foreach (var feat in features)
-            {
-                arrayFeatures[0] = feat.FeatureName;
-                arrayFeatures[1] = DismApi.GetFeatureInfo(onlinesession, feat.FeatureName).Description;
-                arrayFeatures[2] = feat.State.ToString();
-                ListViewFeatures = new ListViewItem(arrayFeatures);
-                Update_lvw(lvwFeatures, ListViewFeatures);
-            }
-            DismApi.CloseSession(onlinesession);
+            if (onlinesession != null) DismApi.CloseSession(onlinesession);
             Update_label(lblStatus, "Idle");
             btnEnableFeature.Invoke(new MethodInvoker(delegate { btnEnableFeature.Enabled = true; }));
             btnDisableFeature.Invoke(new MethodInvoker(delegate { btnDisableFeature.Enabled = true; }));
@@ -264,6 +285,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Disabling feature: " + FeatureToDisable);
                 await Task.Run(() => DisableFeature(FeatureToDisable));
                 Update_label(lblStatus, "Idle");
+                if (FeaturesRebootRequired) return;
                 btnGetFeatures.Enabled = true;
                 btnGetFeaturesOnline.Enabled = true;
                 btnEnableFeature.Enabled = true;
@@ -292,21 +314,22 @@ namespace DISM_Tool
 
         private void DisableFeature(string FeatureToDisable)
         {
-            DismSession session = Operators.CompareString(FeaturesCurrentlyShownPath, "ONLINE", false) != 0 
-                ? DismApi.OpenOfflineSession(FeaturesCurrentlyShownPath) 
-                : DismApi.OpenOnlineSession();
+            DismSession session = null;
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
             try
             {
+                session = Operators.CompareString(FeaturesCurrentlyShownPath, "ONLINE", false) != 0 
+                    ? DismApi.OpenOfflineSession(FeaturesCurrentlyShownPath) 
+                    : DismApi.OpenOnlineSession();
                 DismApi.DisableFeature(session, FeatureToDisable, null, false, DismCallbackDelegate);
-                DismApi.CloseSession(session);
             }
             catch (DismRebootRequiredException ex)
             {
                 ProjectData.SetProjectError(ex);
                 DismRebootRequiredException ex3 = ex;
                 MessageBox.Show(ex3.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                FeaturesRebootRequired = true;
                 btnGetFeatures.Invoke(new MethodInvoker(delegate { btnGetFeatures.Enabled = false; }));
                 btnGetFeaturesOnline.Invoke(new MethodInvoker(delegate { btnGetFeaturesOnline.Enabled = false; }));
                 btnEnableFeature.Invoke(new MethodInvoker(delegate { btnEnableFeature.Enabled = false; }));
@@ -321,6 +344,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "DisableFeature");
                 Append_tb(tbDebug,ex4.Message);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (session != null) DismApi.CloseSession(session);
             }
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
         }
@@ -337,6 +364,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Enabling feature: " + FeatureToEnable);
                 await Task.Run(() => EnableFeature(FeatureToEnable));
                 Update_label(lblStatus, "Idle");
+                if (FeaturesRebootRequired) return;
                 btnGetFeatures.Enabled = true;
                 btnGetFeaturesOnline.Enabled = true;
                 btnEnableFeature.Enabled = true;
@@ -363,19 +391,20 @@ namespace DISM_Tool
 
         private void EnableFeature(string FeatureToEnable)
         {
-            DismSession session = Operators.CompareString(FeaturesCurrentlyShownPath, "ONLINE", false) != 0 ? DismApi.OpenOfflineSession(FeaturesCurrentlyShownPath) : DismApi.OpenOnlineSession();
+            DismSession session = null;
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
             try
             {
+                session = Operators.CompareString(FeaturesCurrentlyShownPath, "ONLINE", false) != 0 ? DismApi.OpenOfflineSession(FeaturesCurrentlyShownPath) : DismApi.OpenOnlineSession();
                 DismApi.EnableFeatureByPackagePath(session, FeatureToEnable, null, false, false, null, DismCallbackDelegate);
-                DismApi.CloseSession(session);
             }
             catch (DismRebootRequiredException ex)
             {
                 ProjectData.SetProjectError(ex);
                 DismRebootRequiredException ex3 = ex;
                 MessageBox.Show(ex3.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                FeaturesRebootRequired = true;
                 btnGetFeatures.Invoke(new MethodInvoker(delegate { btnGetFeatures.Enabled = false; }));
                 btnGetFeaturesOnline.Invoke(new MethodInvoker(delegate { btnGetFeaturesOnline.Enabled = false; }));
                 btnEnableFeature.Invoke(new MethodInvoker(delegate { btnEnableFeature.Enabled = false; }));
@@ -390,6 +419,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "EnableFeature");
                 Append_tb(tbDebug,ex4.Message);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (session != null) DismApi.CloseSession(session);
             }
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
         }
@@ -459,18 +492,18 @@ namespace DISM_Tool
             Update_label(lblStatus, "Checking drivers " + SelectedPath);
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
+            DismSession session = null;
             try
             {
-                DismSession session = DismApi.OpenOfflineSession(SelectedPath);
+                session = DismApi.OpenOfflineSession(SelectedPath);
                 DismDriverPackageCollection drivers = chkboxThirdPartyOnly.Checked ? DismApi.GetDrivers(session, false) : DismApi.GetDrivers(session, true);
 
-                DismApi.CloseSession(session);
 
 
                 if (drivers.Count == 0)
                 {
                     Update_label(lblDriversCount, "No drivers found");
-                    lvwDrivers.Items.Clear();
+                    lvwDrivers.Invoke(new MethodInvoker(delegate { lvwDrivers.Items.Clear(); }));
                 }
                 else
                 {
@@ -501,6 +534,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "ListDrivers");
                 Append_tb(tbDebug,fs.Message);
             }
+            finally
+            {
+                if (session != null) DismApi.CloseSession(session);
+            }
             btnAddDriver.Invoke(new MethodInvoker(delegate { btnAddDriver.Enabled = true; }));
             btnAddDriversFolder.Invoke(new MethodInvoker(delegate { btnAddDriversFolder.Enabled = true; }));
             btnAddDriversFolderRecurse.Invoke(new MethodInvoker(delegate { btnAddDriversFolderRecurse.Enabled = true; }));
@@ -517,17 +554,17 @@ namespace DISM_Tool
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
 
+            DismSession session = null;
             try
             {
-                DismSession session = DismApi.OpenOnlineSession();
+                session = DismApi.OpenOnlineSession();
                 DismDriverPackageCollection drivers = chkboxThirdPartyOnly.Checked ? DismApi.GetDrivers(session, false) : DismApi.GetDrivers(session, true);
 
-                DismApi.CloseSession(session);
 
                 if (drivers.Count == 0)
                 {
                     Update_label(lblDriversCount, "No drivers found");
-                    lvwDrivers.Items.Clear();
+                    lvwDrivers.Invoke(new MethodInvoker(delegate { lvwDrivers.Items.Clear(); }));
                 }
                 else
                 {
@@ -557,6 +594,10 @@ namespace DISM_Tool
                 MessageBox.Show(fs.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListDriversOnline");
                 Append_tb(tbDebug,fs.Message);
+            }
+            finally
+            {
+                if (session != null) DismApi.CloseSession(session);
             }
             btnAddDriver.Invoke(new MethodInvoker(delegate { btnAddDriver.Enabled = true; }));
             btnAddDriversFolder.Invoke(new MethodInvoker(delegate { btnAddDriversFolder.Enabled = true; }));

@@ -31,6 +31,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Removing Driver: " + Unit);
                 await Task.Run(() => RemoveDriver(Unit));
                 Update_label(lblStatus, "Idle");
+                if (DriversRebootRequired) return;
 
                 btnGetDrivers.Enabled = true;
                 btnGetDriversOffline.Enabled = true;
@@ -65,17 +66,18 @@ namespace DISM_Tool
             }
             else
             {
-                DismSession Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
+                DismSession Session = null;
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
                 Update_label(lblProgressBar1, "");
                 try
                 {
+                    Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
                     DismApi.RemoveDriver(Session, DriverToRemove);
-                    DismApi.CloseSession(Session);
                 }
                 catch (DismRebootRequiredException ex)
                 {
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
@@ -86,6 +88,10 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Append_tb(tbDebug, "RemoveDriver");
                     Append_tb(tbDebug, ex.Message);
+                }
+                finally
+                {
+                    if (Session != null) DismApi.CloseSession(Session);
                 }
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
             }
@@ -113,6 +119,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Adding Driver: " + Unit);
                 await Task.Run(() => AddDriver(Unit));
                 Update_label(lblStatus, "Idle");
+                if (DriversRebootRequired) return;
 
                 btnGetDrivers.Enabled = true;
                 btnGetDriversOffline.Enabled = true;
@@ -147,17 +154,18 @@ namespace DISM_Tool
             }
             else
             {
-                DismSession Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
+                DismSession Session = null;
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
                 Update_label(lblProgressBar1, "");
                 try
                 {
+                    Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
                     DismApi.AddDriver(Session, DriverToAdd, true);
-                    DismApi.CloseSession(Session);
                 }
                 catch (DismRebootRequiredException ex)
                 {
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
@@ -170,6 +178,10 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Append_tb(tbDebug, "AddDriver");
                     Append_tb(tbDebug, ex.Message);
+                }
+                finally
+                {
+                    if (Session != null) DismApi.CloseSession(Session);
                 }
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
             }
@@ -203,6 +215,7 @@ namespace DISM_Tool
             Update_label(lblStatus, "Adding Drivers From Folder: " + selectedPath);
             await Task.Run(() => AddDriversFolder(selectedPath));
             Update_label(lblStatus, "Idle");
+            if (DriversRebootRequired) return;
 
             btnGetDrivers.Enabled = true;
             btnGetDriversOffline.Enabled = true;
@@ -236,17 +249,18 @@ namespace DISM_Tool
             }
             else
             {
-                DismSession Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
+                DismSession Session = null;
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
                 Update_label(lblProgressBar1, "");
                 try
                 {
+                    Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
                     DismApi.AddDriversEx(Session, DriversFolderToAdd, true, false);
-                    DismApi.CloseSession(Session);
                 }
                 catch (DismRebootRequiredException ex)
                 {
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
@@ -259,6 +273,10 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Append_tb(tbDebug, "AddDrivers");
                     Append_tb(tbDebug, ex.Message);
+                }
+                finally
+                {
+                    if (Session != null) DismApi.CloseSession(Session);
                 }
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
             }
@@ -275,7 +293,16 @@ namespace DISM_Tool
             if (dialogResult != DialogResult.OK) return; // user canceled
 
             var selectedPath = folderBrowserDialog.SelectedPath;
-            int infCount = Directory.GetFiles(selectedPath, "*.inf", SearchOption.AllDirectories).Length;
+            int infCount;
+            try
+            {
+                infCount = Directory.GetFiles(selectedPath, "*.inf", SearchOption.AllDirectories).Length;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
             if (infCount == 0)
             {
                 MessageBox.Show("Selected folders do not contain any driver .inf files", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -292,6 +319,7 @@ namespace DISM_Tool
             Update_label(lblStatus, "Adding Drivers From Folder including Subfolders: " + selectedPath);
             await Task.Run(() => AddDriversFolderRecurse(selectedPath));
             Update_label(lblStatus, "Idle");
+            if (DriversRebootRequired) return;
 
             btnGetDrivers.Enabled = true;
             btnGetDriversOffline.Enabled = true;
@@ -325,17 +353,18 @@ namespace DISM_Tool
             }
             else
             {
-                DismSession Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
+                DismSession Session = null;
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
                 Update_label(lblProgressBar1, "");
                 try
                 {
+                    Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
                     DismApi.AddDriversEx(Session, DriversFolderToAdd, true, true);
-                    DismApi.CloseSession(Session);
                 }
                 catch (DismRebootRequiredException ex)
                 {
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
@@ -348,6 +377,10 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Append_tb(tbDebug, "AddDrivers");
                     Append_tb(tbDebug, ex.Message);
+                }
+                finally
+                {
+                    if (Session != null) DismApi.CloseSession(Session);
                 }
                 Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
             }
@@ -363,10 +396,23 @@ namespace DISM_Tool
                 }
                 else
                 {
-                    DismSession Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
-                    var driverCollection = DismApi.GetDriverInfo(Session, lvwDrivers.SelectedItems[0].SubItems[4].Text);
-                    MessageBox.Show("Original File Name: " + lvwDrivers.SelectedItems[0].SubItems[4].Text + "\r\n\r\nHardware Description: " + driverCollection[0].HardwareDescription + "\r\n\r\nHardware ID: " + driverCollection[0].HardwareId + "\r\n\r\nManufacturer: " + driverCollection[0].ManufacturerName + "\r\n\r\nServer Name: " + driverCollection[0].ServerName + "\r\n\r\nClass Name: " + lvwDrivers.SelectedItems[0].SubItems[1].Text + "\r\n\r\nClass GUID: " + lvwDrivers.SelectedItems[0].SubItems[2].Text, "Driver Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    DismApi.CloseSession(Session);
+                    DismSession Session = null;
+                    try
+                    {
+                        Session = DismApi.OpenOfflineSession(DriversCurrentlyShownPath);
+                        var driverCollection = DismApi.GetDriverInfo(Session, lvwDrivers.SelectedItems[0].SubItems[4].Text);
+                        MessageBox.Show("Original File Name: " + lvwDrivers.SelectedItems[0].SubItems[4].Text + "\r\n\r\nHardware Description: " + driverCollection[0].HardwareDescription + "\r\n\r\nHardware ID: " + driverCollection[0].HardwareId + "\r\n\r\nManufacturer: " + driverCollection[0].ManufacturerName + "\r\n\r\nServer Name: " + driverCollection[0].ServerName + "\r\n\r\nClass Name: " + lvwDrivers.SelectedItems[0].SubItems[1].Text + "\r\n\r\nClass GUID: " + lvwDrivers.SelectedItems[0].SubItems[2].Text, "Driver Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        Append_tb(tbDebug, "lvwDrivers_DoubleClick");
+                        Append_tb(tbDebug, ex.Message);
+                    }
+                    finally
+                    {
+                        if (Session != null) DismApi.CloseSession(Session);
+                    }
                 }
             }
         }
@@ -413,14 +459,15 @@ namespace DISM_Tool
             Update_label(lblStatus, "Checking capabilities " + SelectedPath);
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
+            DismSession Session = null;
             try
             {
-                DismSession Session = DismApi.OpenOfflineSession(SelectedPath);
+                Session = DismApi.OpenOfflineSession(SelectedPath);
                 DismCapabilityCollection capabilityCollection = DismApi.GetCapabilities(Session);
                 if (capabilityCollection.Count == 0)
                 {
                     Update_label(lblCapabilitiesCount, "No capabilities found");
-                    lvwCapabilities.Items.Clear();
+                    lvwCapabilities.Invoke(new MethodInvoker(delegate { lvwCapabilities.Items.Clear(); }));
                 }
                 else
                 {
@@ -433,7 +480,6 @@ namespace DISM_Tool
                     this.ListViewCapabilties = new ListViewItem(this.arrayCapabilities);
                     Update_lvw(lvwCapabilities, ListViewCapabilties);
                 }
-                DismApi.CloseSession(Session);
             }
             catch (Exception ex)
             {
@@ -442,6 +488,10 @@ namespace DISM_Tool
                 MessageBox.Show(ex3.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListCapabilities");
                 Append_tb(tbDebug, ex3.Message);
+            }
+            finally
+            {
+                if (Session != null) DismApi.CloseSession(Session);
             }
             this.Invoke(new MethodInvoker(() => btnRemoveCapability.Enabled = true));
             this.Invoke(new MethodInvoker(() => btnAddCapability.Enabled = true));
@@ -455,14 +505,15 @@ namespace DISM_Tool
             Update_label(lblStatus, "Checking capabilities");
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
+            DismSession Session = null;
             try
             {
-                DismSession Session = DismApi.OpenOnlineSession();
+                Session = DismApi.OpenOnlineSession();
                 DismCapabilityCollection capabilityCollection = DismApi.GetCapabilities(Session);
                 if (capabilityCollection.Count == 0)
                 {
                     Update_label(lblCapabilitiesCount, "No capabilities found");
-                    lvwCapabilities.Items.Clear();
+                    lvwCapabilities.Invoke(new MethodInvoker(delegate { lvwCapabilities.Items.Clear(); }));
                 }
                 else
                 {
@@ -475,7 +526,6 @@ namespace DISM_Tool
                     this.ListViewCapabilties = new ListViewItem(this.arrayCapabilities);
                     Update_lvw(lvwCapabilities, ListViewCapabilties);
                 }
-                DismApi.CloseSession(Session);
             }
             catch (Exception ex)
             {
@@ -484,6 +534,10 @@ namespace DISM_Tool
                 MessageBox.Show(ex3.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListCapabilitiesOnline");
                 Append_tb(tbDebug, ex3.Message);
+            }
+            finally
+            {
+                if (Session != null) DismApi.CloseSession(Session);
             }
             this.Invoke(new MethodInvoker(() => btnRemoveCapability.Enabled = true));
             this.Invoke(new MethodInvoker(() => btnAddCapability.Enabled = true));
@@ -505,6 +559,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Removing Capability: " + Unit);
                 await Task.Run(() => RemoveCapability(Unit));
                 Update_label(lblStatus, "Idle");
+                if (CapabilitiesRebootRequired) return;
 
                 btnGetCapabilities.Enabled = true;
                 btnGetCapabilitiesOnline.Enabled = true;

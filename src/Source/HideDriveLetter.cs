@@ -22,6 +22,8 @@ namespace DISM_Tool
             Invoke(new MethodInvoker(delegate
                                      {
                                          btnListDisk.Enabled = false;
+                                         chkboxRemovableOnly.Enabled = false;
+                                         chkboxMapDriveLetterToDiskNumber.Enabled = false;
                                      }));
             Invoke(new MethodInvoker(delegate
                                      {
@@ -32,6 +34,8 @@ namespace DISM_Tool
             Invoke(new MethodInvoker(delegate
                                      {
                                          lvwDiskInfo.Items.Clear();
+                                         btnRename.Enabled = false;
+                                         btnFormat.Enabled = false;
                                      }));
             Invoke(new MethodInvoker(delegate
                                      {
@@ -205,6 +209,8 @@ namespace DISM_Tool
             Invoke(new MethodInvoker(delegate
                                      {
                                          btnListVolume.Enabled = true;
+                                         chkboxRemovableOnly.Enabled = _MediaTypeToShow == MediaTypeToShow.VOLUME;
+                                         chkboxMapDriveLetterToDiskNumber.Enabled = _MediaTypeToShow == MediaTypeToShow.VOLUME;
                                      }));
         }
 
@@ -312,6 +318,7 @@ namespace DISM_Tool
                     }
 
                     btnFormat.Enabled = false;
+                    btnRename.Enabled = false;
 
                     if (!lvwDiskInfo.SelectedItems[0].SubItems[lvwDiskInfo.Columns["Attributes"].Index].Text.Contains("System") &
                         !lvwDiskInfo.SelectedItems[0].SubItems[lvwDiskInfo.Columns["Attributes"].Index].Text.Contains("Boot") &
@@ -319,7 +326,16 @@ namespace DISM_Tool
                     {
                         btnRunPresetScript.Enabled = true;
                     }
+                    else
+                    {
+                        btnRunPresetScript.Enabled = false;
+                    }
                 }
+            }
+            else
+            {
+                btnRename.Enabled = false;
+                btnFormat.Enabled = false;
             }
         }
 

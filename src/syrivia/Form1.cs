@@ -355,11 +355,11 @@ namespace DISM_Tool
                 btnRemoveProvisionedPackage.Enabled = true;
 
                 // Path caching
-                PackagesCurrentlyShownPath = TempMountPath;                
-                ProvisionedPackagesCurrentlyShownPath = TempMountPath;
-                DriversCurrentlyShownPath = TempMountPath;
-                FeaturesCurrentlyShownPath = TempMountPath;
-                CapabilitiesCurrentlyShownPath = TempMountPath;
+                PackagesCurrentlyShownPath = mountedImages[0].MountPath;
+                ProvisionedPackagesCurrentlyShownPath = mountedImages[0].MountPath;
+                DriversCurrentlyShownPath = mountedImages[0].MountPath;
+                FeaturesCurrentlyShownPath = mountedImages[0].MountPath;
+                CapabilitiesCurrentlyShownPath = mountedImages[0].MountPath;
             }
 
             #endregion
@@ -589,6 +589,8 @@ namespace DISM_Tool
                 {
                     Append_tb(tbDebug, "btnSelectMountFolder");
                     Append_tb(tbDebug, ex.Message);
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
 
                 #endregion

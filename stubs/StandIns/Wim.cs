@@ -89,6 +89,8 @@ namespace Microsoft.Wim
             path = WimTools.LocalPath(path);
             if (creationDisposition == WimCreationDisposition.OpenExisting && !System.IO.File.Exists(path))
                 throw new FileNotFoundException("The system cannot find the file specified.", path);
+            if (!Directory.Exists(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(path))))
+                throw new Win32Exception(3, "The system cannot find the path specified.");
             if (creationDisposition == WimCreationDisposition.CreateAlways)
                 System.IO.File.Delete(path);
             return new WimHandle { Path = path, Compression = compressionType, Check = options == WimCreateFileOptions.Verify };
@@ -110,6 +112,8 @@ namespace Microsoft.Wim
         public static void UnregisterMessageCallback(WimHandle wimHandle, WimMessageCallback messageCallback) => wimHandle.Callbacks.Remove(messageCallback);
 
         public static void RegisterLogFile(string logFile) => WimgApi.logFile = WimTools.LocalPath(logFile);
+
+        public static void UnregisterLogFile(string logFile) => WimgApi.logFile = null;
 
         public static WimHandle LoadImage(WimHandle wimHandle, int index)
         {

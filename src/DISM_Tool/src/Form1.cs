@@ -110,6 +110,7 @@ namespace DISM_Tool
                 if (!Directory.Exists(CaptureScratchDir))
                 {
                     MessageBox.Show("Temporary / Scratch location does not exist", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    stopwatch.Reset();
                     return;
                 }
 
@@ -179,6 +180,7 @@ namespace DISM_Tool
                         var err = ex2;
                         Append_tb(tbDebug, "btnCaptureImage - load exclusions");
                         Append_tb(tbDebug, err.Message);
+                        Append_tb(tbCapture, "Exclusion list not loaded: " + err.Message);
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -189,11 +191,20 @@ namespace DISM_Tool
                 lblEstimatedTimeRemaining_Title.Visible = true;
                 btnCaptureImage.Enabled = false;
                 btnCancelCapture.Enabled = true;
-                await Task.Run(() =>
+                try
                 {
-                    // run on some other thread...
-                    CaptureImage();
-                });
+                    await Task.Run(() =>
+                    {
+                        // run on some other thread...
+                        CaptureImage();
+                    });
+                }
+                catch (Exception ex)
+                {
+                    Update_label(lblStatus, "Idle");
+                    Append_tb(tbCapture, "Operation failed:" + "\r\n" + ex.Message + "\r\n\r\n");
+                    FailedFlag = true;
+                }
                 btnCaptureImage.Enabled = true;
                 btnCancelCapture.Enabled = false;
                 lblEstimatedTimeRemaining.Visible = false;
@@ -276,6 +287,10 @@ namespace DISM_Tool
                 finally
                 {
                     WimgApi.UnregisterMessageCallback(handle, MyCallbackMethod);
+                    if (chkboxEnableLogging_Capture.Checked)
+                    {
+                        WimgApi.UnregisterLogFile(Application.StartupPath + @"\wimgapi.log");
+                    }
                 }
             }
 
@@ -460,17 +475,26 @@ namespace DISM_Tool
                 lblEstimatedTimeRemaining_Title.Visible = true;
                 btnApply.Enabled = false;
                 btnCancelApply.Enabled = true;
-                await Task.Run(() =>
-               {
-                   // run on some other thread...
-                   ApplyImage();
-               });
+                try
+                {
+                    await Task.Run(() =>
+                   {
+                       // run on some other thread...
+                       ApplyImage();
+                   });
+                }
+                catch (Exception ex)
+                {
+                    Update_label(lblStatus, "Idle");
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    FailedFlag = true;
+                }
                 btnApply.Enabled = true;
                 btnCancelApply.Enabled = false;
                 lblEstimatedTimeRemaining.Visible = false;
                 lblEstimatedTimeRemaining_Title.Visible = false;
                 stopwatch.Stop();
-                if (!AbortFlag)
+                if (!AbortFlag & !FailedFlag)
                 {
                     Append_tb(tbApply, "Completed: " + Conversions.ToString(stopwatch.Elapsed.Hours) + " hours " + Conversions.ToString(stopwatch.Elapsed.Minutes) + " minutes " + Conversions.ToString(stopwatch.Elapsed.Seconds) + " seconds ");
                 }
@@ -529,12 +553,17 @@ namespace DISM_Tool
                         MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Append_tb(tbDebug, "ApplyImage");
                         Append_tb(tbDebug, ex2.Message);
+                        FailedFlag = true;
                         ProjectData.ClearProjectError();
                     }
 
                     finally
                     {
                         WimgApi.UnregisterMessageCallback(source, MyCallbackMethod);
+                        if (chkboxEnableLogging_Apply.Checked)
+                        {
+                            WimgApi.UnregisterLogFile(Application.StartupPath + @"\wimgapi.log");
+                        }
                     }
                 }
             }
@@ -568,7 +597,8 @@ namespace DISM_Tool
                             });
                             Invoke((MethodInvoker)delegate
                             {
-                                lblEstimatedTimeRemaining.Text = TimeSpan.FromHours(Conversions.ToDouble(Operators.ConcatenateObject(Operators.DivideObject(Operators.SubtractObject(100.0d, Conversions.ToDecimal(progressMessage.PercentComplete)), Operators.DivideObject(progressMessage.PercentComplete, stopwatch.Elapsed.TotalHours)).ToString().Split('.')[0], Operators.ConcatenateObject(".", Operators.DivideObject(Operators.SubtractObject(100.0d, Conversions.ToDecimal(progressMessage.PercentComplete)), Operators.DivideObject(progressMessage.PercentComplete, stopwatch.Elapsed.TotalHours)).ToString().Split('.')[0].PadLeft(3, Conversions.ToChar("0")))))).ToString("c");
+                                // Hours left at the rate so far; none known before the first percent
+                                lblEstimatedTimeRemaining.Text = progressMessage.PercentComplete == 0 ? "-" : TimeSpan.FromHours((100.0d - progressMessage.PercentComplete) / (progressMessage.PercentComplete / stopwatch.Elapsed.TotalHours)).ToString("c");
                             });
                             break;
                         }
@@ -610,7 +640,8 @@ namespace DISM_Tool
                         Invoke((MethodInvoker)(() => lblProcessing.Text = Uri.UnescapeDataString(ReturnShortString(Conversions.ToString(processMessage.Path), 100))));
                         {
                             var withBlock = processMessage;
-                            if (chkboxUseExclusionList_Capture.Checked)
+                            // The exclusion list is for a capture (Cancel Capture is enabled while one runs), not for an apply or export
+                            if (chkboxUseExclusionList_Capture.Checked & btnCancelCapture.Enabled)
                             {
                                 foreach (string entry in FileExclusions)
                                 {

@@ -35,7 +35,15 @@ namespace DISM_Tool
             }
 
             tbMount.Clear();
-            await System.Threading.Tasks.Task.Run(() => { MountImage(WIMToMount); });
+            if (!await System.Threading.Tasks.Task.Run(() => MountImage(WIMToMount)))
+            {
+                btnMountImage.Enabled = true;
+                btnCleanMountPoints.Enabled = true;
+                btnListMounted.Enabled = true;
+                NumericUpDown_ImageIndex.Enabled = true;
+                Update_label(lblStatus, "Idle");
+                return;
+            }
             btnUnmountImage.Enabled = true;
             btnSaveChanges.Enabled = true;
             btnMountImage.Enabled = true;
@@ -62,7 +70,7 @@ namespace DISM_Tool
             Update_label(lblStatus, "Idle");
         }
 
-        private void MountImage(object WIMToMount)
+        private bool MountImage(object WIMToMount)
         {
             int imageIndex = Conversions.ToInteger(NumericUpDown_ImageIndex.Value);
             if (!Directory.Exists(TempMountPath))
@@ -72,6 +80,7 @@ namespace DISM_Tool
             {
                 Microsoft.Dism.DismApi.MountImage(Conversions.ToString(WIMToMount), TempMountPath, imageIndex, MountReadOnly, Microsoft.Dism.DismMountImageOptions.None, DismCallbackDelegate, null);
                 Append_tb(tbMount, Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(WIMToMount, " mounted to "), TempMountPath), "\r\n")));
+                return true;
             }
 
             catch (System.Exception ex)
@@ -82,6 +91,7 @@ namespace DISM_Tool
                 MessageBox.Show(ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbMount, Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(WIMToMount, " - mount failed - "), ErrorText), "\r\n")));
                 ProjectData.ClearProjectError();
+                return false;
             }
         }
 
@@ -101,9 +111,10 @@ namespace DISM_Tool
             btnSaveChanges.Enabled = false;
             btnCleanMountPoints.Enabled = false;
             btnListMounted.Enabled = false;
+            bool unmounted = false;
             if (MountReadOnly == true)
             {
-                await System.Threading.Tasks.Task.Run(() => { UnmountImage_Tools(false); });
+                unmounted = await System.Threading.Tasks.Task.Run(() => UnmountImage_Tools(false));
             }
             else
             {
@@ -111,16 +122,27 @@ namespace DISM_Tool
                 {
                     case (int)DialogResult.No:
                         {
-                            await System.Threading.Tasks.Task.Run(() => { UnmountImage_Tools(false); });
+                            unmounted = await System.Threading.Tasks.Task.Run(() => UnmountImage_Tools(false));
                             break;
                         }
 
                     case (int)DialogResult.Yes:
                         {
-                            await System.Threading.Tasks.Task.Run(() => { UnmountImage_Tools(true); });
+                            unmounted = await System.Threading.Tasks.Task.Run(() => UnmountImage_Tools(true));
                             break;
                         }
                 }
+            }
+
+            if (!unmounted)
+            {
+                btnMountImage.Enabled = true;
+                btnUnmountImage.Enabled = true;
+                btnSaveChanges.Enabled = true;
+                btnCleanMountPoints.Enabled = true;
+                btnListMounted.Enabled = true;
+                Update_label(lblStatus, "Idle");
+                return;
             }
 
             tbMount.Clear();
@@ -172,12 +194,13 @@ namespace DISM_Tool
         }
 
         // Procedures
-        private void UnmountImage_Tools(bool commit)
+        private bool UnmountImage_Tools(bool commit)
         {
             try
             {
                 Append_tb(tbMount, "Unmounting: " + TempMountPath + "\r\n");
                 Microsoft.Dism.DismApi.UnmountImage(TempMountPath, commit, DismCallbackDelegate, null);
+                return true;
             }
 
             catch (System.Exception ex)
@@ -189,6 +212,7 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "UnmountImage_Tools");
                 Append_tb(tbDebug, ErrorText);
                 ProjectData.ClearProjectError();
+                return false;
             }
         }
 
@@ -197,7 +221,6 @@ namespace DISM_Tool
         {
             Update_label(lblStatus, "Saving changes to image");
             await System.Threading.Tasks.Task.Run(() => { SaveChanges_Tools(); });
-            Append_tb(tbMount, WIMToMount + " changes saved");
             Update_label(lblStatus, "Idle");
         }
 
@@ -209,6 +232,7 @@ namespace DISM_Tool
                 Append_tb(tbMount, "Saving changes: " + WIMToMount + "\r\n");
                 using (Microsoft.Dism.DismSession Session = Microsoft.Dism.DismApi.OpenOfflineSession(TempMountPath))
                     Microsoft.Dism.DismApi.CommitImage(Session, false, DismCallbackDelegate);
+                Append_tb(tbMount, WIMToMount + " changes saved");
             }
 
             catch (System.Exception ex)
@@ -269,14 +293,15 @@ namespace DISM_Tool
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
 
+            Microsoft.Dism.DismSession Session = null;
             try
             {
-                var Session = Microsoft.Dism.DismApi.OpenOfflineSession(SelectedPath);
+                Session = Microsoft.Dism.DismApi.OpenOfflineSession(SelectedPath);
                 var Packages = Microsoft.Dism.DismApi.GetPackages(Session);
                 if (Packages.Count == 0)
                 {
                     Update_label(lblPackagesCount, "No packages found");
-                    lvwPackages.Items.Clear();
+                    lvwPackages.Invoke(new MethodInvoker(() => lvwPackages.Items.Clear()));
                 }
                 else
                 {
@@ -291,8 +316,6 @@ namespace DISM_Tool
                     ListViewPackages = new ListViewItem(arrayPackages);
                     Update_lvw(lvwPackages, ListViewPackages);
                 }
-
-                Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             catch (System.Exception ex)
@@ -302,6 +325,10 @@ namespace DISM_Tool
                 var ErrorText = DismExceptionDetails.Message;
                 MessageBox.Show("Path does not appear to contain a mounted image or offline OS" + "\r\n" + ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (Session != null) Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             Update_label(lblStatus, "Idle");
@@ -318,14 +345,15 @@ namespace DISM_Tool
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
 
+            Microsoft.Dism.DismSession Session = null;
             try
             {
-                var Session = Microsoft.Dism.DismApi.OpenOnlineSession();
+                Session = Microsoft.Dism.DismApi.OpenOnlineSession();
                 var Packages = Microsoft.Dism.DismApi.GetPackages(Session);
                 if (Packages.Count == 0)
                 {
                     Update_label(lblPackagesCount, "No packages found");
-                    lvwPackages.Items.Clear();
+                    lvwPackages.Invoke(new MethodInvoker(() => lvwPackages.Items.Clear()));
                 }
                 else
                 {
@@ -340,8 +368,6 @@ namespace DISM_Tool
                     ListViewPackages = new ListViewItem(arrayPackages);
                     Update_lvw(lvwPackages, ListViewPackages);
                 }
-
-                Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             catch (System.Exception ex)
@@ -353,6 +379,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "ListPackagesOnline");
                 Append_tb(tbDebug, ErrorText);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (Session != null) Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             Update_label(lblStatus, "Idle");
@@ -374,6 +404,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Removing Package: " + PackageToRemove);
                 await System.Threading.Tasks.Task.Run(() => { RemovePackage(PackageToRemove); });
                 Update_label(lblStatus, "Idle");
+                if (PackagesRebootRequired) return;
                 btnGetPackages.Enabled = true;
                 btnGetPackagesOnline.Enabled = true;
                 btnRemovePackage.Enabled = true;
@@ -403,22 +434,21 @@ namespace DISM_Tool
         private void RemovePackage(string PackageToRemove)
         {
             Microsoft.Dism.DismSession Session = null;
-            if ((Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) != 0))
-            {
-                Session = Microsoft.Dism.DismApi.OpenOfflineSession(PackagesCurrentlyShownPath);
-            }
-            else
-            {
-                Session = Microsoft.Dism.DismApi.OpenOnlineSession();
-            }
-
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
 
             try
             {
+                if ((Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) != 0))
+                {
+                    Session = Microsoft.Dism.DismApi.OpenOfflineSession(PackagesCurrentlyShownPath);
+                }
+                else
+                {
+                    Session = Microsoft.Dism.DismApi.OpenOnlineSession();
+                }
+
                 Microsoft.Dism.DismApi.RemovePackageByName(Session, PackageToRemove, DismCallbackDelegate);
-                Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             catch (Microsoft.Dism.DismRebootRequiredException ex)
@@ -426,6 +456,7 @@ namespace DISM_Tool
                 ProjectData.SetProjectError(ex);
                 Microsoft.Dism.DismRebootRequiredException DismRebootException = ex;
                 MessageBox.Show(DismRebootException.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                PackagesRebootRequired = true;
                 this.Invoke(new MethodInvoker(() => btnGetPackages.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnGetPackagesOnline.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnRemovePackage.Enabled = false));
@@ -441,6 +472,10 @@ namespace DISM_Tool
                 Append_tb(tbDebug, "RemovePackage");
                 Append_tb(tbDebug, ErrorText);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (Session != null) Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
@@ -460,6 +495,7 @@ namespace DISM_Tool
                 Update_label(lblStatus, "Adding Package: " + PackageFile);
                 await System.Threading.Tasks.Task.Run(() => { AddPackage(PackageFile); });
                 Update_label(lblStatus, "Idle");
+                if (PackagesRebootRequired) return;
                 btnGetPackages.Enabled = true;
                 btnGetPackagesOnline.Enabled = true;
                 btnRemovePackage.Enabled = true;
@@ -489,28 +525,28 @@ namespace DISM_Tool
         private void AddPackage(string PackageToAdd)
         {
             Microsoft.Dism.DismSession Session = null;
-            if ((Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) != 0))
-            {
-                Session = Microsoft.Dism.DismApi.OpenOfflineSession(PackagesCurrentlyShownPath);
-            }
-            else
-            {
-                Session = Microsoft.Dism.DismApi.OpenOnlineSession();
-            }
-
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
 
             try
             {
+                if ((Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) != 0))
+                {
+                    Session = Microsoft.Dism.DismApi.OpenOfflineSession(PackagesCurrentlyShownPath);
+                }
+                else
+                {
+                    Session = Microsoft.Dism.DismApi.OpenOnlineSession();
+                }
+
                 Microsoft.Dism.DismApi.AddPackage(Session, PackageToAdd, false, false, DismCallbackDelegate);
-                Microsoft.Dism.DismApi.CloseSession(Session);
             }
             catch (Microsoft.Dism.DismRebootRequiredException ex)
             {
                 ProjectData.SetProjectError(ex);
                 Microsoft.Dism.DismRebootRequiredException DismRebootException = ex;
                 MessageBox.Show(DismRebootException.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                PackagesRebootRequired = true;
                 this.Invoke(new MethodInvoker(() => btnGetPackages.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnGetPackagesOnline.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnRemovePackage.Enabled = false));
@@ -533,6 +569,10 @@ namespace DISM_Tool
 
                 ProjectData.ClearProjectError();
             }
+            finally
+            {
+                if (Session != null) Microsoft.Dism.DismApi.CloseSession(Session);
+            }
 
             Change_progressbar(ProgressBar1, ProgressBarStyle.Blocks);
         }
@@ -543,18 +583,30 @@ namespace DISM_Tool
             if (lvwPackages.SelectedItems.Count != 0)
             {
                 Microsoft.Dism.DismSession Session = null;
-                if ((Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) != 0))
+                try
                 {
-                    Session = Microsoft.Dism.DismApi.OpenOfflineSession(PackagesCurrentlyShownPath);
-                }
-                else
-                {
-                    Session = Microsoft.Dism.DismApi.OpenOnlineSession();
-                }
+                    if ((Operators.CompareString(PackagesCurrentlyShownPath, "ONLINE", false) != 0))
+                    {
+                        Session = Microsoft.Dism.DismApi.OpenOfflineSession(PackagesCurrentlyShownPath);
+                    }
+                    else
+                    {
+                        Session = Microsoft.Dism.DismApi.OpenOnlineSession();
+                    }
 
-                var PackageInfo = Microsoft.Dism.DismApi.GetPackageInfoByName(Session, lvwPackages.SelectedItems[0].SubItems[0].Text);
-                MessageBox.Show("Applicable: " + PackageInfo.Applicable.ToString() + "\r\n" + "Company: " + PackageInfo.Company + "\r\n" + "Install Time: " + Conversions.ToString(PackageInfo.InstallTime) + "\r\n" + "Description: " + PackageInfo.Description + "\r\n" + "Install Client: " + PackageInfo.InstallClient + "\r\n" + "Install Package Name: " + PackageInfo.InstallPackageName + "\r\n" + "Product Name: " + PackageInfo.ProductName + "\r\n" + "Product Version: " + PackageInfo.ProductVersion + "\r\n" + "Release Type: " + PackageInfo.ReleaseType.ToString(), "Package Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                Microsoft.Dism.DismApi.CloseSession(Session);
+                    var PackageInfo = Microsoft.Dism.DismApi.GetPackageInfoByName(Session, lvwPackages.SelectedItems[0].SubItems[0].Text);
+                    MessageBox.Show("Applicable: " + PackageInfo.Applicable.ToString() + "\r\n" + "Company: " + PackageInfo.Company + "\r\n" + "Install Time: " + Conversions.ToString(PackageInfo.InstallTime) + "\r\n" + "Description: " + PackageInfo.Description + "\r\n" + "Install Client: " + PackageInfo.InstallClient + "\r\n" + "Install Package Name: " + PackageInfo.InstallPackageName + "\r\n" + "Product Name: " + PackageInfo.ProductName + "\r\n" + "Product Version: " + PackageInfo.ProductVersion + "\r\n" + "Release Type: " + PackageInfo.ReleaseType.ToString(), "Package Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    Append_tb(tbDebug, "lvwPackages_DoubleClick");
+                    Append_tb(tbDebug, ex.Message);
+                }
+                finally
+                {
+                    if (Session != null) Microsoft.Dism.DismApi.CloseSession(Session);
+                }
             }
         }
 
@@ -603,14 +655,15 @@ namespace DISM_Tool
             Change_progressbar(ProgressBar1, ProgressBarStyle.Marquee);
             Update_label(lblProgressBar1, "");
 
+            Microsoft.Dism.DismSession Session = null;
             try
             {
-                var Session = Microsoft.Dism.DismApi.OpenOfflineSession(SelectedPath);
+                Session = Microsoft.Dism.DismApi.OpenOfflineSession(SelectedPath);
                 var ProvisionedPackages = Microsoft.Dism.DismApi.GetProvisionedAppxPackages(Session);
                 if (ProvisionedPackages.Count == 0)
                 {
                     Update_label(lblProvisionedPackagesCount, "No provisioned appx packages found");
-                    lvwProvisionedPackages.Items.Clear();
+                    lvwProvisionedPackages.Invoke(new MethodInvoker(() => lvwProvisionedPackages.Items.Clear()));
                 }
                 else
                 {
@@ -627,8 +680,6 @@ namespace DISM_Tool
                     ListViewProvisionedPackages = new ListViewItem(arrayProvisionedPackages);
                     Update_lvw(lvwProvisionedPackages, ListViewProvisionedPackages);
                 }
-
-                Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             catch (System.Exception ex)
@@ -638,6 +689,10 @@ namespace DISM_Tool
                 var ErrorText = DismExceptionDetails.Message;
                 MessageBox.Show("Path does not appear to contain a mounted image or offline OS" + "\r\n" + ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ProjectData.ClearProjectError();
+            }
+            finally
+            {
+                if (Session != null) Microsoft.Dism.DismApi.CloseSession(Session);
             }
 
             this.Invoke(new MethodInvoker(() => btnRemoveProvisionedPackage.Enabled = true));
