@@ -109,10 +109,11 @@ namespace DISM_Tool.Tests
                 Assert.Equal("Set Read-Only", f.btnSetClearReadOnly.Text);
                 Assert.Equal("Selected Volume #: 3", f.lblSelectedDiskOrVolumeNumber.Text);
 
+                // The new list has nothing selected: no button acts on the volume chosen before
                 Refresh(tool, () => tool.Press(f.btnListDisk));
+                Assert.Equal(new[] { false, false, false, false, false }, buttons());
                 Select(tool, "Disk#", "0");
                 Assert.False(f.btnSetClearReadOnly.Enabled);
-                Assert.False(f.btnRename.Enabled);
                 Select(tool, "Disk#", "1");
                 Assert.True(f.btnSetClearReadOnly.Enabled);
                 Assert.True(f.btnRunPresetScript.Enabled);

@@ -498,8 +498,6 @@ namespace DISM_Tool
                 session = DismApi.OpenOfflineSession(SelectedPath);
                 DismDriverPackageCollection drivers = chkboxThirdPartyOnly.Checked ? DismApi.GetDrivers(session, false) : DismApi.GetDrivers(session, true);
 
-
-
                 if (drivers.Count == 0)
                 {
                     Update_label(lblDriversCount, "No drivers found");
@@ -559,7 +557,6 @@ namespace DISM_Tool
             {
                 session = DismApi.OpenOnlineSession();
                 DismDriverPackageCollection drivers = chkboxThirdPartyOnly.Checked ? DismApi.GetDrivers(session, false) : DismApi.GetDrivers(session, true);
-
 
                 if (drivers.Count == 0)
                 {

@@ -35,7 +35,10 @@ namespace DISM_Tool
                                      {
                                          lvwDiskInfo.Items.Clear();
                                          btnRename.Enabled = false;
+                                         btnEject.Enabled = false;
+                                         btnSetClearReadOnly.Enabled = false;
                                          btnFormat.Enabled = false;
+                                         btnRunPresetScript.Enabled = false;
                                      }));
             Invoke(new MethodInvoker(delegate
                                      {
@@ -318,7 +321,6 @@ namespace DISM_Tool
                     }
 
                     btnFormat.Enabled = false;
-                    btnRename.Enabled = false;
 
                     if (!lvwDiskInfo.SelectedItems[0].SubItems[lvwDiskInfo.Columns["Attributes"].Index].Text.Contains("System") &
                         !lvwDiskInfo.SelectedItems[0].SubItems[lvwDiskInfo.Columns["Attributes"].Index].Text.Contains("Boot") &
@@ -335,7 +337,10 @@ namespace DISM_Tool
             else
             {
                 btnRename.Enabled = false;
+                btnEject.Enabled = false;
+                btnSetClearReadOnly.Enabled = false;
                 btnFormat.Enabled = false;
+                btnRunPresetScript.Enabled = false;
             }
         }
 
