@@ -152,10 +152,13 @@ namespace DISM_Tool.Tests
             list.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true;
         }
 
+        // The DISM stand-in's log, which the tool starts beside itself
+        private static readonly string DismLog = Path.Combine(Application.StartupPath, "dism.log");
+
         // The DISM sessions that the stand-in's log shows opened after that length of it, and not closed
         private static int OpenSessions(long from)
         {
-            using (var log = new FileStream(Path.Combine(Application.StartupPath, "dism.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var log = new FileStream(DismLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 log.Position = from;
                 var lines = new StreamReader(log).ReadToEnd().Split('\n');
@@ -164,7 +167,7 @@ namespace DISM_Tool.Tests
             }
         }
 
-        private static long LogLength() => new FileInfo(Path.Combine(Application.StartupPath, "dism.log")).Length;
+        private static long LogLength() => new FileInfo(DismLog).Length;
 
         private const string NoImage = "The specified image path does not hold a Windows image";
 

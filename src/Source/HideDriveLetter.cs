@@ -34,11 +34,8 @@ namespace DISM_Tool
             Invoke(new MethodInvoker(delegate
                                      {
                                          lvwDiskInfo.Items.Clear();
-                                         btnRename.Enabled = false;
-                                         btnEject.Enabled = false;
-                                         btnSetClearReadOnly.Enabled = false;
-                                         btnFormat.Enabled = false;
-                                         btnRunPresetScript.Enabled = false;
+                                         // The cleared list has no selection; Mono raises no SelectedIndexChanged for it
+                                         LvwDiskInfo_SelectedIndexChanged(lvwDiskInfo, EventArgs.Empty);
                                      }));
             Invoke(new MethodInvoker(delegate
                                      {
