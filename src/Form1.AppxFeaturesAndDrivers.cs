@@ -51,8 +51,7 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception ex2 = ex;
-                MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {
@@ -90,10 +89,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    Exception ex4 = ex;
-                    Exception fs2 = ex4;
                     Append_tb(tbDebug, "btnRemoveProvisionedPackage");
-                    Append_tb(tbDebug,fs2.Message);
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -110,23 +107,17 @@ namespace DISM_Tool
             }
             catch (DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                DismRebootRequiredException ex3 = ex;
-                MessageBox.Show(ex3.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 ProvisionedPackagesRebootRequired = true;
                 btnGetProvisionedPackages.Invoke(new MethodInvoker(delegate { btnGetProvisionedPackages.Enabled = false; }));
                 btnGetProvisionedPackagesOnline.Invoke(new MethodInvoker(delegate { btnGetProvisionedPackagesOnline.Enabled = false; }));
                 btnRemoveProvisionedPackage.Invoke(new MethodInvoker(delegate { btnRemoveProvisionedPackage.Enabled = false; }));
-                ProjectData.ClearProjectError();
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex2);
-                Exception ex4 = ex2;
-                MessageBox.Show(ex4.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "RemoveProvisionedPackage");
-                Append_tb(tbDebug, ex4.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -214,10 +205,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception fs = ex;
-                MessageBox.Show(fs.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListFeatures");
-                Append_tb(tbDebug,fs.Message);
+                Append_tb(tbDebug, ex.Message);
             }
             if (session != null) DismApi.CloseSession(session);
             Update_label(lblStatus, "Idle");
@@ -259,10 +249,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception fs = ex;
-                MessageBox.Show(fs.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListFeaturesOnline");
-                Append_tb(tbDebug,fs.Message);
+                Append_tb(tbDebug, ex.Message);
             }
             if (onlinesession != null) DismApi.CloseSession(onlinesession);
             Update_label(lblStatus, "Idle");
@@ -300,12 +289,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex4 = ex;
-                    Exception fs2 = ex4;
                     Append_tb(tbDebug, "btnDisableFeature");
-                    Append_tb(tbDebug,fs2.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -326,24 +311,18 @@ namespace DISM_Tool
             }
             catch (DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                DismRebootRequiredException ex3 = ex;
-                MessageBox.Show(ex3.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 FeaturesRebootRequired = true;
                 btnGetFeatures.Invoke(new MethodInvoker(delegate { btnGetFeatures.Enabled = false; }));
                 btnGetFeaturesOnline.Invoke(new MethodInvoker(delegate { btnGetFeaturesOnline.Enabled = false; }));
                 btnEnableFeature.Invoke(new MethodInvoker(delegate { btnEnableFeature.Enabled = false; }));
                 btnDisableFeature.Invoke(new MethodInvoker(delegate { btnDisableFeature.Enabled = false; }));
-                ProjectData.ClearProjectError();
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex2);
-                Exception ex4 = ex2;
-                MessageBox.Show(ex4.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "DisableFeature");
-                Append_tb(tbDebug,ex4.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -379,12 +358,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex4 = ex;
-                    Exception fs2 = ex4;
                     Append_tb(tbDebug, "btnEnableFeature");
-                    Append_tb(tbDebug,fs2.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -401,24 +376,18 @@ namespace DISM_Tool
             }
             catch (DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                DismRebootRequiredException ex3 = ex;
-                MessageBox.Show(ex3.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 FeaturesRebootRequired = true;
                 btnGetFeatures.Invoke(new MethodInvoker(delegate { btnGetFeatures.Enabled = false; }));
                 btnGetFeaturesOnline.Invoke(new MethodInvoker(delegate { btnGetFeaturesOnline.Enabled = false; }));
                 btnEnableFeature.Invoke(new MethodInvoker(delegate { btnEnableFeature.Enabled = false; }));
                 btnDisableFeature.Invoke(new MethodInvoker(delegate { btnDisableFeature.Enabled = false; }));
-                ProjectData.ClearProjectError();
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex2);
-                Exception ex4 = ex2;
-                MessageBox.Show(ex4.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "EnableFeature");
-                Append_tb(tbDebug,ex4.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -454,11 +423,7 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex4 = ex;
-                    Exception fs3 = ex4;
-                    MessageBox.Show("Path does not appear to contain a mounted image or offline OS" + "\r\n" + fs3.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    ProjectData.ClearProjectError();
+                    MessageBox.Show("Path does not appear to contain a mounted image or offline OS" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
 
             }
@@ -527,10 +492,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception fs = ex;
-                MessageBox.Show(fs.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListDrivers");
-                Append_tb(tbDebug,fs.Message);
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -587,10 +551,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception fs = ex;
-                MessageBox.Show(fs.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListDriversOnline");
-                Append_tb(tbDebug,fs.Message);
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {

@@ -37,48 +37,18 @@ namespace DISM_Tool
             }
             catch (DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                var ex2 = ex;
-                MessageBox.Show(ex2.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CapabilitiesRebootRequired = true;
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnGetCapabilities.Enabled = false;
-                        ;
-                    }
-
-                ));
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnGetCapabilitiesOnline.Enabled = false;
-                        ;
-                    }
-
-                ));
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnRemoveCapability.Enabled = false;
-                        ;
-                    }
-
-                ));
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnAddCapability.Enabled = false;
-                        ;
-                    }
-
-                ));
-                ProjectData.ClearProjectError();
+                Invoke(new MethodInvoker(() => btnGetCapabilities.Enabled = false));
+                Invoke(new MethodInvoker(() => btnGetCapabilitiesOnline.Enabled = false));
+                Invoke(new MethodInvoker(() => btnRemoveCapability.Enabled = false));
+                Invoke(new MethodInvoker(() => btnAddCapability.Enabled = false));
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                var ex2 = ex;
-                MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Append_tb(tbDebug, "RemoveCapability");
-                Append_tb(tbDebug, ex2.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -116,12 +86,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex2 = ex;
-                    Exception exception = ex2;
                     Append_tb(tbDebug, "btnAddCapability");
-                    Append_tb(tbDebug, exception.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -146,48 +112,18 @@ namespace DISM_Tool
             }
             catch (DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                var ex2 = ex;
-                MessageBox.Show(ex2.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CapabilitiesRebootRequired = true;
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnGetCapabilities.Enabled = false;
-                        ;
-                    }
-
-                ));
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnGetCapabilitiesOnline.Enabled = false;
-                        ;
-                    }
-
-                ));
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnRemoveCapability.Enabled = false;
-                        ;
-                    }
-
-                ));
-                Invoke(new VB_0024AnonymousDelegate_0(() =>
-                    {
-                        btnAddCapability.Enabled = false;
-                        ;
-                    }
-
-                ));
-                ProjectData.ClearProjectError();
+                Invoke(new MethodInvoker(() => btnGetCapabilities.Enabled = false));
+                Invoke(new MethodInvoker(() => btnGetCapabilitiesOnline.Enabled = false));
+                Invoke(new MethodInvoker(() => btnRemoveCapability.Enabled = false));
+                Invoke(new MethodInvoker(() => btnAddCapability.Enabled = false));
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                var ex2 = ex;
-                MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Append_tb(tbDebug, "AddCapability");
-                Append_tb(tbDebug, ex2.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -327,13 +263,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
-                Exception exception = ex2;
-                MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Append_tb(tbDebug, "btnGetInfo");
-                Append_tb(tbDebug, exception.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
         }
 
@@ -368,13 +300,9 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex2 = ex;
-                    Exception exception = ex2;
-                    MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Append_tb(tbDebug, "btnSetInfo");
-                    Append_tb(tbDebug, exception.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -461,14 +389,10 @@ N.B. Select root directory NOT the Windows directory";
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
-                Exception exception = ex2;
                 Append_tb(tbMisc, "Path does not appear to contain a mounted image or offline OS");
-                Append_tb(tbMisc, exception.Message);
+                Append_tb(tbMisc, ex.Message);
                 Append_tb(tbDebug, "CheckOrScanHealth");
-                Append_tb(tbDebug, exception.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -591,14 +515,10 @@ Or click cancel to use default locations", ShowNewFolderButton = false };
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex2 = ex;
-                    Exception exception = ex2;
                     Append_tb(tbMisc, "Path does not appear to contain a mounted image or offline OS");
-                    Append_tb(tbMisc, exception.Message);
+                    Append_tb(tbMisc, ex.Message);
                     Append_tb(tbDebug, "btnRestoreImageHealth");
-                    Append_tb(tbDebug, exception.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
 
@@ -673,13 +593,9 @@ Or click cancel to use default locations", ShowNewFolderButton = false };
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception ex2 = ex;
-                    Exception exception = ex2;
-                    MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Append_tb(tbDebug, "btnSplitWIM");
-                    Append_tb(tbDebug, exception.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
 
@@ -701,12 +617,8 @@ Or click cancel to use default locations", ShowNewFolderButton = false };
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
-                Exception exception = ex2;
                 Append_tb(tbDebug, "btnOpenLogFile");
-                Append_tb(tbDebug, exception.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
         }
     }

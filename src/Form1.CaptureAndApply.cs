@@ -55,11 +55,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    var ex2 = ex;
                     Append_tb(tbDebug, "btnCreateDestination");
-                    Append_tb(tbDebug, ex2.Message);
-                    ProjectData.ClearProjectError();
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -175,13 +172,9 @@ namespace DISM_Tool
                     }
                     catch (Exception ex)
                     {
-                        ProjectData.SetProjectError(ex);
-                        var ex2 = ex;
-                        var err = ex2;
                         Append_tb(tbDebug, "btnCaptureImage - load exclusions");
-                        Append_tb(tbDebug, err.Message);
-                        Append_tb(tbCapture, "Exclusion list not loaded: " + err.Message);
-                        ProjectData.ClearProjectError();
+                        Append_tb(tbDebug, ex.Message);
+                        Append_tb(tbCapture, "Exclusion list not loaded: " + ex.Message);
                     }
                 }
 
@@ -259,14 +252,12 @@ namespace DISM_Tool
 
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    var ex2 = ex;
-                    if (ex2.Message.Contains("The request was aborted"))
+                    if (ex.Message.Contains("The request was aborted"))
                     {
                         Update_label(lblStatus, "Idle");
                         Update_label(lblEstimatedTimeRemaining, "-");
                         Update_label(lblProcessing, "-");
-                        Append_tb(tbCapture, "Operation cancelled:" + '\r' + '\n' + ex2.Message + '\r' + '\n' + '\r' + '\n');
+                        Append_tb(tbCapture, "Operation cancelled:" + '\r' + '\n' + ex.Message + '\r' + '\n' + '\r' + '\n');
                         Update_label(lblProgressBar1, "");
                         Update_progressbar(ProgressBar1, 0);
                     }
@@ -275,13 +266,12 @@ namespace DISM_Tool
                         Update_label(lblStatus, "Idle");
                         Update_label(lblEstimatedTimeRemaining, "-");
                         Update_label(lblProcessing, "-");
-                        Append_tb(tbCapture, "Operation failed:" + '\r' + '\n' + ex2.Message + '\r' + '\n' + '\r' + '\n');
+                        Append_tb(tbCapture, "Operation failed:" + '\r' + '\n' + ex.Message + '\r' + '\n' + '\r' + '\n');
                         Update_label(lblProgressBar1, "");
                         Update_progressbar(ProgressBar1, 0);
                         FailedFlag = true;
                     }
 
-                    ProjectData.ClearProjectError();
                 }
 
                 finally
@@ -387,12 +377,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                var ex2 = ex;
-                MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Append_tb(tbDebug, "btnSelectImage_Apply");
-                Append_tb(tbDebug, ex2.Message);
-                ProjectData.ClearProjectError();
+                Append_tb(tbDebug, ex.Message);
             }
         }
 
@@ -525,10 +512,8 @@ namespace DISM_Tool
                     {
                         WimgApi.ApplyImage(image, ApplyDestination, ApplyImageOptions);
                     }
-                    catch (OperationCanceledException ex)
+                    catch (OperationCanceledException)
                     {
-                        ProjectData.SetProjectError(ex);
-                        var err = ex;
                         Update_label(lblStatus, "Idle");
                         Update_tb(tbApply, "Operation cancelled");
                         if (Operators.ConditionalCompareObjectEqual(GetDrivetype(ApplyDestination), DriveType.Removable, false))
@@ -544,17 +529,13 @@ namespace DISM_Tool
                         Update_progressbar(ProgressBar1, 0);
                         Update_label(lblEstimatedTimeRemaining, "-");
                         Update_label(lblProcessing, "-");
-                        ProjectData.ClearProjectError();
                     }
                     catch (Exception ex)
                     {
-                        ProjectData.SetProjectError(ex);
-                        var ex2 = ex;
-                        MessageBox.Show(ex2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Append_tb(tbDebug, "ApplyImage");
-                        Append_tb(tbDebug, ex2.Message);
+                        Append_tb(tbDebug, ex.Message);
                         FailedFlag = true;
-                        ProjectData.ClearProjectError();
                     }
 
                     finally

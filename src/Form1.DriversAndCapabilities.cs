@@ -50,10 +50,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    Exception ex2 = ex;
-                    Exception ex3 = ex2;
                     Append_tb(tbDebug, "btnRemoveDriver");
-                    Append_tb(tbDebug, ex3.Message);
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -138,10 +136,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    Exception ex2 = ex;
-                    Exception ex3 = ex2;
                     Append_tb(tbDebug, "btnAddDriver");
-                    Append_tb(tbDebug, ex3.Message);
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }
@@ -234,10 +230,8 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception ex2 = ex;
-                Exception ex3 = ex2;
                 Append_tb(tbDebug, "btnAddDrivers");
-                Append_tb(tbDebug, ex3.Message);
+                Append_tb(tbDebug, ex.Message);
             }
         }
 
@@ -338,10 +332,8 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception ex2 = ex;
-                Exception ex3 = ex2;
                 Append_tb(tbDebug, "btnAddDrivers");
-                Append_tb(tbDebug, ex3.Message);
+                Append_tb(tbDebug, ex.Message);
             }
         }
 
@@ -483,11 +475,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception ex2 = ex;
-                Exception ex3 = ex2;
-                MessageBox.Show(ex3.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListCapabilities");
-                Append_tb(tbDebug, ex3.Message);
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -529,11 +519,9 @@ namespace DISM_Tool
             }
             catch (Exception ex)
             {
-                Exception ex2 = ex;
-                Exception ex3 = ex2;
-                MessageBox.Show(ex3.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListCapabilitiesOnline");
-                Append_tb(tbDebug, ex3.Message);
+                Append_tb(tbDebug, ex.Message);
             }
             finally
             {
@@ -576,10 +564,8 @@ namespace DISM_Tool
                 }
                 catch (Exception ex)
                 {
-                    Exception ex2 = ex;
-                    Exception ex3 = ex2;
                     Append_tb(tbDebug, "btnRemoveCapability");
-                    Append_tb(tbDebug, ex3.Message);
+                    Append_tb(tbDebug, ex.Message);
                 }
             }
         }

@@ -7,9 +7,6 @@ using Microsoft.Dism;
 
 namespace DISM_Tool
 {
-    // VB's $AnonymousDelegate_0: a Sub with no parameters
-    public delegate void VB_0024AnonymousDelegate_0();
-
     public partial class Form1 : Form
     {
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)

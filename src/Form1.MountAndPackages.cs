@@ -85,12 +85,9 @@ namespace DISM_Tool
 
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
+                var ErrorText = ex.Message;
                 MessageBox.Show(ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbMount, Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(WIMToMount, " - mount failed - "), ErrorText), "\r\n")));
-                ProjectData.ClearProjectError();
                 return false;
             }
         }
@@ -159,12 +156,9 @@ namespace DISM_Tool
 
                     catch (System.Exception ex)
                     {
-                        ProjectData.SetProjectError(ex);
-                        System.Exception DirectoryException = ex;
-                        var ErrorText = DirectoryException.Message;
+                        var ErrorText = ex.Message;
                         Append_tb(tbDebug, "btnUnmountImage - chkDeleteMountFolderAfterUnmount");
                         Append_tb(tbDebug, ErrorText);
-                        ProjectData.ClearProjectError();
                     }
                 }
             }
@@ -205,13 +199,10 @@ namespace DISM_Tool
 
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
-                MessageBox.Show(ErrorText + DismExceptionDetails.InnerException?.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                var ErrorText = ex.Message;
+                MessageBox.Show(ErrorText + ex.InnerException?.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "UnmountImage_Tools");
                 Append_tb(tbDebug, ErrorText);
-                ProjectData.ClearProjectError();
                 return false;
             }
         }
@@ -237,13 +228,10 @@ namespace DISM_Tool
 
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
-                MessageBox.Show(ErrorText + DismExceptionDetails.InnerException?.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                var ErrorText = ex.Message;
+                MessageBox.Show(ErrorText + ex.InnerException?.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "SaveChanges_Tools");
                 Append_tb(tbDebug, ErrorText);
-                ProjectData.ClearProjectError();
             }
         }
 
@@ -320,11 +308,8 @@ namespace DISM_Tool
 
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
+                var ErrorText = ex.Message;
                 MessageBox.Show("Path does not appear to contain a mounted image or offline OS" + "\r\n" + ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                ProjectData.ClearProjectError();
             }
             finally
             {
@@ -372,13 +357,10 @@ namespace DISM_Tool
 
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
+                var ErrorText = ex.Message;
                 MessageBox.Show(ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "ListPackagesOnline");
                 Append_tb(tbDebug, ErrorText);
-                ProjectData.ClearProjectError();
             }
             finally
             {
@@ -420,12 +402,9 @@ namespace DISM_Tool
 
                 catch (System.Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    System.Exception FileDeleteException = ex;
-                    var ErrorText = FileDeleteException.Message;
+                    var ErrorText = ex.Message;
                     Append_tb(tbDebug, "btnRemovePackage");
                     Append_tb(tbDebug, ErrorText);
-                    ProjectData.ClearProjectError();
                 }
             }
         }
@@ -453,25 +432,19 @@ namespace DISM_Tool
 
             catch (Microsoft.Dism.DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                Microsoft.Dism.DismRebootRequiredException DismRebootException = ex;
-                MessageBox.Show(DismRebootException.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 PackagesRebootRequired = true;
                 this.Invoke(new MethodInvoker(() => btnGetPackages.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnGetPackagesOnline.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnRemovePackage.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnAddPackage.Enabled = false));
-                ProjectData.ClearProjectError();
             }
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
+                var ErrorText = ex.Message;
                 MessageBox.Show(ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Append_tb(tbDebug, "RemovePackage");
                 Append_tb(tbDebug, ErrorText);
-                ProjectData.ClearProjectError();
             }
             finally
             {
@@ -511,12 +484,9 @@ namespace DISM_Tool
 
                 catch (System.Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    System.Exception PackageAddException = ex;
-                    var ErrorText = PackageAddException.Message;
+                    var ErrorText = ex.Message;
                     Append_tb(tbDebug, "btnAddPackage");
                     Append_tb(tbDebug, ErrorText);
-                    ProjectData.ClearProjectError();
                 }
             }
         }
@@ -543,21 +513,16 @@ namespace DISM_Tool
             }
             catch (Microsoft.Dism.DismRebootRequiredException ex)
             {
-                ProjectData.SetProjectError(ex);
-                Microsoft.Dism.DismRebootRequiredException DismRebootException = ex;
-                MessageBox.Show(DismRebootException.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 PackagesRebootRequired = true;
                 this.Invoke(new MethodInvoker(() => btnGetPackages.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnGetPackagesOnline.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnRemovePackage.Enabled = false));
                 this.Invoke(new MethodInvoker(() => btnAddPackage.Enabled = false));
-                ProjectData.ClearProjectError();
             }
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
+                var ErrorText = ex.Message;
                 if (ErrorText.Contains("0x800F081E"))
                 {
                     MessageBox.Show(ErrorText + "\r\n" + "CBS_E_NOT_APPLICABLE" + "\r\n" + "The package is not applicable to the image", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -567,7 +532,6 @@ namespace DISM_Tool
                     MessageBox.Show(ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
 
-                ProjectData.ClearProjectError();
             }
             finally
             {
@@ -684,11 +648,8 @@ namespace DISM_Tool
 
             catch (System.Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                System.Exception DismExceptionDetails = ex;
-                var ErrorText = DismExceptionDetails.Message;
+                var ErrorText = ex.Message;
                 MessageBox.Show("Path does not appear to contain a mounted image or offline OS" + "\r\n" + ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                ProjectData.ClearProjectError();
             }
             finally
             {

@@ -449,9 +449,8 @@ namespace DISM_Tool
                     Append_tb(tbExport, "");
                 }
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                Exception ex = exception;
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 Append_tb(tbDebug, "btnSelectSourceWIM_Export");
@@ -574,9 +573,8 @@ namespace DISM_Tool
                             Update_label(lblEstimatedTimeRemaining, "-");
                             Update_label(lblProcessing, "-");
                         }
-                        catch (Exception exception)
+                        catch (Exception ex)
                         {
-                            Exception ex = exception;
                             MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                             Append_tb(tbDebug, "ExportImage");
@@ -624,12 +622,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("CAPTURE", "EnableLogging", Conversions.ToString((int)chkboxEnableLogging_Capture.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -643,12 +638,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("APPLY", "EnableLogging", Conversions.ToString((int)chkboxEnableLogging_Apply.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -662,12 +654,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("CAPTURE", "CheckIntegrity", Conversions.ToString((int)chkboxCheckIntegrity_Capture.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -681,12 +670,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("APPLY", "CheckIntegrity", Conversions.ToString((int)chkboxCheckIntegrity_Apply.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -700,12 +686,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("EXPORT", "CheckIntegrity", Conversions.ToString((int)chkboxCheckIntegrity_Export.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -719,12 +702,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("CAPTURE", "VerifyImage", Conversions.ToString((int)chkboxVerifyImage_Capture.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -738,12 +718,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("APPLY", "VerifyImage", Conversions.ToString((int)chkboxVerifyImage_Apply.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -757,12 +734,9 @@ namespace DISM_Tool
                 MyIni.SetKeyValue("DRIVERS", "ThirdPartyOnly", Conversions.ToString((int)chkboxThirdPartyOnly.CheckState));
                 MyIni.Save("DISM_Tool.ini");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
-                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
+                MessageBox.Show("DISM_Tool.ini file could not be updated" + "\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

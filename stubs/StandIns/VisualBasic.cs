@@ -59,14 +59,6 @@ namespace Microsoft.VisualBasic.CompilerServices
         public static object SubtractObject(object left, object right) => Conversions.ToDouble(left) - Conversions.ToDouble(right);
     }
 
-    public static class ProjectData
-    {
-        // VB keeps the exception for its Err object; nothing here reads Err.
-        public static void SetProjectError(Exception ex) { }
-
-        public static void ClearProjectError() { }
-    }
-
     public static class NewLateBinding
     {
         public static object LateCall(object instance, Type type, string memberName, object[] arguments, string[] argumentNames, Type[] typeArguments, bool[] copyBack, bool ignoreReturn)
