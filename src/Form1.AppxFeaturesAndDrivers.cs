@@ -139,15 +139,15 @@ namespace DISM_Tool
             lblFeaturesCount.Text = "";
             lvwFeatures.Items.Clear();
 
-            FolderBrowserDialog obj = new FolderBrowserDialog
+            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog
             {
                 Description = "Select mounted image or offline OS path you wish to check" + "\r\n" + "\r\n" + "N.B. Select root directory NOT the Windows directory",
                 SelectedPath = TempMountPath
             };
-            DialogResult dialogResult = obj.ShowDialog();
+            DialogResult dialogResult = folderBrowserDialog.ShowDialog();
             if (dialogResult == DialogResult.OK)
             {
-                await Task.Run(() => ListFeatures(obj.SelectedPath));
+                await Task.Run(() => ListFeatures(folderBrowserDialog.SelectedPath));
             }
             btnGetFeaturesOnline.Enabled = true;
             btnGetFeatures.Enabled = true;
@@ -404,22 +404,22 @@ namespace DISM_Tool
         private async void btnGetDrivers_Click(object sender, EventArgs e)
         {
             btnGetDrivers.Enabled = false;
-            btnGetDriversOffline.Enabled = false;
+            btnGetDriversOnline.Enabled = false;
 
             lblDriversCount.Text = "";
             lvwDrivers.Items.Clear();
 
-            FolderBrowserDialog obj = new FolderBrowserDialog
+            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog
             {
                 Description = "Select mounted image or offline OS path you wish to check" + "\r\n" + "\r\n" + "N.B. Select root directory NOT the Windows directory",
                 SelectedPath = TempMountPath
             };
-            DialogResult dialogResult = obj.ShowDialog();
+            DialogResult dialogResult = folderBrowserDialog.ShowDialog();
             if (dialogResult == DialogResult.OK)
             {
                 try
                 {
-                    await Task.Run(() => ListDrivers(obj.SelectedPath));
+                    await Task.Run(() => ListDrivers(folderBrowserDialog.SelectedPath));
                 }
                 catch (Exception ex)
                 {
@@ -428,23 +428,23 @@ namespace DISM_Tool
 
             }
             btnGetDrivers.Enabled = true;
-            btnGetDriversOffline.Enabled = true;
+            btnGetDriversOnline.Enabled = true;
             lvwDrivers.ListViewItemSorter = new ListViewComparer(0, SortOrder.Ascending);
             lvwDrivers.Sort();
             GroupListView(lvwDrivers, 0);
             lvwDrivers.Columns[0].Width = 0;
         }
 
-        private async void btnGetDriversOffline_Click(object sender, EventArgs e)
+        private async void btnGetDriversOnline_Click(object sender, EventArgs e)
         {
             btnGetDrivers.Enabled = false;
-            btnGetDriversOffline.Enabled = false;
+            btnGetDriversOnline.Enabled = false;
 
             lblDriversCount.Text = "";
             lvwDrivers.Items.Clear();
 
             await Task.Run(() => ListDriversOnline());
-            btnGetDriversOffline.Enabled = true;
+            btnGetDriversOnline.Enabled = true;
             btnGetDrivers.Enabled = true;
             lvwDrivers.ListViewItemSorter = new ListViewComparer(0, SortOrder.Ascending);
             lvwDrivers.Sort();
@@ -472,19 +472,19 @@ namespace DISM_Tool
                 {
                     Update_label(lblDriversCount, Conversions.ToString(drivers.Count) + " driver(s) found");
                 }
-                foreach (var drive in drivers)
+                foreach (var driver in drivers)
                 {
-                    arrayDrivers[0] = drive.ClassDescription;
-                    arrayDrivers[1] = drive.ClassName;
-                    arrayDrivers[2] = drive.ClassGuid;
-                    arrayDrivers[3] = drive.PublishedName;
-                    arrayDrivers[4] = drive.OriginalFileName;
-                    arrayDrivers[5] = drive.ProviderName;
-                    arrayDrivers[6] = drive.CatalogFile;
-                    arrayDrivers[7] = drive.Version.ToString();
-                    arrayDrivers[8] = drive.Date.ToShortDateString();
-                    arrayDrivers[9] = drive.BootCritical.ToString();
-                    arrayDrivers[10] = drive.DriverSignature.ToString();
+                    arrayDrivers[0] = driver.ClassDescription;
+                    arrayDrivers[1] = driver.ClassName;
+                    arrayDrivers[2] = driver.ClassGuid;
+                    arrayDrivers[3] = driver.PublishedName;
+                    arrayDrivers[4] = driver.OriginalFileName;
+                    arrayDrivers[5] = driver.ProviderName;
+                    arrayDrivers[6] = driver.CatalogFile;
+                    arrayDrivers[7] = driver.Version.ToString();
+                    arrayDrivers[8] = driver.Date.ToShortDateString();
+                    arrayDrivers[9] = driver.BootCritical.ToString();
+                    arrayDrivers[10] = driver.DriverSignature.ToString();
 
                     ListViewDrivers = new ListViewItem(arrayDrivers);
                     Update_lvw(lvwDrivers, ListViewDrivers);
@@ -531,19 +531,19 @@ namespace DISM_Tool
                 {
                     Update_label(lblDriversCount, Conversions.ToString(drivers.Count) + " driver(s) found");
                 }
-                foreach (var drive in drivers)
+                foreach (var driver in drivers)
                 {
-                    arrayDrivers[0] = drive.ClassDescription;
-                    arrayDrivers[1] = drive.ClassName;
-                    arrayDrivers[2] = drive.ClassGuid;
-                    arrayDrivers[3] = drive.PublishedName;
-                    arrayDrivers[4] = drive.OriginalFileName;
-                    arrayDrivers[5] = drive.ProviderName;
-                    arrayDrivers[6] = drive.CatalogFile;
-                    arrayDrivers[7] = drive.Version.ToString();
-                    arrayDrivers[8] = drive.Date.ToShortDateString();
-                    arrayDrivers[9] = drive.BootCritical.ToString();
-                    arrayDrivers[10] = drive.DriverSignature.ToString();
+                    arrayDrivers[0] = driver.ClassDescription;
+                    arrayDrivers[1] = driver.ClassName;
+                    arrayDrivers[2] = driver.ClassGuid;
+                    arrayDrivers[3] = driver.PublishedName;
+                    arrayDrivers[4] = driver.OriginalFileName;
+                    arrayDrivers[5] = driver.ProviderName;
+                    arrayDrivers[6] = driver.CatalogFile;
+                    arrayDrivers[7] = driver.Version.ToString();
+                    arrayDrivers[8] = driver.Date.ToShortDateString();
+                    arrayDrivers[9] = driver.BootCritical.ToString();
+                    arrayDrivers[10] = driver.DriverSignature.ToString();
 
                     ListViewDrivers = new ListViewItem(arrayDrivers);
                     Update_lvw(lvwDrivers, ListViewDrivers);

@@ -179,25 +179,25 @@ namespace DISM_Tool
 
             try
             {
-                using (var withBlock = WimgApi.CreateFile(OpenFileDialog.FileName, WimFileAccess.Read, WimCreationDisposition.OpenExisting, ApplyFileOptions, WimCompressionType.None))
+                using (var handle = WimgApi.CreateFile(OpenFileDialog.FileName, WimFileAccess.Read, WimCreationDisposition.OpenExisting, ApplyFileOptions, WimCompressionType.None))
                 {
-                    var wiminfo = WimgApi.GetAttributes(withBlock);
-                    withBlock.Close();
+                    var wiminfo = WimgApi.GetAttributes(handle);
+                    handle.Close();
                     switch (wiminfo.CompressionType)
                     {
-                        case var @case when @case == WimCompressionType.None:
+                        case WimCompressionType.None:
                             {
                                 Append_tb(tbMisc, "Compression Type: " + wiminfo.CompressionType.ToString());
                                 break;
                             }
 
-                        case var case1 when case1 == WimCompressionType.Fast:
+                        case WimCompressionType.Xpress:
                             {
                                 Append_tb(tbMisc, "Compression Type: " + wiminfo.CompressionType.ToString() + " (Fast)");
                                 break;
                             }
 
-                        case var case2 when case2 == WimCompressionType.Max:
+                        case WimCompressionType.Lzx:
                             {
                                 Append_tb(tbMisc, "Compression Type: " + wiminfo.CompressionType.ToString() + " (Max)");
                                 break;
@@ -496,14 +496,14 @@ N.B. Select root directory NOT the Windows directory";
             {
                 try
                 {
-                    var FolderBrowserDialog2 = new FolderBrowserDialog() { Description = @"Select path / location of source files used for repair
+                    var RepairSourceDialog = new FolderBrowserDialog() { Description = @"Select path / location of source files used for repair
 
 Or click cancel to use default locations", ShowNewFolderButton = false };
-                    DialogResult FolderBrowserDialog2Result = FolderBrowserDialog2.ShowDialog();
-                    if (FolderBrowserDialog2Result == DialogResult.OK)
+                    DialogResult RepairSourceDialogResult = RepairSourceDialog.ShowDialog();
+                    if (RepairSourceDialogResult == DialogResult.OK)
                     {
                         restorehealthsourcepaths = new List<string>();
-                        restorehealthsourcepaths.Add(FolderBrowserDialog2.SelectedPath);
+                        restorehealthsourcepaths.Add(RepairSourceDialog.SelectedPath);
                         await Task.Run(() => RestoreImageHealth(FolderBrowserDialog.SelectedPath, restorehealthsourcepaths));
                     }
                     else
@@ -573,9 +573,9 @@ Or click cancel to use default locations", ShowNewFolderButton = false };
             Update_label(lblStatus, "Splitting WIM");
             btnSplitWIM.Enabled = false;
             btnSplitWIM_SelectFile.Enabled = false;
-            using (var withBlock = WimgApi.CreateFile(FileToSplit, WimFileAccess.Read, WimCreationDisposition.OpenExisting, WimCreateFileOptions.None, WimCompressionType.None))
+            using (var handle = WimgApi.CreateFile(FileToSplit, WimFileAccess.Read, WimCreationDisposition.OpenExisting, WimCreateFileOptions.None, WimCompressionType.None))
             {
-                WimgApi.SetTemporaryPath(withBlock, Environment.GetEnvironmentVariable("TEMP"));
+                WimgApi.SetTemporaryPath(handle, Environment.GetEnvironmentVariable("TEMP"));
                 try
                 {
                     string FileToSplitDirectory = Path.GetDirectoryName(FileToSplit);
@@ -587,7 +587,7 @@ Or click cancel to use default locations", ShowNewFolderButton = false };
 
                     System.IO.Directory.CreateDirectory(SplitDirectory);
                     Append_tb(tbMisc, "Splitting " + FileToSplit + " which is " + ShowTotalFileSize(Conversions.ToLong(FileToSplitSize)) + " in to " + Conversions.ToString(NumericUpDown_SplitWIM.Value) + " pieces\r\n");
-                    WimgApi.SplitFile(withBlock, Path.Combine(SplitDirectory, "split.wim"), FileSplitSize);
+                    WimgApi.SplitFile(handle, Path.Combine(SplitDirectory, "split.wim"), FileSplitSize);
                     Process.Start(SplitDirectory);
                     Append_tb(tbMisc, "Split " + FileToSplit + " in to " + Conversions.ToString(NumericUpDown_SplitWIM.Value) + " pieces of " + ShowTotalFileSize(FileSplitSize) + " each");
                 }

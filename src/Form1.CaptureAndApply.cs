@@ -565,24 +565,22 @@ namespace DISM_Tool
             {
                 case WimMessageType.Progress:
                     {
+                        var progressMessage = (WimMessageProgress)message;
+                        Console.WriteLine("Progress: {0}", progressMessage.PercentComplete);
+                        Invoke((MethodInvoker)delegate
                         {
-                            var progressMessage = (WimMessageProgress)message;
-                            Console.WriteLine("Progress: {0}", progressMessage.PercentComplete);
-                            Invoke((MethodInvoker)delegate
-                            {
-                                ProgressBar1.Value = Convert.ToInt32(progressMessage.PercentComplete);
-                            });
-                            Invoke((MethodInvoker)delegate
-                            {
-                                lblProgressBar1.Text = Conversions.ToString(progressMessage.PercentComplete) + "%";
-                            });
-                            Invoke((MethodInvoker)delegate
-                            {
-                                // Hours left at the rate so far; none known before the first percent
-                                lblEstimatedTimeRemaining.Text = progressMessage.PercentComplete == 0 ? "-" : TimeSpan.FromHours((100.0d - progressMessage.PercentComplete) / (progressMessage.PercentComplete / stopwatch.Elapsed.TotalHours)).ToString("c");
-                            });
-                            break;
-                        }
+                            ProgressBar1.Value = Convert.ToInt32(progressMessage.PercentComplete);
+                        });
+                        Invoke((MethodInvoker)delegate
+                        {
+                            lblProgressBar1.Text = Conversions.ToString(progressMessage.PercentComplete) + "%";
+                        });
+                        Invoke((MethodInvoker)delegate
+                        {
+                            // Hours left at the rate so far; none known before the first percent
+                            lblEstimatedTimeRemaining.Text = progressMessage.PercentComplete == 0 ? "-" : TimeSpan.FromHours((100.0d - progressMessage.PercentComplete) / (progressMessage.PercentComplete / stopwatch.Elapsed.TotalHours)).ToString("c");
+                        });
+                        break;
                     }
 
                 case WimMessageType.Warning:
@@ -619,16 +617,13 @@ namespace DISM_Tool
                     {
                         var processMessage = (WimMessageProcess)message;
                         Invoke((MethodInvoker)(() => lblProcessing.Text = Uri.UnescapeDataString(ReturnShortString(Conversions.ToString(processMessage.Path), 100))));
+                        // The exclusion list is for a capture (Cancel Capture is enabled while one runs), not for an apply or export
+                        if (chkboxUseExclusionList_Capture.Checked & btnCancelCapture.Enabled)
                         {
-                            var withBlock = processMessage;
-                            // The exclusion list is for a capture (Cancel Capture is enabled while one runs), not for an apply or export
-                            if (chkboxUseExclusionList_Capture.Checked & btnCancelCapture.Enabled)
+                            foreach (string entry in FileExclusions)
                             {
-                                foreach (string entry in FileExclusions)
-                                {
-                                    if (withBlock.Path.ToLower().Contains(entry.ToLower()))
-                                        withBlock.Process = false;
-                                }
+                                if (processMessage.Path.ToLower().Contains(entry.ToLower()))
+                                    processMessage.Process = false;
                             }
                         }
                         if (AbortFlag)

@@ -206,19 +206,19 @@ namespace DISM_Tool
             }
         }
 
-        private Button _btnGetDriversOffline;
-        internal virtual Button btnGetDriversOffline
+        private Button _btnGetDriversOnline;
+        internal virtual Button btnGetDriversOnline
         {
-            get { return _btnGetDriversOffline; }
+            get { return _btnGetDriversOnline; }
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler handler = btnGetDriversOffline_Click;
-                if (_btnGetDriversOffline != null)
-                    _btnGetDriversOffline.Click -= handler;
-                _btnGetDriversOffline = value;
-                if (_btnGetDriversOffline != null)
-                    _btnGetDriversOffline.Click += handler;
+                EventHandler handler = btnGetDriversOnline_Click;
+                if (_btnGetDriversOnline != null)
+                    _btnGetDriversOnline.Click -= handler;
+                _btnGetDriversOnline = value;
+                if (_btnGetDriversOnline != null)
+                    _btnGetDriversOnline.Click += handler;
             }
         }
 

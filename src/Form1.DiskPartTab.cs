@@ -74,10 +74,8 @@ namespace DISM_Tool
             if (chkboxRemovableOnly.Checked)
             {
                 //Only show the removeable disks/volumes
-                DiskPart[] aListArry = new DiskPart[_DiskPart_List.Count - 1 + 1];
-                _DiskPart_List.CopyTo(aListArry);
-                DiskPart[] newList;
-                newList = aListArry;
+                DiskPart[] newList = new DiskPart[_DiskPart_List.Count];
+                _DiskPart_List.CopyTo(newList);
 
                 foreach (DiskPart disk in newList)
                 {

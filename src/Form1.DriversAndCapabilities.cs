@@ -21,20 +21,20 @@ namespace DISM_Tool
             if (lvwDrivers.SelectedItems.Count > 0)
             {
                 btnGetDrivers.Enabled = false;
-                btnGetDriversOffline.Enabled = false;
+                btnGetDriversOnline.Enabled = false;
                 btnAddDriver.Enabled = false;
                 btnAddDriversFolder.Enabled = false;
                 btnAddDriversFolderRecurse.Enabled = false;
                 btnRemoveDriver.Enabled = false;
 
-                var Unit = lvwDrivers.SelectedItems[0].SubItems[3].Text;
-                Update_label(lblStatus, "Removing Driver: " + Unit);
-                await Task.Run(() => RemoveDriver(Unit));
+                var DriverToRemove = lvwDrivers.SelectedItems[0].SubItems[3].Text;
+                Update_label(lblStatus, "Removing Driver: " + DriverToRemove);
+                await Task.Run(() => RemoveDriver(DriverToRemove));
                 Update_label(lblStatus, "Idle");
                 if (DriversRebootRequired) return;
 
                 btnGetDrivers.Enabled = true;
-                btnGetDriversOffline.Enabled = true;
+                btnGetDriversOnline.Enabled = true;
                 btnAddDriver.Enabled = true;
                 btnAddDriversFolder.Enabled = true;
                 btnAddDriversFolderRecurse.Enabled = true;
@@ -77,7 +77,7 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
-                    this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
+                    this.Invoke(new MethodInvoker(() => btnGetDriversOnline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriver.Enabled = false));
                 }
@@ -107,20 +107,20 @@ namespace DISM_Tool
             if (dialogResult == DialogResult.OK)
             {
                 btnGetDrivers.Enabled = false;
-                btnGetDriversOffline.Enabled = false;
+                btnGetDriversOnline.Enabled = false;
                 btnAddDriver.Enabled = false;
                 btnAddDriversFolder.Enabled = false;
                 btnAddDriversFolderRecurse.Enabled = false;
                 btnRemoveDriver.Enabled = false;
 
-                var Unit = openFileDialog1.FileName;
-                Update_label(lblStatus, "Adding Driver: " + Unit);
-                await Task.Run(() => AddDriver(Unit));
+                var DriverToAdd = openFileDialog1.FileName;
+                Update_label(lblStatus, "Adding Driver: " + DriverToAdd);
+                await Task.Run(() => AddDriver(DriverToAdd));
                 Update_label(lblStatus, "Idle");
                 if (DriversRebootRequired) return;
 
                 btnGetDrivers.Enabled = true;
-                btnGetDriversOffline.Enabled = true;
+                btnGetDriversOnline.Enabled = true;
                 btnAddDriver.Enabled = true;
                 btnAddDriversFolder.Enabled = true;
                 btnAddDriversFolderRecurse.Enabled = true;
@@ -163,7 +163,7 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
-                    this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
+                    this.Invoke(new MethodInvoker(() => btnGetDriversOnline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriversFolder.Enabled = false));
@@ -202,7 +202,7 @@ namespace DISM_Tool
             }
 
             btnGetDrivers.Enabled = false;
-            btnGetDriversOffline.Enabled = false;
+            btnGetDriversOnline.Enabled = false;
             btnAddDriver.Enabled = false;
             btnAddDriversFolder.Enabled = false;
             btnAddDriversFolderRecurse.Enabled = false;
@@ -214,7 +214,7 @@ namespace DISM_Tool
             if (DriversRebootRequired) return;
 
             btnGetDrivers.Enabled = true;
-            btnGetDriversOffline.Enabled = true;
+            btnGetDriversOnline.Enabled = true;
             btnAddDriver.Enabled = true;
             btnAddDriversFolder.Enabled = true;
             btnAddDriversFolderRecurse.Enabled = true;
@@ -256,7 +256,7 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
-                    this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
+                    this.Invoke(new MethodInvoker(() => btnGetDriversOnline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriversFolder.Enabled = false));
@@ -304,7 +304,7 @@ namespace DISM_Tool
             }
 
             btnGetDrivers.Enabled = false;
-            btnGetDriversOffline.Enabled = false;
+            btnGetDriversOnline.Enabled = false;
             btnAddDriver.Enabled = false;
             btnAddDriversFolder.Enabled = false;
             btnAddDriversFolderRecurse.Enabled = false;
@@ -316,7 +316,7 @@ namespace DISM_Tool
             if (DriversRebootRequired) return;
 
             btnGetDrivers.Enabled = true;
-            btnGetDriversOffline.Enabled = true;
+            btnGetDriversOnline.Enabled = true;
             btnAddDriver.Enabled = true;
             btnAddDriversFolder.Enabled = true;
             btnAddDriversFolderRecurse.Enabled = true;
@@ -358,7 +358,7 @@ namespace DISM_Tool
                     MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     DriversRebootRequired = true;
                     this.Invoke(new MethodInvoker(() => btnGetDrivers.Enabled = false));
-                    this.Invoke(new MethodInvoker(() => btnGetDriversOffline.Enabled = false));
+                    this.Invoke(new MethodInvoker(() => btnGetDriversOnline.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnRemoveDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriver.Enabled = false));
                     this.Invoke(new MethodInvoker(() => btnAddDriversFolder.Enabled = false));
@@ -543,9 +543,9 @@ namespace DISM_Tool
                 btnAddCapability.Enabled = false;
                 btnRemoveCapability.Enabled = false;
 
-                var Unit = lvwCapabilities.SelectedItems[0].SubItems[0].Text;
-                Update_label(lblStatus, "Removing Capability: " + Unit);
-                await Task.Run(() => RemoveCapability(Unit));
+                var CapabilityToRemove = lvwCapabilities.SelectedItems[0].SubItems[0].Text;
+                Update_label(lblStatus, "Removing Capability: " + CapabilityToRemove);
+                await Task.Run(() => RemoveCapability(CapabilityToRemove));
                 Update_label(lblStatus, "Idle");
                 if (CapabilitiesRebootRequired) return;
 

@@ -114,7 +114,7 @@ namespace DISM_Tool
             this.chkboxThirdPartyOnly = new CheckBox();
             this.btnRemoveDriver = new Button();
             this.lvwDrivers = new ListView();
-            this.btnGetDriversOffline = new Button();
+            this.btnGetDriversOnline = new Button();
             this.btnGetDrivers = new Button();
             this.TabPage_Features = new TabPage();
             this.btnEnableFeature = new Button();
@@ -1148,7 +1148,7 @@ namespace DISM_Tool
             this.TabPage_Drivers.Controls.Add(this.chkboxThirdPartyOnly);
             this.TabPage_Drivers.Controls.Add(this.btnRemoveDriver);
             this.TabPage_Drivers.Controls.Add(this.lvwDrivers);
-            this.TabPage_Drivers.Controls.Add(this.btnGetDriversOffline);
+            this.TabPage_Drivers.Controls.Add(this.btnGetDriversOnline);
             this.TabPage_Drivers.Controls.Add(this.btnGetDrivers);
             this.TabPage_Drivers.Location = new System.Drawing.Point(4, 22);
             this.TabPage_Drivers.Name = "TabPage_Drivers";
@@ -1230,14 +1230,14 @@ namespace DISM_Tool
             this.lvwDrivers.TabIndex = 59;
             this.lvwDrivers.UseCompatibleStateImageBehavior = false;
             // 
-            // btnGetDriversOffline
+            // btnGetDriversOnline
             // 
-            this.btnGetDriversOffline.Location = new System.Drawing.Point(137, 6);
-            this.btnGetDriversOffline.Name = "btnGetDriversOffline";
-            this.btnGetDriversOffline.Size = new System.Drawing.Size(125, 23);
-            this.btnGetDriversOffline.TabIndex = 58;
-            this.btnGetDriversOffline.Text = "Get Drivers (Online)";
-            this.btnGetDriversOffline.UseVisualStyleBackColor = true;
+            this.btnGetDriversOnline.Location = new System.Drawing.Point(137, 6);
+            this.btnGetDriversOnline.Name = "btnGetDriversOnline";
+            this.btnGetDriversOnline.Size = new System.Drawing.Size(125, 23);
+            this.btnGetDriversOnline.TabIndex = 58;
+            this.btnGetDriversOnline.Text = "Get Drivers (Online)";
+            this.btnGetDriversOnline.UseVisualStyleBackColor = true;
             // 
             // btnGetDrivers
             // 

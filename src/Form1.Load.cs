@@ -288,27 +288,27 @@ namespace DISM_Tool
             #region OSName and OSVersions for Windows Editions Checker
                         
             // Get Version and Name of currently running Operating System
-            string tsql_OS = "SELECT * FROM Win32_OperatingSystem";
-            ManagementObjectSearcher oSinfo_OS = new ManagementObjectSearcher(tsql_OS);
+            string osQuery = "SELECT * FROM Win32_OperatingSystem";
+            ManagementObjectSearcher osSearcher = new ManagementObjectSearcher(osQuery);
                        
-            foreach (ManagementObject os in oSinfo_OS.Get())
+            foreach (ManagementObject os in osSearcher.Get())
             {
                 this.OSName = os.Properties["Caption"].Value.ToString().Trim();
                 break;
             }
 
             var osName = "";
-            string tsql_osName = "SELECT * FROM Win32_OperatingSystem";
-            ManagementObjectSearcher oSinfo_osName = new ManagementObjectSearcher(tsql_osName);
+            string versionQuery = "SELECT * FROM Win32_OperatingSystem";
+            ManagementObjectSearcher versionSearcher = new ManagementObjectSearcher(versionQuery);
 
-            foreach (ManagementObject os in oSinfo_osName.Get())
+            foreach (ManagementObject os in versionSearcher.Get())
             {
                 // Check Service Pack Major Version, this is so it returns the correct Version of Windows Server 2016
                 if (os.Properties["ServicePackMajorVersion"].Value.ToString() == "0")
                 {
-                    var buildVersion_1 = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ReleaseId", null);
+                    var releaseId = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ReleaseId", null);
 
-                    osName = buildVersion_1 is null ? os.Properties["Version"].Value.ToString() + ".0" : os.Properties["Version"].Value.ToString() + "." + buildVersion_1.ToString();
+                    osName = releaseId is null ? os.Properties["Version"].Value.ToString() + ".0" : os.Properties["Version"].Value.ToString() + "." + releaseId.ToString();
                 }
                 else
                 {
@@ -410,8 +410,6 @@ namespace DISM_Tool
                         try
                         {
                             ini.SetKeyValue("MOUNT", "MountPath", TempMountPath);
-                            ini.Save("DISM_Tool.ini");
-                            ini.Save("DISM_Tool.ini");
                             ini.Save("DISM_Tool.ini");
                         }
                         catch (System.Exception ex)

@@ -248,8 +248,8 @@ namespace DISM_Tool
             var FD = new FolderBrowserDialog();
             FD.Description = "Select mounted image or offline OS path you wish to check" + "\r\n\r\n" + @"N.B. Select root directory NOT the Windows directory";
             FD.SelectedPath = TempMountPath;
-            var withBlock = FD.ShowDialog();
-            if (withBlock == DialogResult.OK)
+            var result = FD.ShowDialog();
+            if (result == DialogResult.OK)
             {
                 await System.Threading.Tasks.Task.Run(() => { ListPackages(FD.SelectedPath); });
             }
@@ -457,8 +457,8 @@ namespace DISM_Tool
         private async void btnAddPackage_Click(object sender, System.EventArgs e)
         {
             var OFD = new OpenFileDialog() { Filter = "Packages|*.cab;*.msu|CAB File|*.cab|MSU File|*.msu", Title = "Select a CAB or MSU package you wish to add" };
-            var withBlock = OFD.ShowDialog();
-            if (withBlock == DialogResult.OK)
+            var result = OFD.ShowDialog();
+            if (result == DialogResult.OK)
             {
                 string PackageFile = OFD.FileName;
                 btnGetPackages.Enabled = false;
@@ -586,8 +586,8 @@ namespace DISM_Tool
             var FD = new FolderBrowserDialog();
             FD.Description = "Select mounted image or offline OS path you wish to check" + "\r\n\r\n" + @"N.B. Select root directory NOT the Windows directory";
             FD.SelectedPath = TempMountPath;
-            var withBlock = FD.ShowDialog();
-            if (withBlock == DialogResult.OK)
+            var result = FD.ShowDialog();
+            if (result == DialogResult.OK)
             {
                 await System.Threading.Tasks.Task.Run(() => { ListProvisionedPackages(FD.SelectedPath); });
             }

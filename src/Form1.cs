@@ -358,7 +358,7 @@ namespace DISM_Tool
                 string ImagePath = openFileDialog.FileName;
 
                 // Determine Compression Type and set CopmpressionType combobox value
-                using (WimHandle file = WimgApi.CreateFile(ImagePath, WimFileAccess.GenericRead, WimCreationDisposition.OpenExisting, ApplyFileOptions, WimCompressionType.None))
+                using (WimHandle file = WimgApi.CreateFile(ImagePath, WimFileAccess.Read, WimCreationDisposition.OpenExisting, ApplyFileOptions, WimCompressionType.None))
                 {
                     WimInfo info = WimgApi.GetAttributes(file);
                     file.Close();
@@ -537,9 +537,9 @@ namespace DISM_Tool
 
             Update_label(lblStatus, "Exporting image");
 
-            using (WimHandle srchandle = WimgApi.CreateFile(ExportSource, WimFileAccess.GenericRead, WimCreationDisposition.OpenAlways, ExportFileOptions, ExportCompressionType))
+            using (WimHandle srchandle = WimgApi.CreateFile(ExportSource, WimFileAccess.Read, WimCreationDisposition.OpenAlways, ExportFileOptions, ExportCompressionType))
             {
-                using (WimHandle dsthandle = WimgApi.CreateFile(ExportDestination, WimFileAccess.GenericWrite, imageFileDisposition, ExportFileOptions, ExportCompressionType))
+                using (WimHandle dsthandle = WimgApi.CreateFile(ExportDestination, WimFileAccess.Write, imageFileDisposition, ExportFileOptions, ExportCompressionType))
                 {
                     WimgApi.SetTemporaryPath(srchandle, Environment.GetEnvironmentVariable("TEMP"));
                     WimgApi.SetTemporaryPath(dsthandle, Environment.GetEnvironmentVariable("TEMP"));

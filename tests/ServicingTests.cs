@@ -316,7 +316,7 @@ namespace DISM_Tool.Tests
                 Assert.Contains("machine.inf", Column(form.lvwDrivers, 3));
                 Assert.Equal(new[] { "Net", "System" }, form.lvwDrivers.Groups.Cast<ListViewGroup>().Select(g => g.Header).OrderBy(h => h));
 
-                tool.Click(form.btnGetDriversOffline);
+                tool.Click(form.btnGetDriversOnline);
                 Ui.Answers.Enqueue(Path.Combine(drivers, "top.inf"));
                 tool.Click(form.btnAddDriver);
                 lock (Ui.Messages) Assert.Equal("Drivers cannot be added to online image", Ui.Messages.Last());

@@ -11,7 +11,7 @@ using WindowsStandIns;
 
 namespace Microsoft.Wim
 {
-    public enum WimFileAccess { Read, Write, GenericRead, GenericWrite }
+    public enum WimFileAccess { Read, Write }
 
     public enum WimCreationDisposition { CreateAlways, OpenAlways, OpenExisting }
 
@@ -23,7 +23,7 @@ namespace Microsoft.Wim
 
     public enum WimExportImageOptions { None }
 
-    public enum WimCompressionType { None, Xpress, Lzx, Fast = Xpress, Max = Lzx }
+    public enum WimCompressionType { None, Xpress, Lzx }
 
     public enum WimMessageType { Progress, Process, Warning, Error }
 
