@@ -126,7 +126,7 @@ namespace DISM_Tool
                     CompressionType = WimCompressionType.Lzx;
                 }
 
-                Append_tb(tbCapture, Conversions.ToString(Operators.ConcatenateObject("Compression Type: ", cbCompressionType.SelectedItem)));
+                Append_tb(tbCapture, "Compression Type: " + cbCompressionType.SelectedItem);
                 if (chkboxVerifyImage_Capture.Checked)
                 {
                     CaptureImageOptions = WimCaptureImageOptions.Verify;
@@ -516,7 +516,7 @@ namespace DISM_Tool
                     {
                         Update_label(lblStatus, "Idle");
                         Update_tb(tbApply, "Operation cancelled");
-                        if (Operators.ConditionalCompareObjectEqual(GetDrivetype(ApplyDestination), DriveType.Removable, false))
+                        if (GetDrivetype(ApplyDestination) == DriveType.Removable)
                         {
                             Update_tb(tbApply, "N.B. If writing to an external drive connected via USB then please unplug it and plug it back in before using again");
                             var startInfo = new ProcessStartInfo();

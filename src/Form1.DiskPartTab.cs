@@ -158,10 +158,7 @@ namespace DISM_Tool
                             if (diskPart_.Status != VolumeStatusExtension.Status.NoMedia &
                                 string.Compare(diskPart_.DriveLetter, " ", false) != 0)
                             {
-                                //[lvi.SubItems].Add(instance, Args) Instance overload
-                                NewLateBinding.LateCall(lvi.SubItems, null, "Add",
-                                                        new object[] { GetDiskNoFromPartition(diskPart_.DriveLetter) },
-                                                        null, null, null, true);
+                                lvi.SubItems.Add(GetDiskNoFromPartition(diskPart_.DriveLetter));
                             }
                             else
                             {
@@ -347,7 +344,7 @@ namespace DISM_Tool
             if (result.Length == 0 | result.Length > 10)
             {
                 MessageBox.Show("You must enter a new label to continue." + "\r\n" + "Label cannot be nothing or longer than " +
-                                Conversions.ToString(10) + " characters.");
+                                10 + " characters.");
                 return;
             }
 

@@ -1,5 +1,3 @@
-#pragma warning disable 1591
-#pragma warning restore 1591
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;
@@ -19,7 +17,7 @@ namespace DISM_Tool
             btnListMounted.Enabled = false;
             NumericUpDown_ImageIndex.Enabled = false;
 
-            switch (Conversions.ToInteger(cbMountReadOnly.SelectedIndex))
+            switch (cbMountReadOnly.SelectedIndex)
             {
                 case 0:
                     {
@@ -70,16 +68,16 @@ namespace DISM_Tool
             Update_label(lblStatus, "Idle");
         }
 
-        private bool MountImage(object WIMToMount)
+        private bool MountImage(string WIMToMount)
         {
             int imageIndex = Conversions.ToInteger(NumericUpDown_ImageIndex.Value);
             if (!Directory.Exists(TempMountPath))
                 Directory.CreateDirectory(TempMountPath);
-            Append_tb(tbMount, Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("Mounting ", WIMToMount), "\r\n")));
+            Append_tb(tbMount, "Mounting " + WIMToMount + "\r\n");
             try
             {
-                Microsoft.Dism.DismApi.MountImage(Conversions.ToString(WIMToMount), TempMountPath, imageIndex, MountReadOnly, Microsoft.Dism.DismMountImageOptions.None, DismCallbackDelegate, null);
-                Append_tb(tbMount, Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(WIMToMount, " mounted to "), TempMountPath), "\r\n")));
+                Microsoft.Dism.DismApi.MountImage(WIMToMount, TempMountPath, imageIndex, MountReadOnly, Microsoft.Dism.DismMountImageOptions.None, DismCallbackDelegate, null);
+                Append_tb(tbMount, WIMToMount + " mounted to " + TempMountPath + "\r\n");
                 return true;
             }
 
@@ -87,7 +85,7 @@ namespace DISM_Tool
             {
                 var ErrorText = ex.Message;
                 MessageBox.Show(ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                Append_tb(tbMount, Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(WIMToMount, " - mount failed - "), ErrorText), "\r\n")));
+                Append_tb(tbMount, WIMToMount + " - mount failed - " + ErrorText + "\r\n");
                 return false;
             }
         }
@@ -115,15 +113,15 @@ namespace DISM_Tool
             }
             else
             {
-                switch (Conversions.ToInteger(MessageBox.Show("Do you wish to commit changes?", "Commit changes", MessageBoxButtons.YesNo)))
+                switch (MessageBox.Show("Do you wish to commit changes?", "Commit changes", MessageBoxButtons.YesNo))
                 {
-                    case (int)DialogResult.No:
+                    case DialogResult.No:
                         {
                             unmounted = await System.Threading.Tasks.Task.Run(() => UnmountImage_Tools(false));
                             break;
                         }
 
-                    case (int)DialogResult.Yes:
+                    case DialogResult.Yes:
                         {
                             unmounted = await System.Threading.Tasks.Task.Run(() => UnmountImage_Tools(true));
                             break;
@@ -293,7 +291,7 @@ namespace DISM_Tool
                 }
                 else
                 {
-                    Update_label(lblPackagesCount, Conversions.ToString(Operators.ConcatenateObject(Packages.Count, " package(s) found")));
+                    Update_label(lblPackagesCount, Packages.Count + " package(s) found");
                 }
 
                 foreach (Microsoft.Dism.DismPackage Package in Packages)
@@ -342,7 +340,7 @@ namespace DISM_Tool
                 }
                 else
                 {
-                    Update_label(lblPackagesCount, Conversions.ToString(Operators.ConcatenateObject(Packages.Count, " package(s) found")));
+                    Update_label(lblPackagesCount, Packages.Count + " package(s) found");
                 }
 
                 foreach (Microsoft.Dism.DismPackage Package in Packages)
@@ -631,7 +629,7 @@ namespace DISM_Tool
                 }
                 else
                 {
-                    Update_label(lblProvisionedPackagesCount, Conversions.ToString(Operators.ConcatenateObject(ProvisionedPackages.Count, " provisioned appx package(s) found")));
+                    Update_label(lblProvisionedPackagesCount, ProvisionedPackages.Count + " provisioned appx package(s) found");
                 }
 
                 foreach (Microsoft.Dism.DismAppxPackage ProvisionedPackage in ProvisionedPackages)

@@ -24,7 +24,7 @@ namespace DISM_Tool
         private void BtnRegUnloadDefaultUser_Click(object sender, EventArgs e)
         {
 
-            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            if (CheckIfRunning("regedit"))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -77,7 +77,7 @@ namespace DISM_Tool
 
         private void BtnUnloadAll_Click(object sender, EventArgs e)
         {
-            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            if (CheckIfRunning("regedit"))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -302,7 +302,7 @@ namespace DISM_Tool
         // ----------- Run reg "unload" ------------ //
         private bool RegUnload(string key)
         {
-            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            if (CheckIfRunning("regedit"))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Reg Unload button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -326,7 +326,7 @@ namespace DISM_Tool
         // ----------- Open regedit at the key ------------ //
         private void OpenRegEdit(string key)
         {
-            if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(CheckIfRunning("regedit"), true, false))
+            if (CheckIfRunning("regedit"))
             {
                 MessageBox.Show("You need to close RegEdit before clicking Open RegEdit button", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -558,7 +558,7 @@ namespace DISM_Tool
                             Update_tb(tbExport, "Operation cancelled");
 
                             // If Drive is removable (USB) then add a notice and open the hotplug dialog
-                            if ((Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(GetDrivetype(ExportDestination), DriveType.Removable, false)))
+                            if (GetDrivetype(ExportDestination) == DriveType.Removable)
                             {
                                 // Update text box
                                 Update_tb(tbExport, "N.B. If writing to an external drive connected via USB then please unplug it and plug it back in before using again");

@@ -4,8 +4,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -29,10 +27,6 @@ namespace Microsoft.VisualBasic.CompilerServices
         public static long ToLong(object value) => Convert.ToInt64(value is string ? ToDouble(value) : value);
 
         public static double ToDouble(object value) => value == null ? 0 : Convert.ToDouble(value, CultureInfo.CurrentCulture);
-
-        public static decimal ToDecimal(object value) => value == null ? 0 : Convert.ToDecimal(value, CultureInfo.CurrentCulture);
-
-        public static char ToChar(string value) => string.IsNullOrEmpty(value) ? '\0' : value[0];
     }
 
     public static class Operators
@@ -50,32 +44,6 @@ namespace Microsoft.VisualBasic.CompilerServices
             if (left is bool || right is bool)
                 return Convert.ToBoolean(left) == Convert.ToBoolean(right);
             return Convert.ToDouble(left) == Convert.ToDouble(right);
-        }
-
-        public static object ConcatenateObject(object left, object right) => Conversions.ToString(left) + Conversions.ToString(right);
-
-        public static object DivideObject(object left, object right) => Conversions.ToDouble(left) / Conversions.ToDouble(right);
-
-        public static object SubtractObject(object left, object right) => Conversions.ToDouble(left) - Conversions.ToDouble(right);
-    }
-
-    public static class NewLateBinding
-    {
-        public static object LateCall(object instance, Type type, string memberName, object[] arguments, string[] argumentNames, Type[] typeArguments, bool[] copyBack, bool ignoreReturn)
-        {
-            var candidates = (type ?? instance.GetType()).GetMethods()
-                .Where(m => m.Name == memberName && m.GetParameters().Length == arguments.Length).ToList();
-            var exact = candidates.FirstOrDefault(m => m.GetParameters().Select((p, i) => arguments[i] == null || p.ParameterType.IsInstanceOfType(arguments[i])).All(ok => ok));
-            foreach (var method in exact != null ? new[] { exact } : candidates.ToArray())
-            {
-                try
-                {
-                    var args = method.GetParameters().Select((p, i) => arguments[i] == null || p.ParameterType.IsInstanceOfType(arguments[i]) ? arguments[i] : Convert.ChangeType(arguments[i], p.ParameterType)).ToArray();
-                    return method.Invoke(instance, args);
-                }
-                catch (Exception ex) when (ex is InvalidCastException || ex is FormatException) { }
-            }
-            throw new MissingMemberException(type?.Name ?? instance.GetType().Name, memberName);
         }
     }
 
