@@ -7,7 +7,6 @@ using Microsoft.Dism;
 using System.Management;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
-using System.Management.Automation;
 using System.Windows.Forms;
 using System.Linq;
 using System.ComponentModel;

@@ -8,8 +8,6 @@ using System.IO;
 using System.Threading.Tasks;
 using Microsoft.Dism;
 using System.Security.Principal;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 
 namespace DISM_Tool
 {
