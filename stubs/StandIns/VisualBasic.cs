@@ -41,8 +41,6 @@ namespace Microsoft.VisualBasic.CompilerServices
         {
             if (left is string || right is string || left == null || right == null)
                 return CompareString(Conversions.ToString(left), Conversions.ToString(right), textCompare) == 0;
-            if (left is bool || right is bool)
-                return Convert.ToBoolean(left) == Convert.ToBoolean(right);
             return Convert.ToDouble(left) == Convert.ToDouble(right);
         }
     }
