@@ -39,6 +39,7 @@ namespace DISM_Tool
                 btnCleanMountPoints.Enabled = true;
                 btnListMounted.Enabled = true;
                 NumericUpDown_ImageIndex.Enabled = true;
+                btnListMounted_Click(btnListMounted, System.EventArgs.Empty);
                 Update_label(lblStatus, "Idle");
                 return;
             }

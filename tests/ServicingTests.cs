@@ -83,6 +83,15 @@ namespace DISM_Tool.Tests
                 Assert.DoesNotContain("discarded.txt", WimTests.Wimlib("dir", wim, "1"));
                 Assert.Empty(Directory.GetFileSystemEntries(mount));
 
+                // A second mount into the same folder is refused, and the first can still be unmounted
+                tool.Click(tool.Form.btnMountImage);
+                tool.Click(tool.Form.btnMountImage);
+                Assert.StartsWith("The directory is not empty", Ui.LastMessage());
+                Assert.True(tool.Form.btnUnmountImage.Enabled);
+                Ui.Choices.Enqueue(DialogResult.No);
+                tool.Click(tool.Form.btnUnmountImage, () => tool.Form.tbMount.Text.Contains("unmounted"));
+                Assert.Empty(Directory.GetFileSystemEntries(mount));
+
                 tool.Click(tool.Form.btnMountImage);
                 File.WriteAllText(Path.Combine(mount, "committed.txt"), "x");
                 Ui.Choices.Enqueue(DialogResult.Yes);
