@@ -35,12 +35,8 @@ namespace DISM_Tool
             tbMount.Clear();
             if (!await System.Threading.Tasks.Task.Run(() => MountImage(WIMToMount)))
             {
-                btnMountImage.Enabled = true;
-                btnCleanMountPoints.Enabled = true;
-                btnListMounted.Enabled = true;
                 NumericUpDown_ImageIndex.Enabled = true;
                 btnListMounted_Click(btnListMounted, System.EventArgs.Empty);
-                Update_label(lblStatus, "Idle");
                 return;
             }
             btnUnmountImage.Enabled = true;
